@@ -1,0 +1,41 @@
+namespace PHPTyper.Bootstrap {
+  using Zenletia.Kablok.Runtime.parser;
+  using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+  using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+  using Zenletia.Kablok.Runtime.evaluator.environments;
+  using Zenletia.Kablok.Runtime.evaluator;
+  using Zenletia.Kablok.Runtime.evaluator.streams;
+  using Zenletia.Kablok.Runtime.matcher;
+  using Zenletia.Kablok.Runtime.parser.sexpressions.ordinals;
+  //----------------------------
+  using System.Windows.Forms;
+  using System;
+  
+  [Serializable]
+  public class InfixOperatorTypeConstructor: TypeConstructor {
+    /// <summary>
+    /// Binds the constructor under functor as well as under opertype.
+    /// </summary>
+    public static Zenletia.Kablok.Runtime.evaluator.streams.Flowable DefineInEnvironment(SymbolAtom functor, Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals)  => env.defineVariable(functor,(Zenletia.Kablok.Runtime.evaluator.streams.Flowable)new InfixOperatorTypeConstructor(env,globals));
+    public override void execbody(Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
+    }
+    /// <summary>
+    /// Same rule as the prefix matcher: only the empty compound matches.
+    /// </summary>
+    public override Zenletia.Kablok.Runtime.evaluator.streams.Flowable match(Compound  exp, Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
+      Frame infinitives = Zenletia.Kablok.Runtime.evaluator.environments.PairFrame.nil;
+      if (exp == Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil) { return infinitives;
+      } else { return Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream;}
+    }
+    /// <summary>
+    /// Uses the same opertype binding as the prefix constructor, so the order in which the two are
+    /// created matters.
+    /// </summary>
+    public InfixOperatorTypeConstructor(Environment e, Zenletia.Kablok.Runtime.evaluator.Globals g): base(Symbols.InfixSymbol) {      
+      env = e;
+      globals = g;
+      this.type = Symbols.OperTypeSymbol;      
+      env.defineVariable(Symbols.OperTypeSymbol,(Zenletia.Kablok.Runtime.evaluator.streams.Flowable)this);
+    }
+  }
+}    

@@ -10,6 +10,7 @@ using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.evaluator.simplex;
 using Zenletia.Kablok.Runtime.evaluator.ccontinuation;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using functor = Zenletia.Kablok.Runtime.parser.sexpressions.atoms.Functor;
 using x = Zenletia.Kablok.Runtime.matcher.MUtils;
 using wfeHelper = Zenletia.Kablok.Runtime.matcher.WfeHelper;

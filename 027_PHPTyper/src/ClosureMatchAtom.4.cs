@@ -11,6 +11,7 @@ namespace PHPTyper
 	using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 	using Zenletia.Kablok.Runtime.utils;
 	using System;
+	using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 	
 	public partial class ClosureMatchAtom : ClosureAtom
 	{

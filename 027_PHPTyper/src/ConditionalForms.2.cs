@@ -10,6 +10,7 @@ namespace PHPTyper
 	
 	using Zenletia.Kablok.Runtime.evaluator;
 	using Zenletia.Kablok.Runtime.evaluator.environments;
+	using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 	using Zenletia.Kablok.Runtime.evaluator.typesystem;
 	using Zenletia.Kablok.Runtime.evaluator.interruptions;
 	using Zenletia.Kablok.Runtime.evaluator.style;

@@ -10,6 +10,7 @@ using Zenletia.Kablok.Runtime.evaluator.files;
 using Zenletia.Kablok.Runtime.evaluator.evaluators;
 using Zenletia.Kablok.Runtime.utils;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.matcher;
 using PHPTyper;

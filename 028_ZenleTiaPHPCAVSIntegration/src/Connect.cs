@@ -183,11 +183,11 @@ namespace ZenleTia.PHPCA.VSIntegration
 		///		Return parameter. This must be set by your Wizard. Use one of the constants defined
 		///		in the wizardResult enum. 
 		///	</param>
-		public void Execute(object ApplicationObj, int hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref EnvDTE.wizardResult retval)
+		public void Execute(object ApplicationObj, System.IntPtr hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref EnvDTE.wizardResult retval)
 		{
 			dte = (_DTE)ApplicationObj;
 
-			Control owner = Control.FromHandle(new System.IntPtr(hwndOwner));
+			Control owner = Control.FromHandle(hwndOwner);
 			string convertedProjectFullPath = "";
 			StartMigrationProcess(owner, ref convertedProjectFullPath, ref retval);
 	

@@ -17,6 +17,7 @@ using Zenletia.Kablok.Runtime;
 
 namespace Zenletia.PHPCA.Closures6 {
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 
 [Serializable]

@@ -14,6 +14,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.resolver;
 using Zenletia.Kablok.Runtime.utils;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Rule = Zenletia.Kablok.Runtime.matcher.rule.CsRule;
 using RuleBD = Zenletia.Kablok.Runtime.matcher.rule.CsRuleBD;
 

@@ -9,6 +9,7 @@ using Zenletia.Kablok.Runtime.evaluator.analyzer;
 using Zenletia.Kablok.Runtime.engine;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 using Zenletia.Kablok.Runtime;
 using Zenletia.Kablok.Runtime.utils;

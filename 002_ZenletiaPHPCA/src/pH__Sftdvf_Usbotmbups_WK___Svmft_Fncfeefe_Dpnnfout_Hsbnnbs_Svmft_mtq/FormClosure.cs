@@ -10,6 +10,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbn
     using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
     using Zenletia.Kablok.Runtime.utils;
     using System;
+    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
     [Serializable]
     public class FormClosure : ClosureAtom

@@ -10,6 +10,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Usbotmbujpo_Svmft_mtq
     using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
     using Zenletia.Kablok.Runtime.utils;
     using System;
+    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
     [Serializable]
     public class SyntaxRuleClosure4 : ClosureAtom

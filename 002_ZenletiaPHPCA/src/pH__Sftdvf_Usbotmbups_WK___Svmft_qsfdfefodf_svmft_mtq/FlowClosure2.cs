@@ -9,6 +9,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
     using Zenletia.Kablok.Runtime.exceptions;
     using Zenletia.Kablok.Runtime.matcher;
     using System;
+    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
     [Serializable]
     public class FlowClosure2 : ClosureAtom {

@@ -10,6 +10,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq
 	using Zenletia.Kablok.Runtime.evaluator;
 	using Zenletia.Kablok.Runtime.matcher;
 	using System;
+	using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 	/// <summary>
 	/// Closure over one of four pattern shapes; closureid picks the shape in apply, and call

@@ -17,6 +17,7 @@ using Zenletia.Kablok.Runtime.ktbs.auxiliar.mapper;
 using Zenletia.Kablok.Runtime.initializer.rules.base_rules;
 using Zenletia.Kablok.Runtime.ktbs.auxiliar.evaluator_object_resolver;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.subject_domain;
 using Zenletia.Kablok.Runtime.evaluator.reference_resolution;
 using Zenletia.Kablok.Runtime.ktbs;

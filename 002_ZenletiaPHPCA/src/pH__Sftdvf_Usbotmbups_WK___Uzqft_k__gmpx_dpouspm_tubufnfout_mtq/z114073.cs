@@ -10,6 +10,7 @@ using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.exceptions;
 
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 	/// <summary>
 	/// A closure for one rewrite rule, chosen by the id given at construction. Each id pairs a

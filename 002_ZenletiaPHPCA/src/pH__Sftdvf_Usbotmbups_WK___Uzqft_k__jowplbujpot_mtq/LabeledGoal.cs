@@ -7,6 +7,7 @@ using Zenletia.Kablok.Runtime.evaluator.bultins;
 using Zenletia.Kablok.Runtime.evaluator.bultins.io;
 using Zenletia.Kablok.Runtime.evaluator.bultins.quote;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.parser.sexpressions;

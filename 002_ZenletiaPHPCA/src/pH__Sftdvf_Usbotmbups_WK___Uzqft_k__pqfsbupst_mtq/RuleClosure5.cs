@@ -11,6 +11,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq {
   using Zenletia.Kablok.Runtime.scripters;
   using Zenletia.Kablok.Runtime.exceptions;
   using System;
+  using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
   using Zenletia.Kablok.Runtime.matcher;
   using Zenletia.Kablok.Runtime.springs;
   using Zenletia.Kablok.Runtime.matcher.explain;

@@ -11,6 +11,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Hmpcbm_Wbst_mtq
     using Zenletia.Kablok.Runtime.testharness;
     using Zenletia.Kablok.Runtime.utils;
     using System;
+    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
     [Serializable]
     public class PrologLibrary : FileBase

@@ -10,6 +10,7 @@ namespace PHPTyper.Bootstrap {
   //----------------------------
   using System.Windows.Forms;
   using System;
+  using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
   
   [Serializable]
   public class PrimitiveTypesConstructor: TypeConstructor {

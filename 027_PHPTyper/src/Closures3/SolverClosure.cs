@@ -11,6 +11,7 @@ namespace PHPTyper.Closures3 {
     using Zenletia.Kablok.Runtime.matcher;
     using Zenletia.Kablok.Runtime.utils;
     using System;
+    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
     
     
     [Serializable()]

@@ -7,6 +7,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.exceptions;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace PHPTyper.Closures6
 {[Serializable]
 public class ApplyClosure : ClosureAtom {

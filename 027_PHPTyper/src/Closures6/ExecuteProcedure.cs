@@ -9,6 +9,7 @@ using Zenletia.Kablok.Parsing.cfg;
 using Zenletia.Kablok.Parsing.helpers;
 using System.Collections.Concurrent;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.helpers;
 using Zenletia.Kablok.Runtime.exceptions;
 

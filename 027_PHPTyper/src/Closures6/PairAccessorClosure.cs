@@ -4,6 +4,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using LexicalAddress = Zenletia.Kablok.Runtime.evaluator.syntax_analysis.LexicalAddress;
 using SymbolAtom = Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SymbolAtom;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;

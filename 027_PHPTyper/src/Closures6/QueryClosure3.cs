@@ -8,6 +8,7 @@ using Zenletia.Kablok.Runtime.exceptions;
 using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.utils;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 namespace PHPTyper.Closures6
 {

@@ -4,6 +4,7 @@ using Zenletia.Kablok.Runtime.datasources;
 using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.evaluator.bool_machine;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.modules;
 using Zenletia.Kablok.Runtime.evaluator.modules.types;
 using Zenletia.Kablok.Runtime.evaluator.streams;

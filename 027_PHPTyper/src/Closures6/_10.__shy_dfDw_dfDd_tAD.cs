@@ -15,6 +15,7 @@ using Zenletia.Kablok.Runtime.typer.resolver.marker;
 using Zenletia.Kablok.Runtime.typer.resolver.specialMarkers;
 using Zenletia.Kablok.Runtime.typer.types;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.environments.exp;
 using Zenletia.Kablok.Runtime.parser.simple;
 using Zenletia.Kablok.Runtime.parser.simple.file;

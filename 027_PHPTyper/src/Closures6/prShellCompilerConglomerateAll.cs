@@ -5,6 +5,7 @@ using Zenletia.Kablok.Runtime.builtin;
 using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.evaluator.environments;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.errors;
 using Zenletia.Kablok.Runtime.evaluator.relations;
 using Zenletia.Kablok.Runtime.evaluator.rules;

@@ -9,6 +9,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.translator;
 using Zenletia.Kablok.Runtime.utils;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using PHPTyper;
 
 namespace PHPTyper.Closures6

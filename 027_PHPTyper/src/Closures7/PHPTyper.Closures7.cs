@@ -10,6 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.parser.sexpressions.factory;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 #endregion
 
 namespace PHPTyper.Closures7

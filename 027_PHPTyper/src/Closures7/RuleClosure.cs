@@ -12,6 +12,7 @@ namespace PHPTyper.Closures7 {
 	using Zenletia.Kablok.Runtime.utils;
 	using Zenletia.Kablok.Runtime.visitor;
 	using System;
+	using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 	[Serializable()]
 	public class RuleClosure : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom {
 		public override Zenletia.Kablok.Runtime.evaluator.streams.Flowable ifmethod(int label, Environment env, Globals globals) {

@@ -12,6 +12,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.variables;
 using Zenletia.Kablok.Runtime.exceptions;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace PHPTyper.Closures7
 {
 	[System.Serializable] public class ScopeOperator:

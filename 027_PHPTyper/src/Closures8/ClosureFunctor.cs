@@ -12,6 +12,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.utils;
 using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using RTS = Zenletia.Kablok.Runtime.RuntimeServicesSpace;
 namespace PHPTyper.Closures8
 {

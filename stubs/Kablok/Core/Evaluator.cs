@@ -1,0 +1,51 @@
+// Kablok runtime replacement (stand-in for the maker's runtime library, written from its callers):
+// the evaluator of s-expressions read from text.
+using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+using System.Collections.Generic;
+using Zenletia.Kablok.Runtime.evaluator.environments;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+
+namespace Zenletia.Kablok.Runtime.evaluator
+{
+    public static partial class Evaluator
+    {
+        /// <summary>Evaluates every expression of text in env; gives the value of the last.</summary>
+        public static Flowable EvalString(string text, Environment env, Globals globals)
+        {
+            Flowable result = Compound.nil;
+            foreach (Sexp s in Reader.ReadAll(text)) result = Eval(s, env, globals).forceAllSolutions();
+            return result;
+        }
+
+        public static Flowable Eval(Sexp exp, Environment env, Globals globals)
+        {
+            if (exp is SymbolAtom) return env.lookupVariable(exp);
+            Compound c = exp as Compound;
+            if (c == null || c == Compound.nil) return exp;
+            Flowable f;
+            if (c.car is SymbolAtom && TrySpecialForm((SymbolAtom)c.car, c, env, globals, out f)) return f;
+            Flowable proc = Eval(c.car, env, globals);
+            List<Sexp> args = new List<Sexp>();
+            for (Compound a = c.cdr; a != Compound.nil; a = a.cdr) args.Add(Eval(a.car, env, globals).getHead());
+            Compound list = Compound.nil;
+            for (int i = args.Count - 1; i >= 0; i--) list = new Compound(args[i], list);
+            return proc.apply(list, c, globals);
+        }
+
+        static partial void SpecialForm(SymbolAtom head, Compound exp, Environment env, Globals globals, ref Flowable result, ref bool handled);
+
+        static bool TrySpecialForm(SymbolAtom head, Compound exp, Environment env, Globals globals, out Flowable result)
+        {
+            result = null;
+            bool handled = false;
+            SpecialForm(head, exp, env, globals, ref result, ref handled);
+            return handled;
+        }
+    }
+}

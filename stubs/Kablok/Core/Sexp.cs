@@ -1,0 +1,311 @@
+// Kablok runtime replacement (stand-in for the maker's runtime library, written from its callers):
+// s-expressions. A value is a singleton stream of itself.
+using System;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+using System.Collections.Generic;
+using System.Text;
+using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.environments;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+
+namespace Zenletia.Kablok.Runtime.parser.sexpressions
+{
+    [Serializable]
+    public abstract class Sexp : Flowable
+    {
+        public static Sexp _nil { get { return Compound.nil; } }
+
+        /// <summary>The rest of a list; only cons cells have one.</summary>
+        public Compound cdr;
+
+        public virtual Flowable apply(Compound args, Flowable exp, Globals globals)
+        {
+            throw new KablokException("not a procedure: " + Printer.ToString(this));
+        }
+
+        public Flowable apply(Flowable args, Flowable exp, Globals globals)
+        {
+            return apply(Streams.ToCompound(args), exp, globals);
+        }
+
+        public virtual Compound crossCons(Flowable tail) { return new Compound(this, Streams.ToCompound(tail)); }
+
+        public virtual Flowable crossAppend(Flowable tail) { return new Compound(this, Streams.ToCompound(tail)); }
+
+        public virtual Sexp getHead() { return this; }
+        public virtual Flowable tail() { return KStream.theEmptyStream; }
+        public virtual Flowable flatmap(InternalFunction f) { return Streams.Flatmap(this, f); }
+        public virtual Flowable interleave(Flowable other) { return new ConsStream(this, () => other); }
+        public virtual Flowable forceAllSolutions() { return this; }
+        public virtual bool isSingletonStream() { return true; }
+        public Frame getHeadAsFrame() { return (Frame)getHead(); }
+
+        /// <summary>Structural equality.</summary>
+        public virtual bool equalp(Flowable other) { return ReferenceEquals(this, other); }
+        public bool eq(Flowable other) { return ReferenceEquals(this, other); }
+        public virtual bool symbolicP() { return false; }
+        public virtual bool typedExpressionp() { return false; }
+        public virtual Sexp getExpression() { return this; }
+        public virtual Compound segmentValue() { return null; }
+
+        public override string ToString() { return Printer.ToString(this); }
+    }
+
+    /// <summary>An object whose bindings answer messages.</summary>
+    public interface DynamicScopingObject : Flowable { }
+    public interface SexpObject : Flowable { }
+}
+
+namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
+{
+    [Serializable]
+    public class Compound : Sexp
+    {
+        public static readonly Compound nil = new Compound();
+        public Sexp car;
+
+        Compound() { }
+
+        public Compound(Sexp car, Compound cdr)
+        {
+            this.car = car;
+            this.cdr = cdr ?? nil;
+        }
+
+        public static Compound list(params Sexp[] items)
+        {
+            Compound r = nil;
+            for (int i = items.Length - 1; i >= 0; i--) r = new Compound(items[i], r);
+            return r;
+        }
+
+        public int Length()
+        {
+            int n = 0;
+            for (Compound c = this; c != nil && c != null; c = c.cdr) n++;
+            return n;
+        }
+
+        public Compound reverse()
+        {
+            Compound r = nil;
+            for (Compound c = this; c != nil; c = c.cdr) r = new Compound(c.car, r);
+            return r;
+        }
+
+        /// <summary>A list whose last element is a segment, with the segment's elements spliced in.</summary>
+        public Compound withEndingAtomToKons()
+        {
+            if (this == nil) return this;
+            if (cdr == nil && car is SegmentAtom) return ((SegmentAtom)car).segmentValue();
+            Compound rest = cdr.withEndingAtomToKons();
+            return rest == cdr ? this : new Compound(car, rest);
+        }
+
+        public Compound rest() { return cdr; }
+        public Sexp head() { return car; }
+        public bool isNil() { return this == nil; }
+        public Sexp getCar() { return car; }
+
+        public override Compound segmentValue() { return this; }
+
+        public override Flowable crossAppend(Flowable tail)
+        {
+            Compound t = Streams.ToCompound(tail);
+            if (this == nil) return t;
+            List<Sexp> items = new List<Sexp>();
+            for (Compound c = this; c != nil; c = c.cdr) items.Add(c.car);
+            for (int i = items.Count - 1; i >= 0; i--) t = new Compound(items[i], t);
+            return t;
+        }
+
+        public override bool equalp(Flowable other)
+        {
+            if (ReferenceEquals(this, other)) return true;
+            Compound o = other as Compound;
+            if (o == null || o == nil || this == nil) return false;
+            Compound a = this;
+            while (a != nil && o != nil)
+            {
+                if (a.car == null ? o.car != null : !a.car.equalp(o.car)) return false;
+                a = a.cdr; o = o.cdr;
+                if (a == null || o == null) return a == o;
+            }
+            return a == nil && o == nil;
+        }
+    }
+}
+
+namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
+{
+    [Serializable]
+    public abstract class Atom : Sexp { }
+
+    [Serializable]
+    public abstract class SymbolicAtom : Atom { }
+
+    /// <summary>An interned symbol: one object per name, compared with ==.</summary>
+    [Serializable]
+    public class SymbolAtom : SymbolicAtom
+    {
+        public static SymbolAtom voidSymbol { get { return SymbolTable.getSymbol("void"); } }
+        public static SymbolAtom theTrue { get { return SymbolTable.getSymbol("t"); } }
+        public static SymbolAtom _close_with_period_ { get { return SymbolTable.getSymbol("."); } }
+
+        public readonly string name;
+        protected internal SymbolAtom(string name) { this.name = name; }
+        public override bool symbolicP() { return true; }
+        public override bool equalp(Flowable other) { return ReferenceEquals(this, other); }
+        public override int GetHashCode() { return name.GetHashCode(); }
+    }
+
+    [Serializable]
+    public sealed class symbol_t : SymbolAtom
+    {
+        internal symbol_t(string name) : base(name) { }
+    }
+
+    [Serializable]
+    public class BooleanAtom : Atom
+    {
+        public readonly bool value;
+        internal BooleanAtom(bool value) { this.value = value; }
+    }
+
+    [Serializable]
+    public class StringAtom : Atom
+    {
+        public readonly string value;
+        public StringAtom(string value) { this.value = value ?? ""; }
+        public string toUnquotedString() { return value; }
+        public Compound toCharList()
+        {
+            Compound r = Compound.nil;
+            for (int i = value.Length - 1; i >= 0; i--) r = new Compound(new CharacterAtom(value[i]), r);
+            return r;
+        }
+        public override bool equalp(Flowable other) { StringAtom s = other as StringAtom; return s != null && s.value == value; }
+        public override int GetHashCode() { return value.GetHashCode(); }
+    }
+
+    [Serializable]
+    public class IntegerAtom : Atom
+    {
+        public readonly long value;
+        public IntegerAtom(long value) { this.value = value; }
+        public IntegerAtom(int value) { this.value = value; }
+        public override bool equalp(Flowable other)
+        {
+            if (other is IntegerAtom) return ((IntegerAtom)other).value == value;
+            if (other is FloatAtom) return ((FloatAtom)other).value == value;
+            return false;
+        }
+        public override int GetHashCode() { return value.GetHashCode(); }
+    }
+
+    [Serializable]
+    public class FloatAtom : Atom
+    {
+        public readonly double value;
+        public FloatAtom(double value) { this.value = value; }
+        public override bool equalp(Flowable other)
+        {
+            if (other is FloatAtom) return ((FloatAtom)other).value == value;
+            if (other is IntegerAtom) return ((IntegerAtom)other).value == value;
+            return false;
+        }
+        public override int GetHashCode() { return value.GetHashCode(); }
+    }
+
+    [Serializable]
+    public class CharacterAtom : Atom
+    {
+        public readonly char value;
+        public CharacterAtom(char value) { this.value = value; }
+        public override bool equalp(Flowable other) { CharacterAtom c = other as CharacterAtom; return c != null && c.value == value; }
+        public override int GetHashCode() { return value.GetHashCode(); }
+    }
+
+    /// <summary>(quote x).</summary>
+    [Serializable]
+    public class QuotedAtom : Atom
+    {
+        public readonly Sexp value;
+        public QuotedAtom(Sexp value) { this.value = value; }
+        public override Sexp getExpression() { return value; }
+        public override bool equalp(Flowable other) { QuotedAtom q = other as QuotedAtom; return q != null && q.value.equalp(value); }
+    }
+
+    /// <summary>The cells of a list from start up to, and not including, end.</summary>
+    [Serializable]
+    public class SegmentAtom : Atom
+    {
+        Compound start, end;
+        public SegmentAtom(Compound start, Compound end) { this.start = start ?? Compound.nil; this.end = end ?? Compound.nil; }
+        public void setEnd(Compound end) { this.end = end ?? Compound.nil; }
+        public Compound getStart() { return start; }
+        public Compound getEnd() { return end; }
+        public bool isEmpty() { return start == end || start == Compound.nil; }
+
+        public override Compound segmentValue()
+        {
+            List<Sexp> items = new List<Sexp>();
+            for (Compound c = start; c != end && c != Compound.nil; c = c.cdr) items.Add(c.car);
+            Compound r = Compound.nil;
+            for (int i = items.Count - 1; i >= 0; i--) r = new Compound(items[i], r);
+            return r;
+        }
+
+        public override Flowable crossAppend(Flowable tail) { return segmentValue().crossAppend(tail); }
+        public override bool equalp(Flowable other)
+        {
+            Sexp o = other as Sexp;
+            if (o == null) return false;
+            Compound v = o.segmentValue();
+            return v != null && segmentValue().equalp(v);
+        }
+    }
+
+    /// <summary>A list value written as an atom.</summary>
+    [Serializable]
+    public class ListAtom : Atom
+    {
+        readonly Compound content;
+        public ListAtom(Compound content) { this.content = content; }
+        public Compound getExpandedListContent() { return content.withEndingAtomToKons(); }
+        public Compound toCons() { return content; }
+        public bool isProper() { return !(content != Compound.nil && LastCar(content) is SegmentAtom); }
+        static Sexp LastCar(Compound c) { while (c.cdr != Compound.nil) c = c.cdr; return c.car; }
+        public override Compound segmentValue() { return getExpandedListContent(); }
+        public override bool equalp(Flowable other) { ListAtom l = other as ListAtom; return l != null && l.content.equalp(content); }
+    }
+
+    /// <summary>A vector; its expression is (vector e1 e2 ...).</summary>
+    [Serializable]
+    public class Kvector : Atom
+    {
+        public readonly Sexp[] items;
+        public Kvector(Sexp[] items) { this.items = items; }
+        public override Sexp getExpression() { return new Compound(SymbolTable.getSymbol("vector"), Compound.list(items)); }
+        public override bool equalp(Flowable other)
+        {
+            Kvector v = other as Kvector;
+            if (v == null || v.items.Length != items.Length) return false;
+            for (int i = 0; i < items.Length; i++) if (!items[i].equalp(v.items[i])) return false;
+            return true;
+        }
+    }
+
+    /// <summary>A .NET object carried as a value.</summary>
+    [Serializable]
+    public class ObjectAtom : Atom
+    {
+        public readonly object value;
+        public ObjectAtom(object value) { this.value = value; }
+        public override bool equalp(Flowable other) { ObjectAtom o = other as ObjectAtom; return o != null && Equals(o.value, value); }
+    }
+}

@@ -13,8 +13,7 @@ namespace Zenletia.PHPCA.Maps
     /// Serializable, presumably so the runtime can persist or copy closure atoms; fields added to
     /// this class would have to be serializable too.
     /// </summary>
-    [Serializable]
-    public class dummypackage_dummyclass_header : ClosureAtom
+    public partial class dummypackage_dummyclass_header : ClosureAtom
     {
         /// <summary>
         /// Each method pairs a fully forced setup goal with a returned z197 expression; the two

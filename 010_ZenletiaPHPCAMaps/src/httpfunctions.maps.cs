@@ -20,7 +20,6 @@ using Zenletia.Kablok.Runtime.evaluator.streams.lazytrees.iterables;
 using Zenletia.Kablok.Runtime.evaluator.streams.lazytrees.enumerables;
 namespace Zenletia.PHPCA.Maps
 {
-[System.Serializable]
 public partial class dummypackage_dummyclass_header: ClosureAtom
 
 {
@@ -66,7 +65,7 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 			// decides how many solutions to draw.
 			return _cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z183).apply(
 			_cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z121).crossCons(Compound.nil),null, globals).flatmap(
-				new ifinternalfunction(10,9,new Ifable(z165), _cenv, globals));
+				new ifinternalfunction(10,9,(Ifable)this, _cenv, globals));
 
 		}
 		else if ((_nenvl = z185(_nenvs, _cframe, env, globals))!= KStream.theEmptyStream)
@@ -77,7 +76,7 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 
 			return _cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z183).apply(
 			_cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.m36).crossCons(Compound.nil),null, globals).flatmap(
-				new ifinternalfunction(20,19,new Ifable(z186), _cenv, globals));
+				new ifinternalfunction(20,19,(Ifable)this, _cenv, globals));
 
 		}
 		else if ((_nenvl = m94(_nenvs, _cframe, env, globals))!= KStream.theEmptyStream)
@@ -88,7 +87,7 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 
 			return _cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z183).apply(
 			_cenv.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.m36).crossCons(Compound.nil),null, globals).flatmap(
-				new ifinternalfunction(30,29,new Ifable(z196), _cenv, globals));
+				new ifinternalfunction(30,29,(Ifable)this, _cenv, globals));
 
 		}
 		else
@@ -115,7 +114,7 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 			
 		
 		env.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z177).flatmap(
-			new ifinternalfunction(26,25,new Ifable(z197), env, globals)).forceAllSolutions();
+			new ifinternalfunction(26,25,(Ifable)this, env, globals)).forceAllSolutions();
 
 		
 		// m26 is called with no arguments, and only after both z187 calls and the z197 pass have
@@ -124,7 +123,7 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 
 		// Only this z199 pass stays lazy. It runs when the caller consumes the returned stream.
 		return env.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z177).flatmap(
-			new ifinternalfunction(28,27,new Ifable(z199), env, globals));
+			new ifinternalfunction(28,27,(Ifable)this, env, globals));
 
 			}
 	/// <summary>
@@ -140,13 +139,13 @@ public partial class dummypackage_dummyclass_header: ClosureAtom
 
 		
 		env.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z177).flatmap(
-			new ifinternalfunction(22,21,new Ifable(z201), env, globals)).forceAllSolutions();
+			new ifinternalfunction(22,21,(Ifable)this, env, globals)).forceAllSolutions();
 
 		
 		env.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.m26).apply(Compound.nil,null, globals).forceAllSolutions();
 
 		return env.lookupVariable(pH__Sftdvf_QIQNBQT_IuuqGvodujpot_Sfmfbtf_IuuqGvodujpot_nmtq.xxxx.z177).flatmap(
-			new ifinternalfunction(24,23,new Ifable(z203), env, globals));
+			new ifinternalfunction(24,23,(Ifable)this, env, globals));
 
 			}
 	public Flowable z1101(Environment env, Globals globals)

@@ -31,7 +31,7 @@ namespace Zenletia.PHPCA.Maps
 		public Flowable z1383(Environment env, Globals globals) 
 		{
 			// The matched expression is the head of the m8 binding; the patterns below inspect it.
-			Sexp exp = (Sexp) env.lookupVariable((Symbol) xxxx.m8).getHead();
+			Sexp exp = (Sexp) env.lookupVariable((SymbolAtom) xxxx.m8).getHead();
 			Flowable fenv = null;
 			Frame frame = PairFrame.nil;
 			// The three-argument pattern is tried first; a four-argument call fails it on length

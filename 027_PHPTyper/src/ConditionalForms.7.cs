@@ -7,7 +7,6 @@ using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.utils;
-using PHPCA.Utils;
 using StringBuilder = System.Text.StringBuilder;
 using Convert = System.Convert;
 using CultureInfo = System.Globalization.CultureInfo;

@@ -1,7 +1,6 @@
 using System;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using System.Xml.XPath;
-using PHPCA.Utils;
 
 using Zenletia.Kablok.Runtime; using Zenletia.Kablok.Runtime.evaluator; using Zenletia.Kablok.Runtime.evaluator.streams; using Zenletia.Kablok.Runtime.evaluator.environments; using Zenletia.Kablok.Runtime.exceptions; using Zenletia.Kablok.Runtime.parser.sexpressions; using Zenletia.Kablok.Runtime.parser.sexpressions.atoms; using Zenletia.Kablok.Runtime.parser.sexpressions.compounds; using Zenletia.Kablok.Runtime.utils; using Zenletia.Kablok.Runtime.pragmas; using Zenletia.Kablok.Runtime.loaders; using Zenletia.Kablok.Runtime.matcher; 
 

@@ -19,7 +19,6 @@ using Zenletia;
 namespace PHPTyper
 {	
 using PHPCA;
-using PHPCA.Utils;
 namespace Closures8 {
 /// <summary>
 /// Static fields are not part of an instance's serialized state under .NET serialization, so these

@@ -11,6 +11,8 @@ namespace PHPTyper
 {
 namespace Closures6
 {
+// TypedStateClosure and StateClosure below repeat Closures6/Closures6__PHPCA_UTILS_.cs (identical): one copy is built.
+#if TYPER_DUPLICATE_COPY
 /// <summary>
 /// Closure family whose closureid picks one of four entries. Ids 0 and 2 take no arguments and
 /// return the value bound to m2644. Id 1 takes one argument of type z12677 and calls m2672 with no
@@ -220,6 +222,7 @@ throw new OutOfTheLanguageException(exp);
 return result;
 }
 }
+#endif
 /// <summary>
 /// Type constructor with no parameters. Building it registers it under z12765, and execbody then
 /// defines its entries in order.

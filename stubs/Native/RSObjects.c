@@ -84,7 +84,7 @@ static char *target_file_locked(const char *file)
 
 /*
  * Opens the project: sets its name and target folder, resets the run state and removes the
- * record files a former run left in the target folder.
+ * record files a former run left in the target folder (none when no folder is given).
  */
 EXPORT int StandInOpenProject(const char *name, const char *targetFolder)
 {
@@ -106,7 +106,7 @@ EXPORT int StandInOpenProject(const char *name, const char *targetFolder)
 		support_added = a->next;
 		free(a);
 	}
-	for (i = 0; i < 3; i++) {
+	for (i = 0; *target_folder && i < 3; i++) {
 		path = target_file_locked(files[i]);
 		remove(path);
 		free(path);

@@ -30,8 +30,8 @@ namespace PHPCA.Tests
 		public NativeHostTests()
 		{
 			target = Path.Combine(Path.GetTempPath(), "NativeHostTests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(target);
 			StandInOpenProject("Site", target);
+			Directory.CreateDirectory(target);
 		}
 
 		public void Dispose()

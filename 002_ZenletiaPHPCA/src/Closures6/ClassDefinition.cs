@@ -17,7 +17,6 @@ using Zenletia.Kablok.Runtime.evaluator.environments;
 using Zenletia.Kablok.Runtime.parser.pes.datum.atoms;
 using Zenletia.Kablok.Runtime.parser.pes.datum.compounds;
 using Zenletia.Kablok.Runtime.parser.pes.datum;
-using PHPCA.Utils;
 using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.operators;

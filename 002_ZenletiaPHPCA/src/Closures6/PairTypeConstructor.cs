@@ -12,7 +12,6 @@ using Zenletia.Kablok.Runtime.parser.prolog;
 using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
-using Zenletia.PHPCA.PseudoFunctors;
 
 [Serializable]
 public class PairTypeConstructor:TypeConstructor {

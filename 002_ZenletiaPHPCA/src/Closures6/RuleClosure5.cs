@@ -15,10 +15,6 @@ using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.matcher.constraints;
 using Zenletia.Kablok.Runtime.exceptions;
 using Zenletia.Kablok.Runtime.utils;
-using MysqlDB = com.phpca.emulator.database.MysqlDB;
-using PDO = com.phpca.emulator.database.PDO;
-using PDOStatement = com.phpca.emulator.database.PDOStatement;
-using PDOException = com.phpca.emulator.database.PDOException;
 using MOclosure = Zenletia.Kablok.Runtime.utils.ifclosure;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.Closures6

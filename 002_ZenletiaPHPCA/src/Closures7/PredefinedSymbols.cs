@@ -1,4 +1,3 @@
-using Zenletia.PHPCA.Utils;
 using Zenletia.Kablok.Runtime;
 using Zenletia.Kablok.Runtime.parser;
 using Zenletia.Kablok.Runtime.parser.sexpressions;

@@ -2,7 +2,6 @@ using Kablok = Zenletia.Kablok.Runtime;
 using PHPA = Zenletia.Kablok.Runtime.parser.sexpressions;
 namespace Zenletia.PHPCA.Expressions
 {
-    [System.Serializable]
 	public partial class ProgramBuilder: Zenletia.Kablok.Runtime.utils.FileBase
 	{
 		/// <summary>

@@ -5,7 +5,6 @@ using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.Expressions {
-	[Serializable]
 	public partial class ProgramBuilder : Zenletia.Kablok.Runtime.utils.FileBase {
 
 		/// <summary>

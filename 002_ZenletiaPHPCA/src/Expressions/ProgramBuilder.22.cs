@@ -20,8 +20,6 @@ namespace Zenletia.PHPCA.Expressions
     using Zenletia.Kablok.Runtime.parser.sexpressions;
     using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
     using Zenletia.Kablok.utils.utils;
-    using Zenletia.PHPCA.utils.commons.exception;
-    using Zenletia.PHPCA.utils.commons.reflection;
     using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
     public partial class ProgramBuilder : Zenletia.Kablok.Runtime.utils.FileBase
@@ -135,49 +133,6 @@ namespace Zenletia.PHPCA.Expressions
                 list = types[index].crossCons(list);
             }
             return list;
-        }
-
-        /// <summary>
-        /// Each type helper calls the constructor bound to its symbol in env, with no arguments,
-        /// every time it runs. Each parameter slot therefore gets its own result of that call. The
-        /// symbol must already be bound in env when the batch is built.
-        /// </summary>
-        private static Flowable StringType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.StringSymbol).apply((Compound)Compound.nil, null, globals);
-        }
-
-        private static Flowable IntegerType(Environment env, Globals globals)
-        {
-            // Same pattern as StringType, with the integer type symbol.
-            return env.lookupVariable(BuiltinSymbols.IntegerSymbol).apply((Compound)Compound.nil, null, globals);
-        }
-
-        private static Flowable ObjectType(Environment env, Globals globals)
-        {
-            // Same pattern, with the object type symbol. Signatures use this where a parameter or
-            // return value may hold any value.
-            return env.lookupVariable(BuiltinSymbols.ObjectSymbol).apply((Compound)Compound.nil, null, globals);
-        }
-
-        private static Flowable ArrayType(Environment env, Globals globals)
-        {
-            // Same pattern, with the array type symbol. Only the return types of two signatures
-            // use it.
-            return env.lookupVariable(BuiltinSymbols.ArraySymbol).apply((Compound)Compound.nil, null, globals);
-        }
-
-        private static Flowable VoidType(Environment env, Globals globals)
-        {
-            // Same pattern, with the void type symbol. It appears only in the return position, for
-            // functions whose result is not used.
-            return env.lookupVariable(BuiltinSymbols.VoidSymbol).apply((Compound)Compound.nil, null, globals);
-        }
-
-        private static Flowable BooleanType(Environment env, Globals globals)
-        {
-            // Same pattern, with the boolean type symbol.
-            return env.lookupVariable(BuiltinSymbols.BooleanSymbol).apply((Compound)Compound.nil, null, globals);
         }
     }
 }

@@ -7,7 +7,6 @@ using Zenletia.Kablok.Runtime.utils;
 
 namespace Zenletia.PHPCA.Expressions
 {
-    [System.Serializable]
     public partial class ProgramBuilder : FileBase
     {
         /// <summary>
@@ -111,22 +110,6 @@ namespace Zenletia.PHPCA.Expressions
                 result = declarations[i].crossCons(result);
             }
             return result;
-        }
-
-        /// <summary>
-        /// Turns a params array into a cons list in the same order, for example (a, b) becomes the
-        /// list a then b.
-        /// </summary>
-        private static Compound ListOf(params Flowable[] items)
-        {
-            Compound list = (Compound)Compound.nil;
-            // Built back to front for the same reason, so items[0] ends up as the head; with no
-            // items the result is nil, which gives an empty parameter vector.
-            for (int i = items.Length - 1; i >= 0; i--)
-            {
-                list = items[i].crossCons(list);
-            }
-            return list;
         }
     }
 }

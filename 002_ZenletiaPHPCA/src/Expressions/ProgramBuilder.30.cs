@@ -9,7 +9,6 @@ using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 namespace Zenletia.PHPCA.Expressions
 {
-	[Serializable]
 	public partial class ProgramBuilder : FileBase
 	{
 		/// <summary>

@@ -10,7 +10,6 @@ using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.evaluator.environments;
 
 namespace Zenletia.PHPCA.Expressions {
-	[System.Serializable()]
 	public partial class ProgramBuilder : FileBase
 	{
 		/// <summary>

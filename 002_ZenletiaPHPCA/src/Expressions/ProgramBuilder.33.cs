@@ -4,7 +4,6 @@ namespace Zenletia.PHPCA.Expressions
     using Flowable = Zenletia.Kablok.Runtime.evaluator.streams.Flowable;
     using Sexp = Zenletia.Kablok.Runtime.parser.sexpressions.Sexp;
 
-    [System.Serializable]
     public partial class ProgramBuilder : Zenletia.Kablok.Runtime.utils.FileBase
     { 
         /// <summary>

@@ -105,42 +105,12 @@ namespace Zenletia.PHPCA.Expressions
             }
 
             // The second argument to apply is passed as null here, and also in every type builder
-            // below.
+            // (ProgramBuilder.4.cs).
             var parameterVector = vector.apply((Compound)parameters, (Flowable)null, globals);
             // The arguments passed to ListStarSymbol are, in order, the name, the return type and
             // the parameter vector; the trailing nil only ends that argument list. Changing the
             // order changes the shape of every entry.
             return listStar.apply(name.crossCons(returnType.crossCons(parameterVector.crossCons((Flowable)Compound.nil))), (Flowable)null, globals);
-        }
-
-        /// <summary>
-        /// Each type builder looks up its symbol in env and applies it to nil on every call, with
-        /// no caching. Every type argument in the table is therefore a separate apply result, even
-        /// when two entries share a type.
-        /// </summary>
-        private static Flowable BooleanType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.BooleanSymbol).apply((Compound)Compound.nil, (Flowable)null, globals);
-        }
-
-        private static Flowable IntegerType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.IntegerSymbol).apply((Compound)Compound.nil, (Flowable)null, globals);
-        }
-
-        private static Flowable StringType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.StringSymbol).apply((Compound)Compound.nil, (Flowable)null, globals);
-        }
-
-        private static Flowable ObjectType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.ObjectSymbol).apply((Compound)Compound.nil, (Flowable)null, globals);
-        }
-
-        private static Flowable ArrayType(Environment env, Globals globals)
-        {
-            return env.lookupVariable(BuiltinSymbols.ArraySymbol).apply((Compound)Compound.nil, (Flowable)null, globals);
         }
     }
 }

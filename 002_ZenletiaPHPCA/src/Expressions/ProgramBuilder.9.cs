@@ -11,7 +11,6 @@ using Zenletia.Kablok.Runtime.callables.functions;
 using Zenletia.Kablok.Runtime.callables.closures;
 using Zenletia.Kablok.Runtime.callables.closures.metadata;
 using Zenletia.Kablok.Runtime.evaluator.streams;
-using Zenletia.Kablok.Runtime.evaluator.Builtins;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.parser.sexpressions;

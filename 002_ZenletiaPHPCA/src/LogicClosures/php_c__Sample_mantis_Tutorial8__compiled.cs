@@ -10,7 +10,6 @@ namespace Zenletia.PHPCA.LogicClosures {
 	using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 	using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 	using Zenletia.Kablok.Runtime.utils;
-	using Zenletia.PHPCA.php.streams;
 	/// <summary>
 	/// Holds the shared text, character and integer atoms used by this module. All fields are
 	/// static, so every environment that loads this module shares the same instances.

@@ -349,11 +349,11 @@ namespace Zenletia.PHPCA.SpecialForms
 	}
 	
 	[Serializable]
-	public class PairTypeConstructor:TypeConstructor
+	public class PairTypeConstructor2:TypeConstructor
 	{
 		
 		public static Flowable Define(SymbolAtom functor,Environment env,Globals globals)
-		=>	 env.defineVariable(functor,new PairTypeConstructor(env,globals));
+		=>	 env.defineVariable(functor,new PairTypeConstructor2(env,globals));
 		
 		/// <summary>
 		/// The ids 0 and 1 here must match the cases in PairClosure.apply.
@@ -380,7 +380,7 @@ namespace Zenletia.PHPCA.SpecialForms
 		/// <summary>
 		/// This registers itself under its type symbol z11097 in e, as the other constructors do.
 		/// </summary>
-		public PairTypeConstructor(Environment e,Globals g):base(SymbolTable2.m798)
+		public PairTypeConstructor2(Environment e,Globals g):base(SymbolTable2.m798)
 		{
 			this.env = e;
 			this.globals = g;

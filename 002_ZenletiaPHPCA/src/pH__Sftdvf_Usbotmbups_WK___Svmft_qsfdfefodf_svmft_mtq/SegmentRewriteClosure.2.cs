@@ -1,6 +1,6 @@
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
     [System.Serializable]
-    public class SegmentRewriteClosure : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom {
+    public class SegmentRewriteClosure2 : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom {
         /// <summary>
         /// Matching starts from an empty frame, and the segment starts at the head of the argument
         /// list.
@@ -29,7 +29,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // with the current ones, so an infinite or slow branch cannot starve the other.
                 if ((result = MatchAt3(exp, cframe, env, globals)) != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = result;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 10;
                     object[] data = new object[5];
                     data[0] = exp;
@@ -52,7 +52,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // Each frame produced for this element is extended through label 9, which binds
                 // whatever follows the element as the tail.
                 Zenletia.Kablok.Runtime.evaluator.streams.Flowable res1 = MatchWrapped3(exp.car, cframe, env, globals);
-                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                 const int cpid = 9;
                 object[] data = new object[3];
                 data[0] = exp.cdr;
@@ -115,7 +115,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // through the label 7 promise.
                 if ((result = MatchAt2(exp, cframe, env, globals)) != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = result;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 7;
                     object[] data = new object[5];
                     data[0] = exp;
@@ -132,7 +132,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
         public Zenletia.Kablok.Runtime.evaluator.streams.Flowable MatchAt2(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound exp, Zenletia.Kablok.Runtime.evaluator.environments.Frame cframe, Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
             if (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil) {
                 Zenletia.Kablok.Runtime.evaluator.streams.Flowable res1 = MatchWrapped2(exp.car, cframe, env, globals);
-                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                 const int cpid = 6;
                 object[] data = new object[3];
                 data[0] = exp.cdr;
@@ -181,7 +181,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // through the label 4 promise.
                 if ((result = MatchAt1(exp, cframe, env, globals)) != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = result;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 4;
                     object[] data = new object[5];
                     data[0] = exp;
@@ -198,7 +198,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
         public Zenletia.Kablok.Runtime.evaluator.streams.Flowable MatchAt1(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound exp, Zenletia.Kablok.Runtime.evaluator.environments.Frame cframe, Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
             if (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil) {
                 Zenletia.Kablok.Runtime.evaluator.streams.Flowable res1 = MatchWrapped1(exp.car, cframe, env, globals);
-                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                 const int cpid = 3;
                 object[] data = new object[3];
                 data[0] = exp.cdr;
@@ -247,7 +247,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // through the label 1 promise.
                 if ((result = MatchAt0(exp, cframe, env, globals)) != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = result;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 1;
                     object[] data = new object[5];
                     data[0] = exp;
@@ -264,7 +264,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
         public Zenletia.Kablok.Runtime.evaluator.streams.Flowable MatchAt0(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound exp, Zenletia.Kablok.Runtime.evaluator.environments.Frame cframe, Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
             if (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil) {
                 Zenletia.Kablok.Runtime.evaluator.streams.Flowable res1 = MatchWrapped0(exp.car, cframe, env, globals);
-                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                 const int cpid = 0;
                 object[] data = new object[3];
                 data[0] = exp.cdr;
@@ -361,7 +361,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
         /// The environment is kept by the base class and later used by apply and by the rewrite
         /// labels to look up rule functions.
         /// </summary>
-        public SegmentRewriteClosure(int cid, Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) : base(env) => closureid = cid;
+        public SegmentRewriteClosure2(int cid, Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals) : base(env) => closureid = cid;
         public override Zenletia.Kablok.Runtime.evaluator.streams.Flowable apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound args, Zenletia.Kablok.Runtime.evaluator.streams.Flowable exp, Zenletia.Kablok.Runtime.evaluator.Globals globals) {
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable result = null;
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable fre = null;
@@ -376,7 +376,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 // pattern can match yields its own rewrite.
                 if (fre != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) if (exp != PatternSymbols.TerminatorKey) result = Rewrite3(env.adjoin(((Zenletia.Kablok.Runtime.evaluator.environments.Frame) fre.getHead())), globals); else {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = fre;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 11;
                     closuredata = new object[1];
                     closuredata[0] = globals;
@@ -387,7 +387,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 fre = MatchPattern2(args, env, globals);
                 if (fre != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) if (exp != PatternSymbols.TerminatorKey) result = Rewrite2(env.adjoin(((Zenletia.Kablok.Runtime.evaluator.environments.Frame) fre.getHead())), globals); else {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = fre;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 8;
                     closuredata = new object[1];
                     closuredata[0] = globals;
@@ -398,7 +398,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 fre = MatchPattern1(args, env, globals);
                 if (fre != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) if (exp != PatternSymbols.TerminatorKey) result = Rewrite1(env.adjoin(((Zenletia.Kablok.Runtime.evaluator.environments.Frame) fre.getHead())), globals); else {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = fre;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 5;
                     closuredata = new object[1];
                     closuredata[0] = globals;
@@ -409,7 +409,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
                 fre = MatchPattern0(args, env, globals);
                 if (fre != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream) if (exp != PatternSymbols.TerminatorKey) result = Rewrite0(env.adjoin(((Zenletia.Kablok.Runtime.evaluator.environments.Frame) fre.getHead())), globals); else {
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable flis = fre;
-                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure cp = this;
+                    Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq.SegmentRewriteClosure2 cp = this;
                     const int cpid = 2;
                     closuredata = new object[1];
                     closuredata[0] = globals;

@@ -18,7 +18,6 @@ using Zenletia.Kablok.Runtime.utils;
 using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.evaluator.defaults;
 using Zenletia.Kablok.Runtime.matcher.sepia;
-using Zenletia.PHPCA.Utils;
 using System.Numerics;
 using Zenletia.Kablok.Runtime.evaluator.database;
 using Zenletia.Kablok.Runtime.utils.external;

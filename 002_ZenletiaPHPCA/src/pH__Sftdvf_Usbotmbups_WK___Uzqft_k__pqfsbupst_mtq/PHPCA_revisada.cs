@@ -8,9 +8,6 @@ using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.visitors.debug;
 using Zenletia.Kablok.Runtime.exceptions;
 using Zenletia.Kablok.Runtime.utils;
-using Zenletia.PHPCA.phpar.symboli;
-using Zenletia.PHPCA.phpar.symboli.public_non_literal_partial;
-using Zenletia.PHPCA.phpar.symboli.public_non_literal_ensamble;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq

@@ -16,16 +16,6 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq {
   using Zenletia.Kablok.Runtime.springs;
   using Zenletia.Kablok.Runtime.matcher.explain;
   using Zenletia.Kablok.Runtime.matcher.transf;
-  using Zenletia.PHPCA.Utils.CFG;
-  using Zenletia.PHPCA.Interpretation.Analyzer;
-  using Zenletia.PHPCA.Utils.CFG.nodes;
-  using Zenletia.PHPCA.Utils.Graph;
-  using Zenletia.PHPCA.Utils.AST;
-  using Zenletia.PHPCA.Backward.Transformations.Interface;
-  using Zenletia.PHPCA.Utils;
-  using Zenletia.PHPCA.Utils.Mapper;
-  using Zenletia.PHPCA.Forward.AST;
-  using Zenletia.PHPCA.Interpretation.Analyzer.Lattice;
 
   [Serializable] 
   public class RuleClosure5 : ClosureAtom{

@@ -10,7 +10,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
 // [Serializable] class RuleClosure
 //////////////////////////////////////////////////////////////////////////////
 [Serializable]
-public class RuleClosure : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom
+public class RuleClosure1 : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom
 {
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class RuleClosure : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.Clo
 	//------------------------------------------------------------------------
 	// constructor
 	//------------------------------------------------------------------------
-	public RuleClosure(int cid,Zenletia.Kablok.Runtime.evaluator.environments.Environment env,Zenletia.Kablok.Runtime.evaluator.Globals globals)
+	public RuleClosure1(int cid,Zenletia.Kablok.Runtime.evaluator.environments.Environment env,Zenletia.Kablok.Runtime.evaluator.Globals globals)
 		: base(env)
 	{
 		closureid = cid;
@@ -181,7 +181,7 @@ public class PrimitiveRule17 : Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 		// Calls Myself (RuleClosure 1) with Self, so TSelf holds a reference to this rule instance
 		// before the translation closures are defined.
 		env.lookupVariable(KnownSymbols.Myself).apply(env.lookupVariable(KnownSymbols.Self).crossCons(Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null,globals).forceAllSolutions();
-		((Sexp)env.defineVariable(KnownSymbols.TostringName,(Flowable)new RuleClosure(3,env,globals))).forceAllSolutions();
+		((Sexp)env.defineVariable(KnownSymbols.TostringName,(Flowable)new RuleClosure1(3,env,globals))).forceAllSolutions();
 		((Sexp)env.defineVariable(KnownSymbols.UpdateOper,(Flowable)new ConditionalClosure(0,env,globals))).forceAllSolutions();
 		return env.defineVariable(KnownSymbols.ToType,(Flowable)new ConditionalClosure(1,env,globals));}
 	public Zenletia.Kablok.Runtime.evaluator.streams.Flowable
@@ -190,16 +190,16 @@ public class PrimitiveRule17 : Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 	Zenletia.Kablok.Runtime.evaluator.Globals globals)
 	{
 		((Sexp)env.defineVariable(KnownSymbols.TSelf,(Flowable)Compound.nil)).forceAllSolutions();
-		((Sexp)env.defineVariable(KnownSymbols.Myself,(Flowable)new RuleClosure(1,env,globals))).forceAllSolutions();
+		((Sexp)env.defineVariable(KnownSymbols.Myself,(Flowable)new RuleClosure1(1,env,globals))).forceAllSolutions();
 		((Sexp)env.defineVariable(KnownSymbols.MyType,(Flowable)Compound.nil)).forceAllSolutions();
-		return env.defineVariable(KnownSymbols.Clone,(Flowable)new RuleClosure(2,env,globals));}
+		return env.defineVariable(KnownSymbols.Clone,(Flowable)new RuleClosure1(2,env,globals));}
 	public Zenletia.Kablok.Runtime.evaluator.streams.Flowable
 	DefineTypeSection(
 	Zenletia.Kablok.Runtime.evaluator.environments.Environment env,
 	Zenletia.Kablok.Runtime.evaluator.Globals globals)
 	{
 		((Sexp)env.defineVariable(KnownSymbols.TypeKeyword,(Flowable)Compound.nil)).forceAllSolutions();
-		return env.defineVariable(KnownSymbols.GetExpType,(Flowable)new RuleClosure(0,env,globals));}
+		return env.defineVariable(KnownSymbols.GetExpType,(Flowable)new RuleClosure1(0,env,globals));}
 	//------------------------------------------------------------------------
 	// matchmethod
 	//------------------------------------------------------------------------

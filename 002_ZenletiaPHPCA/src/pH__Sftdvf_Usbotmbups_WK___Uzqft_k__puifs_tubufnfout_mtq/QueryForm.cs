@@ -6,8 +6,6 @@ using  Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using  Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using  Zenletia.Kablok.Runtime.parser.sexpressions.converter2;
 using  Zenletia.Kablok.Runtime.parser.sexpressions;
-using  Zenletia.Utils.streams;
-using  Zenletia.Utils.streams.convert;
 using  System;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using  System.Resources;

@@ -4,6 +4,7 @@ using Zenletia.Kablok.Runtime.integers;
 using Zenletia.Kablok.Runtime.strings;
 using Zenletia.Kablok.Runtime.utils;
 using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 
@@ -13,7 +14,6 @@ using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.matcher;
 
-using Zenletia.PHPCA.Utils;
 
 using Zenletia.Kablok.Runtime;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime;
-using Zenletia.PHPCA.Utils;
 using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser;

@@ -10,8 +10,6 @@ using Zenletia.Kablok.Runtime.evaluator.primitives;
 using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.utils;
 using Zenletia.Kablok.Runtime.exceptions;
-using Zenletia.PHPCA.Builtin.__main__;
-using Zenletia.PHPCA.Builtin.pH_SFtdvf_usbotMBups_WK___uzqft__K__uzqft_MTq;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__uzqft_mtq

@@ -4,10 +4,6 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Hmpcbm_Wbst_mtq {
     using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
     using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
     using Zenletia.Kablok.Runtime;
-    using Zenletia.PHPCA.Utils.Language_Core;
-    using Zenletia.PHPCA.Utils.Language_Core.Analysis;
-    using Zenletia.PHPCA.Utils.Language_Core.Runtime;
-    using Zenletia.PHPCA.Utils.Language_Core.Runtime.Implementation;
     
     
     /// <summary>

@@ -14,7 +14,6 @@ using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.parser.sexpressions.helpers;
 using Zenletia.Kablok.Runtime.exceptions;
 using PHPCA;
-using PHPCA.types;
 namespace PHPTyper.Closures6 {
 	[Serializable]
 	public class AssignmentAtom : ClosureAtom {

@@ -1,5 +1,4 @@
 namespace PHPTyper.Closures6 {
-	using PHPCA.Utils;
 	using Zenletia.Kablok.Runtime.evaluator;
 	using Zenletia.Kablok.Runtime.evaluator.environments;
 	using Zenletia.Kablok.Runtime.evaluator.natives;

@@ -78,18 +78,18 @@ public class PrimitiveInstaller : TypeConstructor {
     env.defineVariable(KnownSymbols.m2742, new PHPTyper.Closures6.TypeGuardClosure(3,env,globals));
     env.defineVariable(KnownSymbols.m2756, new PHPTyper.Closures6.SpecialFormClosure(0,env,globals));
     env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.SpecialFormClosure(1,env,globals));
-    // Lines 70 to 74 bind the same symbol five times; only the last, z13735 case 1, remains
+    // Lines 70 to 74 bind the same symbol five times; only the last, TypeConstructorClosure case 1, remains
     // visible.
     env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.SpecialFormClosure(2,env,globals));
     env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.SpecialFormClosure(3,env,globals));
-    env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.z13735(0,env,globals));
-    env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.z13735(1,env,globals));
-    env.defineVariable(KnownSymbols.z12819, new PHPTyper.Closures6.z13735(2,env,globals));
+    env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.TypeConstructorClosure(0,env,globals));
+    env.defineVariable(KnownSymbols.m2766, new PHPTyper.Closures6.TypeConstructorClosure(1,env,globals));
+    env.defineVariable(KnownSymbols.z12819, new PHPTyper.Closures6.TypeConstructorClosure(2,env,globals));
     ((Sexp) Compound.nil).forceAllSolutions();
     // Applies the z12737 guard to a one-element list holding the value stored at line 65, forcing
     // every solution now; it must follow lines 65 and 66.
     env.lookupVariable(KnownSymbols.z12737).apply(env.lookupVariable(KnownSymbols.m2644).crossCons(Compound.nil),null,globals).forceAllSolutions();
-    env.defineVariable(KnownSymbols.z12839, new PHPTyper.Closures6.z13735(3,env,globals));
+    env.defineVariable(KnownSymbols.z12839, new PHPTyper.Closures6.TypeConstructorClosure(3,env,globals));
     env.defineVariable(KnownSymbols.z12843, new PHPTyper.Closures6.z13765(0,env,globals));
     env.defineVariable(KnownSymbols.z12759, new PHPTyper.Closures6.z13765(1,env,globals));
     env.defineVariable(KnownSymbols.z12713, new PHPTyper.Closures6.z13765(2,env,globals));

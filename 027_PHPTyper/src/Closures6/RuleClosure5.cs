@@ -1,8 +1,4 @@
 using System;
-using PHPCA.Utils;
-using PHPCA.Utils.BuiltIn;
-using PHPCA.Utils.builtin;
-using PHPCA.Utils.db;
 
 namespace PHPTyper.Closures6
 {

@@ -2,10 +2,11 @@ namespace PHPTyper.Closures6
 {
   /// <summary>
   /// Closure with three type-check behaviours. Id 0 answers false for any single argument, id 1
+  // Built as z12849 by Uzqft_CbtjdUzqft.cs (its ids 0-2); TypeCheckClosure is the class of TypeCheckClosure.2.cs.
   /// answers true for a z12809 form with no operands, and id 2 runs z12713 on a typed argument.
   /// </summary>
   [System.Serializable]
-  public class TypeCheckClosure : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom
+  public class z12849 : Zenletia.Kablok.Runtime.parser.sexpressions.atoms.ClosureAtom
   {
     public Zenletia.Kablok.Runtime.evaluator.streams.Flowable MatchTypedArg2( Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound exp,  Zenletia.Kablok.Runtime.evaluator.environments.Environment env,  Zenletia.Kablok.Runtime.evaluator.Globals globals)
     {
@@ -107,7 +108,7 @@ namespace PHPTyper.Closures6
     
     private int closureid = 0;
     
-    public TypeCheckClosure( int cid,  Zenletia.Kablok.Runtime.evaluator.environments.Environment env,  Zenletia.Kablok.Runtime.evaluator.Globals globals): base( env)
+    public z12849( int cid,  Zenletia.Kablok.Runtime.evaluator.environments.Environment env,  Zenletia.Kablok.Runtime.evaluator.Globals globals): base( env)
     {
       this.closureid =  cid;
     }
@@ -140,7 +141,7 @@ namespace PHPTyper.Closures6
                     // With z12789, the match is mapped lazily through the label-0 continuation.
                     // The result is then a stream with one TRUE for each matching frame.
                     Zenletia.Kablok.Runtime.evaluator.streams.Flowable m_ = m;
-                    global::PHPTyper.Closures6.TypeCheckClosure thisClosure = this;
+                    global::PHPTyper.Closures6.z12849 thisClosure = this;
                     int label = 0;
                     System.Object[] state = new System.Object[1];
                     state[0] =  globals;

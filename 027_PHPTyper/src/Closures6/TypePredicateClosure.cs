@@ -11,9 +11,10 @@ using Zenletia.Kablok.Runtime.exceptions;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace PHPTyper.Closures6 {
 [Serializable]
-public class TypePredicateClosure : ClosureAtom {
+// Built as z13765 by PrimitiveInstaller.cs; TypePredicateClosure is the class of Php_Setup_Unsupported.cs.
+public class z13765 : ClosureAtom {
 private int closureid = 0;
-public TypePredicateClosure(int cid, Environment env, Globals globals) : base(env) {
+public z13765(int cid, Environment env, Globals globals) : base(env) {
 this.closureid = cid;
 }
 /// <summary>

@@ -263,7 +263,7 @@ namespace PHPTyper.Closures7
 		/// keeps a frame when its check is not FALSE, 2 finishes the head branch of the tail, and 3
 		/// resumes the segment walk with a new frame.
 		/// </summary>
-		public override Flowable call(int label, Object[] state, Sexp arg)   
+		public override Flowable call(int label, object[] state, Sexp arg)   
 		{
 			Flowable result = null;                  
 			switch (label) {  

@@ -15,7 +15,6 @@ namespace PHPTyper.Closures8 {
     using Zenletia.Kablok.Runtime.utils;
     using Zenletia.Kablok.Runtime.parser.adapters;
     using Tables = Zenletia.Kablok.Runtime.evaluator.PackageValues;
-    using PHPCA.Utils;
     
     /// <summary>
     /// Implements machine-generated closure that represents the 

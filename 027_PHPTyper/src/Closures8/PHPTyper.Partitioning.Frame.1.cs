@@ -10,7 +10,6 @@ namespace PHPTyper.Closures8
     using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
     using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
     using Zenletia.Kablok.Runtime.exceptions;
-    using PHPCA.Utils;
     
     
     /// <summary>

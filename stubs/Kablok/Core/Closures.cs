@@ -18,7 +18,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 {
     /// <summary>A compiled procedure: apply dispatches on its closure id; call and ifmethod resume it.</summary>
     [Serializable]
-    public abstract class ClosureAtom : Atom, Ifable, DelayedCallInterface, Closure
+    public abstract partial class ClosureAtom : Atom, Ifable, DelayedCallInterface, Closure
     {
         public Environment env;
 
@@ -32,7 +32,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A procedure written in .NET that checks its arguments first.</summary>
     [Serializable]
-    public abstract class NativeClosureAtom : ClosureAtom
+    public abstract partial class NativeClosureAtom : ClosureAtom
     {
         protected NativeClosureAtom() { }
         protected NativeClosureAtom(Environment env) : base(env) { }
@@ -44,7 +44,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     /// match and gives that object.
     /// </summary>
     [Serializable]
-    public abstract class TypeConstructor : ClosureAtom
+    public abstract partial class TypeConstructor : ClosureAtom
     {
         public Globals globals;
         public SymbolAtom type;
@@ -70,7 +70,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A pattern type: smatch tells whether an expression is of the type.</summary>
     [Serializable]
-    public abstract class Property : TypeConstructor
+    public abstract partial class Property : TypeConstructor
     {
         protected Property() { }
         public virtual Flowable smatch(Sexp exp, Environment env, Globals globals) { return KStream.theEmptyStream; }
@@ -82,7 +82,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>An object made by a TypeConstructor; its environment answers messages.</summary>
     [Serializable]
-    public class KObject : Atom, DynamicScopingObject, SexpObject
+    public partial class KObject : Atom, DynamicScopingObject, SexpObject
     {
         public readonly TypeConstructor constructor;
         public readonly Compound args;
@@ -92,14 +92,14 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A primitive written in .NET; its name is its ToString.</summary>
     [Serializable]
-    public abstract class PrimitiveFunctionAtom : Atom
+    public abstract partial class PrimitiveFunctionAtom : Atom
     {
         protected PrimitiveFunctionAtom(object name) { }
     }
 
     /// <summary>A hash table whose keys compare with a Kablok equality.</summary>
     [Serializable]
-    public class Khash : Atom
+    public partial class Khash : Atom
     {
         protected Hashtable hashTable = new Hashtable();
         protected int compID;
@@ -120,7 +120,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             }
         }
 
-        public class KeyObject
+        public partial class KeyObject
         {
             protected Sexp key;
             protected int compID;
@@ -140,7 +140,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.primitives
 
     /// <summary>A primitive whose subclass declares apply(Compound, Flowable); reached by reflection.</summary>
     [Serializable]
-    public abstract class Primitive : Atom
+    public abstract partial class Primitive : Atom
     {
         public override Flowable apply(Compound args, Flowable exp, Globals globals)
         {

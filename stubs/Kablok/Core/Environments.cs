@@ -13,7 +13,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.Kablok.Runtime.evaluator.environments
 {
     [Serializable]
-    public class Binding
+    public partial class Binding
     {
         public static readonly Binding nil = new Binding(null, null);
         public readonly Sexp name;
@@ -38,7 +38,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
 
     /// <summary>An immutable frame: adding a binding gives a new frame.</summary>
     [Serializable]
-    public class PairFrame : Sexp, Frame
+    public partial class PairFrame : Sexp, Frame
     {
         public static readonly PairFrame nil = new PairFrame(null, null);
         readonly Binding binding;
@@ -67,7 +67,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
 
     /// <summary>A chain of mutable frames; a first-class value.</summary>
     [Serializable]
-    public class Environment : Sexp
+    public partial class Environment : Sexp
     {
         readonly Dictionary<Sexp, Binding> frame = new Dictionary<Sexp, Binding>();
         readonly List<Sexp> order = new List<Sexp>();
@@ -97,11 +97,15 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
             return b.value;
         }
 
-        /// <summary>Binds name in this environment's own frame, replacing an earlier value there.</summary>
+        /// <summary>
+        /// Binds name in this environment's own frame. A compiled closure defined under a name that
+        /// already holds compiled closures there is added to them as one more clause (the modules
+        /// register multi-clause procedures so); any other value replaces the earlier one.
+        /// </summary>
         public Flowable defineVariable(Sexp name, Flowable value)
         {
             Binding b;
-            if (frame.TryGetValue(name, out b)) b.value = value;
+            if (frame.TryGetValue(name, out b)) b.value = ClauseSet.IsClause(b.value) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
             else { frame[name] = new Binding(name, value); order.Add(name); }
             return name;
         }
@@ -138,5 +142,64 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         public Environment optimize() { return this; }
 
         public override bool equalp(Flowable other) { return ReferenceEquals(this, other); }
+    }
+}
+
+namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
+{
+    using Zenletia.Kablok.Runtime.evaluator;
+    using Zenletia.Kablok.Runtime.evaluator.environments;
+
+    /// <summary>
+    /// The clauses defined under one name, tried in the order they were defined. Under CallXOperator
+    /// every clause's solutions are appended; otherwise a clause that returns the symbol it was
+    /// called with (the generated code's "no rule matched") or throws OutOfTheLanguageException
+    /// passes the call to the next clause.
+    /// </summary>
+    [Serializable]
+    public partial class ClauseSet : Atom, Closure
+    {
+        public static readonly SymbolAtom CallXOperator = SymbolTable.getSymbol("callxoperator");
+        static readonly SymbolAtom NoMatch = SymbolTable.getSymbol("*no-clause-matched*");
+        public readonly List<ClosureAtom> clauses = new List<ClosureAtom>();
+
+        public static bool IsClause(Flowable v)
+        {
+            return v is ClauseSet || (v is ClosureAtom && !(v is TypeConstructor) && !(v is evaluator.LambdaProcedure) && !(v is matcher.SchMatcherFunc));
+        }
+
+        public static ClauseSet Add(Flowable old, ClosureAtom clause)
+        {
+            ClauseSet set = new ClauseSet();
+            ClauseSet o = old as ClauseSet;
+            if (o != null) set.clauses.AddRange(o.clauses); else set.clauses.Add((ClosureAtom)old);
+            set.clauses.Add(clause);
+            return set;
+        }
+
+        public override Flowable apply(Compound args, Flowable exp, Globals globals)
+        {
+            if (exp == CallXOperator) return All(0, args, globals);
+            SymbolAtom marker = exp is SymbolAtom ? (SymbolAtom)exp : NoMatch;
+            foreach (ClosureAtom c in clauses)
+            {
+                Flowable r;
+                try { r = c.apply(args, marker, globals); }
+                catch (OutOfTheLanguageException) { continue; }
+                if (r == marker) continue;
+                return r;
+            }
+            if (exp is SymbolAtom) return exp;
+            throw new OutOfTheLanguageException(exp ?? args);
+        }
+
+        Flowable All(int i, Compound args, Globals globals)
+        {
+            if (i >= clauses.Count) return KStream.theEmptyStream;
+            Flowable r;
+            try { r = clauses[i].apply(args, CallXOperator, globals); }
+            catch (OutOfTheLanguageException) { r = KStream.theEmptyStream; }
+            return Streams.Append(r, () => All(i + 1, args, globals));
+        }
     }
 }

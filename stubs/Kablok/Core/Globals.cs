@@ -14,7 +14,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.Kablok.Runtime.evaluator
 {
     [Serializable]
-    public class Globals
+    public partial class Globals
     {
         public static readonly Sexp TRUE = new BooleanAtom(true);
         public static readonly Sexp FALSE = new BooleanAtom(false);
@@ -48,7 +48,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
 
 namespace Zenletia.Kablok.Runtime.parser
 {
-    public static class SymbolTable
+    public static partial class SymbolTable
     {
         static readonly Dictionary<string, SymbolAtom> symbols = new Dictionary<string, SymbolAtom>();
 
@@ -70,7 +70,7 @@ namespace Zenletia.Kablok.Runtime.parser
 
 namespace Zenletia.Kablok.Runtime.kni
 {
-    public static class ImportUtils
+    public static partial class ImportUtils
     {
         public static Flowable wrapObject(int i) { return new IntegerAtom(i); }
         public static Flowable wrapObject(string s) { return s == null ? (Flowable)Compound.nil : new StringAtom(s); }
@@ -106,7 +106,7 @@ namespace Zenletia.Kablok.Runtime.kni
 
 namespace Zenletia.Kablok.Runtime.utils.java.lang
 {
-    public class Object
+    public partial class Object
     {
         public static bool refeq(object a, object b) { return ReferenceEquals(a, b); }
     }

@@ -13,7 +13,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 
 namespace Zenletia.Kablok.Runtime.matcher
 {
-    public static class MUtils
+    public static partial class MUtils
     {
         /// <summary>(send obj message): the value that message names in the object.</summary>
         public static Flowable the_sexecuting(Flowable message, Flowable obj)
@@ -42,7 +42,7 @@ namespace Zenletia.Kablok.Runtime.matcher
         }
     }
 
-    public static class AMHelper
+    public static partial class AMHelper
     {
         /// <summary>Whether exp is of the type registered under type.</summary>
         public static bool isType(SymbolAtom type, Flowable exp, Environment env, Globals globals)
@@ -66,7 +66,7 @@ namespace Zenletia.Kablok.Runtime.matcher
         }
     }
 
-    public static class WfeHelper
+    public static partial class WfeHelper
     {
         /// <summary>exp when it is a form headed by functor, otherwise null.</summary>
         public static Compound wfeFunctorCheckExpression(Sexp exp, Sexp functor)
@@ -86,7 +86,7 @@ namespace Zenletia.Kablok.Runtime.matcher
 
     /// <summary>A matcher of one expression against a frame.</summary>
     [Serializable]
-    public abstract class SchMatcherFunc : ClosureAtom
+    public abstract partial class SchMatcherFunc : ClosureAtom
     {
         protected SchMatcherFunc() { }
         protected SchMatcherFunc(Environment env) : base(env) { }
@@ -98,7 +98,7 @@ namespace Zenletia.Kablok.Runtime.matcher
     }
 
     [Serializable]
-    public class SchMatcherFuncList
+    public partial class SchMatcherFuncList
     {
         public readonly SchMatcherFunc head;
         public readonly SchMatcherFuncList rest;
@@ -107,7 +107,7 @@ namespace Zenletia.Kablok.Runtime.matcher
     }
 
     /// <summary>Runs each matcher of the list on exp, each on the frames of the one before.</summary>
-    public class MatchSchArgs
+    public partial class MatchSchArgs
     {
         public Flowable apply(SchMatcherFuncList funcs, Sexp exp, Frame frame, Environment env, Globals globals)
         {
@@ -124,7 +124,7 @@ namespace Zenletia.Kablok.Runtime.matcher
 
     /// <summary>Binds var to the matched expression in each frame of a match.</summary>
     [Serializable]
-    public class SchMatcherInternalFunction : InternalFunction
+    public partial class SchMatcherInternalFunction : InternalFunction
     {
         readonly SymbolAtom var;
         readonly SchMatcherFuncList funcs;
@@ -149,20 +149,20 @@ namespace Zenletia.Kablok.Runtime.evaluator
 
 namespace Zenletia.Kablok.Runtime.utils
 {
-    public class SexpressionList
+    public partial class SexpressionList
     {
         public static bool equals(Sexp a, Sexp b) { return a == null ? b == null : a.equalp(b); }
         public static Compound cdr(Compound c) { return c.cdr; }
         public static Sexp car(Compound c) { return c.car; }
     }
 
-    public static class CompoundHelper
+    public static partial class CompoundHelper
     {
         public static Compound getCdr(Sexp s) { return ((Compound)s).cdr; }
         public static Sexp getCar(Sexp s) { return ((Compound)s).car; }
     }
 
-    public static class SexpReification
+    public static partial class SexpReification
     {
         public static void addReificationStep(Flowable closure, Flowable args, Flowable exp, Flowable retExp) { }
     }

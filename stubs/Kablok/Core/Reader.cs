@@ -15,7 +15,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.Kablok.Runtime.parser
 {
     /// <summary>Reads s-expressions from text.</summary>
-    public class Reader
+    public partial class Reader
     {
         readonly string text;
         int pos;
@@ -187,7 +187,7 @@ namespace Zenletia.Kablok.Runtime.parser
     }
 
     /// <summary>Writes s-expressions as text: write form (strings quoted) or display form.</summary>
-    public static class Printer
+    public static partial class Printer
     {
         public static string ToString(Flowable f) { return Print(f, true); }
 

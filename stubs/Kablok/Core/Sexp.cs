@@ -15,7 +15,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.Kablok.Runtime.parser.sexpressions
 {
     [Serializable]
-    public abstract class Sexp : Flowable
+    public abstract partial class Sexp : Flowable
     {
         public static Sexp _nil { get { return Compound.nil; } }
 
@@ -63,7 +63,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions
 namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
 {
     [Serializable]
-    public class Compound : Sexp
+    public partial class Compound : Sexp
     {
         public static readonly Compound nil = new Compound();
         public Sexp car;
@@ -143,14 +143,14 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
 namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 {
     [Serializable]
-    public abstract class Atom : Sexp { }
+    public abstract partial class Atom : Sexp { }
 
     [Serializable]
-    public abstract class SymbolicAtom : Atom { }
+    public abstract partial class SymbolicAtom : Atom { }
 
     /// <summary>An interned symbol: one object per name, compared with ==.</summary>
     [Serializable]
-    public class SymbolAtom : SymbolicAtom
+    public partial class SymbolAtom : SymbolicAtom
     {
         public static SymbolAtom voidSymbol { get { return SymbolTable.getSymbol("void"); } }
         public static SymbolAtom theTrue { get { return SymbolTable.getSymbol("t"); } }
@@ -164,20 +164,20 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     }
 
     [Serializable]
-    public sealed class symbol_t : SymbolAtom
+    public sealed partial class symbol_t : SymbolAtom
     {
         internal symbol_t(string name) : base(name) { }
     }
 
     [Serializable]
-    public class BooleanAtom : Atom
+    public partial class BooleanAtom : Atom
     {
         public readonly bool value;
         internal BooleanAtom(bool value) { this.value = value; }
     }
 
     [Serializable]
-    public class StringAtom : Atom
+    public partial class StringAtom : Atom
     {
         public readonly string value;
         public StringAtom(string value) { this.value = value ?? ""; }
@@ -193,7 +193,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     }
 
     [Serializable]
-    public class IntegerAtom : Atom
+    public partial class IntegerAtom : Atom
     {
         public readonly long value;
         public IntegerAtom(long value) { this.value = value; }
@@ -208,7 +208,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     }
 
     [Serializable]
-    public class FloatAtom : Atom
+    public partial class FloatAtom : Atom
     {
         public readonly double value;
         public FloatAtom(double value) { this.value = value; }
@@ -222,7 +222,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     }
 
     [Serializable]
-    public class CharacterAtom : Atom
+    public partial class CharacterAtom : Atom
     {
         public readonly char value;
         public CharacterAtom(char value) { this.value = value; }
@@ -232,7 +232,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>(quote x).</summary>
     [Serializable]
-    public class QuotedAtom : Atom
+    public partial class QuotedAtom : Atom
     {
         public readonly Sexp value;
         public QuotedAtom(Sexp value) { this.value = value; }
@@ -242,7 +242,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>The cells of a list from start up to, and not including, end.</summary>
     [Serializable]
-    public class SegmentAtom : Atom
+    public partial class SegmentAtom : Atom
     {
         Compound start, end;
         public SegmentAtom(Compound start, Compound end) { this.start = start ?? Compound.nil; this.end = end ?? Compound.nil; }
@@ -272,7 +272,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A list value written as an atom.</summary>
     [Serializable]
-    public class ListAtom : Atom
+    public partial class ListAtom : Atom
     {
         readonly Compound content;
         public ListAtom(Compound content) { this.content = content; }
@@ -286,7 +286,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A vector; its expression is (vector e1 e2 ...).</summary>
     [Serializable]
-    public class Kvector : Atom
+    public partial class Kvector : Atom
     {
         public readonly Sexp[] items;
         public Kvector(Sexp[] items) { this.items = items; }
@@ -302,7 +302,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
 
     /// <summary>A .NET object carried as a value.</summary>
     [Serializable]
-    public class ObjectAtom : Atom
+    public partial class ObjectAtom : Atom
     {
         public readonly object value;
         public ObjectAtom(object value) { this.value = value; }

@@ -33,7 +33,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
     public interface Handleable : Flowable { }
 
     /// <summary>The stream operations shared by values (singletons) and KStreams.</summary>
-    public static class Streams
+    public static partial class Streams
     {
         public static bool IsEmpty(Flowable s)
         {
@@ -69,33 +69,42 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
 
         public static Flowable Append(Flowable a, Func<Flowable> b)
         {
-            if (IsEmpty(a)) return b();
+            if (IsEmpty(a)) return Normalize(b());
             if (a is Sexp) return new ConsStream((Sexp)a, b);
             return new ConsStream(a.getHead(), () => Append(a.tail(), b));
         }
 
+        /// <summary>An empty stream of any kind becomes the shared theEmptyStream.</summary>
+        public static Flowable Normalize(Flowable s)
+        {
+            return IsEmpty(s) ? KStream.theEmptyStream : s;
+        }
+
+        /// <summary>The results of f on every element, concatenated; empty results are skipped without recursion.</summary>
         public static Flowable Flatmap(Flowable s, InternalFunction f)
         {
-            if (IsEmpty(s)) return KStream.theEmptyStream;
-            if (s is Sexp) return f.invoke((Sexp)s) ?? KStream.theEmptyStream;
-            Flowable first = f.invoke(s.getHead()) ?? KStream.theEmptyStream;
-            return Append(first, () => Flatmap(s.tail(), f));
+            while (true)
+            {
+                if (IsEmpty(s)) return KStream.theEmptyStream;
+                if (s is Sexp) return Normalize(f.invoke((Sexp)s));
+                Flowable first = f.invoke(s.getHead());
+                Flowable rest = s;
+                if (!IsEmpty(first)) return Append(first, () => Flatmap(rest.tail(), f));
+                s = s.tail();
+            }
         }
 
+        /// <summary>Alternates the elements of a and b, starting with a.</summary>
         public static Flowable Interleave(Flowable a, Flowable b)
         {
-            if (IsEmpty(a)) return Force(b);
+            if (IsEmpty(a)) return Normalize(b);
+            if (a is Sexp) return new ConsStream((Sexp)a, () => b);
             return new ConsStream(a.getHead(), () => Interleave(b, a.tail()));
-        }
-
-        static Flowable Force(Flowable b)
-        {
-            return b ?? KStream.theEmptyStream;
         }
 
         public static Flowable Apply(Flowable s, Flowable args, Flowable exp, Globals globals)
         {
-            if (IsEmpty(s)) return KStream.theEmptyStream;
+            if (IsEmpty(s) || IsEmpty(args)) return KStream.theEmptyStream;
             if (s is Sexp) return ((Sexp)s).apply(ToCompound(args), exp, globals);
             Compound a = ToCompound(args);
             return Flatmap(s, new LambdaInternalFunction(v => v.apply(a, exp, globals)));
@@ -110,7 +119,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
     }
 
     [Serializable]
-    public abstract class KStream : Flowable
+    public abstract partial class KStream : Flowable
     {
         public static readonly KStream theEmptyStream = new EmptyStream();
         /// <summary>Marker passed as exp when every solution of a rule is wanted lazily.</summary>
@@ -154,7 +163,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
 
     /// <summary>A solution followed by a delayed rest, computed once.</summary>
     [Serializable]
-    public sealed class ConsStream : KStream
+    public sealed partial class ConsStream : KStream
     {
         readonly Sexp head;
         Func<Flowable> rest;
@@ -165,32 +174,34 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
         public override Sexp getHead() { return head; }
         public override Flowable tail()
         {
-            if (rest != null) { restValue = rest() ?? theEmptyStream; rest = null; }
+            if (rest != null) { restValue = Streams.Normalize(rest()); rest = null; }
             return restValue;
         }
     }
 
     /// <summary>A stream computed on first use.</summary>
     [Serializable]
-    public abstract class DelayedStream : KStream, Forzable
+    public abstract partial class DelayedStream : KStream, Forzable
     {
         Flowable value;
         bool forced;
         protected abstract Flowable compute();
         public Flowable force()
         {
-            if (!forced) { value = compute() ?? theEmptyStream; forced = true; }
+            if (!forced) { value = Streams.Normalize(compute()); forced = true; }
             return value;
         }
         public override bool isEmpty() { return Streams.IsEmpty(force()); }
         public override Sexp getHead() { return force().getHead(); }
         public override Flowable tail() { return force().tail(); }
         public override bool isSingletonStream() { return force().isSingletonStream(); }
+        public override Flowable flatmap(InternalFunction f) { return force().flatmap(f); }
+        public override Flowable interleave(Flowable other) { return Streams.Interleave(force(), other); }
     }
 
     /// <summary>The callback of flatmap: maps one solution to a stream of solutions.</summary>
     [Serializable]
-    public abstract class InternalFunction : Atom
+    public abstract partial class InternalFunction : Atom
     {
         /// <summary>Scratch slot the generated code writes and reads right away.</summary>
         [ThreadStatic] public static Environment addjoinresult;
@@ -202,7 +213,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
     }
 
     [Serializable]
-    public sealed class LambdaInternalFunction : InternalFunction
+    public sealed partial class LambdaInternalFunction : InternalFunction
     {
         readonly Func<Sexp, Flowable> f;
         public LambdaInternalFunction(Func<Sexp, Flowable> f) { this.f = f; }

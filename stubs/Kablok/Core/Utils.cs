@@ -25,7 +25,7 @@ namespace Zenletia.Kablok.Runtime.utils
 
     /// <summary>flatmap callback: target.call(label, state, element).</summary>
     [Serializable]
-    public class GenericInternalFunction : InternalFunction
+    public partial class GenericInternalFunction : InternalFunction
     {
         readonly DelayedCallInterface target;
         readonly int label;
@@ -39,7 +39,7 @@ namespace Zenletia.Kablok.Runtime.utils
 
     /// <summary>The rest of a stream, computed by target.call(label, state, null) when needed.</summary>
     [Serializable]
-    public class GenericPromise : DelayedStream
+    public partial class GenericPromise : DelayedStream
     {
         readonly DelayedCallInterface target;
         readonly int label;
@@ -53,7 +53,7 @@ namespace Zenletia.Kablok.Runtime.utils
 
     /// <summary>flatmap callback of a test: the first label runs for a value other than FALSE.</summary>
     [Serializable]
-    public class ifinternalfunction : InternalFunction
+    public partial class ifinternalfunction : InternalFunction
     {
         readonly int thenLabel, elseLabel;
         readonly Ifable target;
@@ -69,32 +69,42 @@ namespace Zenletia.Kablok.Runtime.utils
         }
     }
 
-    /// <summary>flatmap callback over handler closures: each is applied to the caught tag and contents.</summary>
+    /// <summary>
+    /// flatmap callback over handler closures: each handler is applied to the one value that stands
+    /// for the caught error, the list (type contents) of a user throw, else (error "message").
+    /// </summary>
     [Serializable]
-    public class KCatchInternalFunction : InternalFunction
+    public partial class KCatchInternalFunction : InternalFunction
     {
         readonly KablokException exception;
         readonly Globals globals;
         public KCatchInternalFunction(KablokException e, Globals g) { exception = e; globals = g; }
-        public override Flowable invoke(Sexp handler)
+
+        public static Sexp ErrorValue(KablokException exception)
         {
             UserThrownKablokException u = exception as UserThrownKablokException;
-            Sexp type = u != null ? u.type : (Sexp)new StringAtom(exception.Message);
-            Flowable contents = u != null ? u.getContents() : Compound.nil;
-            return handler.apply(new Compound(type, new Compound(contents == null ? Compound.nil : contents.getHead(), Compound.nil)), null, globals);
+            if (u == null) return Compound.list(SymbolTable.getSymbol("error"), new StringAtom(exception.Message));
+            Flowable contents = u.getContents();
+            Sexp c = contents == null || Streams.IsEmpty(contents) ? (Sexp)Compound.nil : contents.getHead();
+            return Compound.list(u.type, c);
+        }
+
+        public override Flowable invoke(Sexp handler)
+        {
+            return handler.apply(new Compound(ErrorValue(exception), Compound.nil), null, globals);
         }
     }
 
     /// <summary>A compiled module: initialize defines what the module holds.</summary>
     [Serializable]
-    public class FileBase
+    public partial class FileBase
     {
         public virtual int initialize(Environment env, Globals globals) { return 1; }
     }
 
     /// <summary>The main class of a compiled program.</summary>
     [Serializable]
-    public abstract class MainBase
+    public abstract partial class MainBase
     {
         public Globals globals;
         public Environment env;
@@ -121,7 +131,7 @@ namespace Zenletia.Kablok.Runtime.utils
 namespace Zenletia.Kablok.Runtime.exceptions
 {
     [Serializable]
-    public class KablokException : Exception
+    public partial class KablokException : Exception
     {
         public KablokException() { }
         public KablokException(string message) : base(message) { }
@@ -129,21 +139,21 @@ namespace Zenletia.Kablok.Runtime.exceptions
 
     /// <summary>No clause of a procedure matches exp.</summary>
     [Serializable]
-    public class OutOfTheLanguageException : KablokException
+    public partial class OutOfTheLanguageException : KablokException
     {
         public readonly Flowable exp;
         public OutOfTheLanguageException(Flowable exp) : base("no rule matches " + Printer.ToString(exp)) { this.exp = exp; }
     }
 
     [Serializable]
-    public class UnknownErrorException : KablokException
+    public partial class UnknownErrorException : KablokException
     {
         public UnknownErrorException(string message) : base(message) { }
     }
 
     /// <summary>(throw type contents).</summary>
     [Serializable]
-    public class UserThrownKablokException : KablokException
+    public partial class UserThrownKablokException : KablokException
     {
         public Sexp type;
         readonly Flowable contents;
@@ -155,26 +165,26 @@ namespace Zenletia.Kablok.Runtime.exceptions
     }
 
     [Serializable]
-    public class InvalidClosureException : KablokException
+    public partial class InvalidClosureException : KablokException
     {
         public InvalidClosureException() : base("unknown closure label") { }
     }
 
     [Serializable]
-    public class UnknownVariableException : KablokException
+    public partial class UnknownVariableException : KablokException
     {
         public readonly Sexp name;
         public UnknownVariableException(Sexp name) : base("unbound variable " + Printer.ToString(name)) { this.name = name; }
     }
 
     [Serializable]
-    public class RuntimeException : KablokException
+    public partial class RuntimeException : KablokException
     {
         public RuntimeException(string message) : base(message) { }
     }
 
     [Serializable]
-    public class ArgumentException : KablokException
+    public partial class ArgumentException : KablokException
     {
         public ArgumentException(string message) : base(message) { }
     }

@@ -1,3 +1,4 @@
+namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq {
 [System.Serializable]
 public class CommonSymbols {
     /// <summary>
@@ -373,4 +374,5 @@ public class CommonSymbols {
     /// </summary>
     public CommonSymbols() {
     }
+}
 }

@@ -13,7 +13,7 @@ using Zenletia.Kablok.Runtime.utils;
   /// Text, character and number atoms shared by the migration steps, built once when the class is
   /// first used.
   /// </summary>
-  [Serializable] public class ResourceStrings {
+  [Serializable] public partial class ResourceStrings {
     public static Zenletia.Kablok.Runtime.parser.sexpressions.atoms.StringAtom SourceExtension = (new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.StringAtom(".pl"));
     public static Zenletia.Kablok.Runtime.parser.sexpressions.atoms.StringAtom EntryPointCanceledMessage = (new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.StringAtom("Migration Canceled in entry-point"));
     public static Zenletia.Kablok.Runtime.parser.sexpressions.atoms.CharacterAtom LetterS = (new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.CharacterAtom('s'));

@@ -9,6 +9,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Zenletia.Kablok.Runtime.utils;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+using KernelSyntax = Zenletia.PHPCA.Maps.RequestEnvironment;
 
 namespace Zenletia.PHPCA.Maps
 {

@@ -26,7 +26,7 @@ namespace Closures8 {
 /// static initializers.
 /// </summary>
 [Serializable]
-public class SymbolTable2 {
+public partial class SymbolTable2 {
 /// <summary>
 /// Static initializers run once, in textual order, on first use of this class, so every field is
 /// filled before any member is read. The fields are not readonly, so assigning one replaces the

@@ -268,19 +268,19 @@ env.defineVariable(KnownSymbols.m2756,(Flowable)new TypeRuleClosure(0,env,global
 env.defineVariable(KnownSymbols.m2766,(Flowable)new TypeRuleClosure(1,env,globals));
 env.defineVariable(KnownSymbols.m2766,(Flowable)new TypeRuleClosure(2,env,globals));
 env.defineVariable(KnownSymbols.m2766,(Flowable)new TypeRuleClosure(3,env,globals));
-env.defineVariable(KnownSymbols.m2766,(Flowable)new z13119(0,env,globals));
-env.defineVariable(KnownSymbols.m2766,(Flowable)new z13119(1,env,globals));
-env.defineVariable(KnownSymbols.z12819,(Flowable)new z13119(2,env,globals));
+env.defineVariable(KnownSymbols.m2766,(Flowable)new TypeFactoryClosure(0,env,globals));
+env.defineVariable(KnownSymbols.m2766,(Flowable)new TypeFactoryClosure(1,env,globals));
+env.defineVariable(KnownSymbols.z12819,(Flowable)new TypeFactoryClosure(2,env,globals));
 Compound.nil.forceAllSolutions();
 // Calls the closure just defined under z12737 with the one-element list (m2644). forceAllSolutions
 // drives the lazy stream to the end so its effects happen now, while the entries defined so far
 // are still the active ones.
 env.lookupVariable(KnownSymbols.z12737).apply(env.lookupVariable(KnownSymbols.m2644).crossCons(Compound.nil),null,globals).forceAllSolutions();
-env.defineVariable(KnownSymbols.z12839,(Flowable)new z13119(3,env,globals));
-env.defineVariable(KnownSymbols.z12843,(Flowable)new z13149(0,env,globals));
-env.defineVariable(KnownSymbols.z12759,(Flowable)new z13149(1,env,globals));
-env.defineVariable(KnownSymbols.z12713,(Flowable)new z13149(2,env,globals));
-env.defineVariable(KnownSymbols.z12713,(Flowable)new z13149(3,env,globals));
+env.defineVariable(KnownSymbols.z12839,(Flowable)new TypeFactoryClosure(3,env,globals));
+env.defineVariable(KnownSymbols.z12843,(Flowable)new TypeTestClosure(0,env,globals));
+env.defineVariable(KnownSymbols.z12759,(Flowable)new TypeTestClosure(1,env,globals));
+env.defineVariable(KnownSymbols.z12713,(Flowable)new TypeTestClosure(2,env,globals));
+env.defineVariable(KnownSymbols.z12713,(Flowable)new TypeTestClosure(3,env,globals));
 env.defineVariable(KnownSymbols.z12713,(Flowable)new TypeApplyClosure(0,env,globals));
 }
 /// <summary>

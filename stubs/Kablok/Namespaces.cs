@@ -500,7 +500,6 @@ namespace Zenletia.Kablok.Runtime.evaluator
     public class Mediator { }
     public class PackageValues { }
     public class PrimitiveFunction { }
-    public class PrimitiveProcedure { }
 }
 namespace Zenletia.Kablok.Runtime.evaluator.Procedures
 {

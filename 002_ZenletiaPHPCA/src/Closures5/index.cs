@@ -129,8 +129,8 @@ namespace Zenletia.PHPCA.Closures5
 			// could stay unevaluated and its symbol would never be bound.
 			this.EmptyResult(env,globals).forceAllSolutions();
 			// The cast helpers go in before the numeric and escape builtins that may use them.
-			FunctionRegistrar.Register(TranslatorSymbols.CastDollar,env,globals).forceAllSolutions();
-			ListRegistrar.Register(TranslatorSymbols.GeneratedCast,env,globals).forceAllSolutions();
+			FunctionRegistrar.Define(TranslatorSymbols.CastDollar,env,globals).forceAllSolutions();
+			ListRegistrar.Define(TranslatorSymbols.GeneratedCast,env,globals).forceAllSolutions();
 			((Sexp)env.defineVariable(TranslatorSymbols.PrefixZero,new ArgumentFlowable(0,env,globals))).forceAllSolutions();
 			((Sexp)env.defineVariable(TranslatorSymbols.OctalToDecimal,new ArgumentFlowable(1,env,globals))).forceAllSolutions();
 			((Sexp)env.defineVariable(TranslatorSymbols.OctalToDecimal,new ArgumentFlowable(2,env,globals))).forceAllSolutions();

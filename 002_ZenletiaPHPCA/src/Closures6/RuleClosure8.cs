@@ -207,13 +207,13 @@ namespace Zenletia.PHPCA.Closures6{
 			
 			// TSelf and MyType start as nil, so lookups before Myself runs see the empty list
 			// rather than an unbound symbol.
-			tempSexp= env.defineVariable(WellKnownSymbols.TSelf, Compound.nil);
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.TSelf, Compound.nil);
 			tempSexp.forceAllSolutions();
-			tempSexp= env.defineVariable(WellKnownSymbols.Myself, new RuleClosure8 ( 1,env, globals));
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.Myself, new RuleClosure8 ( 1,env, globals));
 			tempSexp.forceAllSolutions();
-			tempSexp= env.defineVariable(WellKnownSymbols.MyType, Compound.nil);
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.MyType, Compound.nil);
 			tempSexp.forceAllSolutions();
-			tempSexp= env.defineVariable(WellKnownSymbols.Clone, new RuleClosure8 ( 2,env, globals));
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.Clone, new RuleClosure8 ( 2,env, globals));
 			// The final definition is returned unforced, so the caller must force it, as execbody
 			// does.
 			return tempSexp;
@@ -224,9 +224,9 @@ namespace Zenletia.PHPCA.Closures6{
 			
 			// TypeKeyword starts as nil; ExpandAlternatives tests it with IsNull and only then
 			// computes it through label 494.
-			tempSexp= env.defineVariable(WellKnownSymbols.TypeKeyword, Compound.nil);
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.TypeKeyword, Compound.nil);
 			tempSexp.forceAllSolutions();
-			tempSexp= env.defineVariable(WellKnownSymbols.GetExpType, new RuleClosure8 ( 0,env, globals));
+			tempSexp= (Sexp)env.defineVariable(WellKnownSymbols.GetExpType, new RuleClosure8 ( 0,env, globals));
 			return tempSexp;
 		}
 		

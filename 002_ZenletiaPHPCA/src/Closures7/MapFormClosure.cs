@@ -95,6 +95,6 @@ break;
 {
 // When no clause matched, a CallXOperator form yields an empty stream, any other symbol is
 // returned unchanged, and anything else raises OutOfTheLanguageException.
-if(exp==PredefinedSymbols.CallXOperator)return KStream.theEmptyStream;else if( exp is sexpressions.atoms.SymbolAtom)return exp;else throw new kms.exceptions.OutOfTheLanguageException(exp);
+if(exp==PredefinedSymbols.CallXOperator)return KStream.theEmptyStream;else if( exp is sexpressions.atoms.SymbolAtom)return exp;else throw new Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException(exp);
 }return response;
 }}}

@@ -1,3 +1,4 @@
+using Object = System.Object;
 namespace Zenletia.PHPCA.Evaluation {
     
     using Zenletia.Kablok.Runtime.matcher;

@@ -9,7 +9,7 @@ namespace Zenletia.PHPCA.Evaluation {
     /// the type be marked as serializable.
     /// </summary>
     [System.SerializableAttribute()]
-    public class TranslatorSymbols {
+    public partial class TranslatorSymbols {
         /// <summary>
         /// Each field is built once, when the class is initialised. Its name text must match the
         /// symbol spelled in the rule sources exactly, including punctuation such as "-&gt;", "?",

@@ -9,7 +9,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq
 	/// pattern here is left out of a serialized instance.
 	/// </summary>
 	[Serializable()]
-	public class PhpSymbolTable
+	public partial class PhpSymbolTable
 	{
 		public static IntegerAtom Zero = new IntegerAtom(0);
 

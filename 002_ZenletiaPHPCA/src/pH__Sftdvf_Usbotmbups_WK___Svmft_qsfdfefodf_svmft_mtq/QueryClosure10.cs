@@ -208,7 +208,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
             cframe = cframe.addBinding(new Zenletia.Kablok.Runtime.evaluator.environments.Binding(Symbols3.SegmentKey, sa));
             // The cdr step runs before setEnd, so the segment end always equals the next position
             // tried.
-            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); (exp = exp.cdr , sa.setEnd(exp))) {
+            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); exp = exp.cdr , sa.setEnd(exp)) {
                 rslt = this.EvaluateChain(exp, cframe, env, globals);
                 if ((rslt != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream)) {
                     // The first match is returned at once. The rest of the search is a promise
@@ -296,7 +296,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable rslt = null;
             Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom sa = new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom(iseg, exp);
             cframe = cframe.addBinding(new Zenletia.Kablok.Runtime.evaluator.environments.Binding(Symbols3.SegmentKey, sa));
-            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); (exp = exp.cdr , sa.setEnd(exp))) {
+            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); exp = exp.cdr , sa.setEnd(exp)) {
                 rslt = this.EvaluateRightChain(exp, cframe, env, globals);
                 if ((rslt != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream)) {
                     return rslt.interleave(new GenericPromise(this, 7, new object[] {
@@ -379,7 +379,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable rslt = null;
             Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom sa = new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom(iseg, exp);
             cframe = cframe.addBinding(new Zenletia.Kablok.Runtime.evaluator.environments.Binding(Symbols3.SegmentKey, sa));
-            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); (exp = exp.cdr , sa.setEnd(exp))) {
+            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); exp = exp.cdr , sa.setEnd(exp)) {
                 rslt = this.EvaluateMiddleChain(exp, cframe, env, globals);
                 if ((rslt != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream)) {
                     return rslt.interleave(new GenericPromise(this, 4, new object[] {
@@ -456,7 +456,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable rslt = null;
             Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom sa = new Zenletia.Kablok.Runtime.parser.sexpressions.atoms.SegmentAtom(iseg, exp);
             cframe = cframe.addBinding(new Zenletia.Kablok.Runtime.evaluator.environments.Binding(Symbols3.SegmentKey, sa));
-            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); (exp = exp.cdr , sa.setEnd(exp))) {
+            for (; (exp != Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil); exp = exp.cdr , sa.setEnd(exp)) {
                 rslt = this.EvaluateLeftChain(exp, cframe, env, globals);
                 if ((rslt != Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream)) {
                     return rslt.interleave(new GenericPromise(this, 1, new object[] {

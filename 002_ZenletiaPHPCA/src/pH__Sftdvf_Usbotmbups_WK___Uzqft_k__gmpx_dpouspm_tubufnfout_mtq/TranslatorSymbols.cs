@@ -8,7 +8,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__gmpx_dpouspm_tubufn
 	/// them from their names when the type is initialized.
 	/// </summary>
 	[Serializable]
-	public class TranslatorSymbols
+	public partial class TranslatorSymbols
 	{
 		/// <summary>
 		/// All fields are filled by the static initializer in the order they are written. A field

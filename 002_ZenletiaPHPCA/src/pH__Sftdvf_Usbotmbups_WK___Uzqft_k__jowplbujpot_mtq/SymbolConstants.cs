@@ -11,7 +11,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__jowplbujpot_mtq
 /// symbol every user of that field sees.
 /// </summary>
 [Serializable]
-public class SymbolConstants
+public partial class SymbolConstants
 {
             /// <summary>
             /// Every field is static, so an instance carries no state of its own; the constructor

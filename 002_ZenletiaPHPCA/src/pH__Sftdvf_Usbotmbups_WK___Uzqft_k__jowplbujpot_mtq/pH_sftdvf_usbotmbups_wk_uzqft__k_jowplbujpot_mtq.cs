@@ -20,7 +20,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__jowplbujpot_mtq
 /// fields are static and mutable, so every user of this class sees the same instances.
 /// </summary>
 [Serializable]
-public class Markers
+public partial class Markers
 {
     public Markers(){}
 

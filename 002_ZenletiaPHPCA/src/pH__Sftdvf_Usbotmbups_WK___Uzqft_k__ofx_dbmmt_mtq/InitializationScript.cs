@@ -30,8 +30,8 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq
 			BuildEmptyStream(env, globals).forceAllSolutions();
 			// Both constructors are called with clogic_nil and their streams forced in this order;
 			// the result of each is discarded.
-			TypeDefinitionConstructor.vf_getUriType(Symbols.clogic_nil, env, globals).forceAllSolutions();
-			RuleTypeConstructor.vf_processType(Symbols.clogic_nil, env, globals).forceAllSolutions();
+			TypeDefinitionConstructor.Define(Symbols.clogic_nil, env, globals).forceAllSolutions();
+			RuleTypeConstructor.defineTypeConstructor(Symbols.clogic_nil, env, globals).forceAllSolutions();
 			// Always returns 1, whatever the forced streams produced.
 			return 1;
 		 }

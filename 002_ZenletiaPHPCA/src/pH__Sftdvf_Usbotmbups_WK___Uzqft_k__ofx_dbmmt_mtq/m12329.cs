@@ -21,7 +21,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq
 	/// compare by identity, for example against callxoperator in ProcedureClosure.apply.
 	/// </summary>
 	[Serializable()]
-	public class Symbols
+	public partial class Symbols
 	{
 		public static SymbolAtom T=SymbolTable.getSymbol("t");
 		public static SymbolAtom PlusModifier=SymbolTable.getSymbol(":+");
@@ -188,7 +188,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq
 	/// Shared atoms built once in the static constructor so that rules reuse the same instances.
 	/// </summary>
 	[Serializable()]
-	public class Constants
+	public partial class Constants
 	{
 		public static IntegerAtom Zero;
 		public static StringAtom NewPrefix;

@@ -13,7 +13,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
 	/// initialized once, when the class is first used, in declaration order.
 	/// </summary>
 	[Serializable]
-	public class KnownSymbols
+	public partial class KnownSymbols
 	{
 		/// <summary>
 		/// Each field holds whatever SymbolTable.getSymbol returns for its name, so the

@@ -158,8 +158,8 @@ public override void execbody(Environment env, Globals globals)
 InstallHeadRule(env, globals).forceAllSolutions();
 InstallEmptyRules(env, globals).forceAllSolutions();
 InstallListRules(env, globals).forceAllSolutions();
-((Flowable)env.defineVariable(KnownSymbols.CalcType, (RuleClosure3)new RuleClosure3(2, env, globals)));
-((Flowable)env.defineVariable(KnownSymbols.Trans, (RuleClosure3)new RuleClosure3(3, env, globals)));
+env.defineVariable(KnownSymbols.CalcType, (RuleClosure3)new RuleClosure3(2, env, globals));
+env.defineVariable(KnownSymbols.Trans, (RuleClosure3)new RuleClosure3(3, env, globals));
 ;}
 public Flowable InstallListRules(Environment env, Globals globals)
 {

@@ -276,7 +276,7 @@ JoinOperandTypes(env,globals).forceAllSolutions();
         (env.defineVariable(KnownSymbols.Tipo2,( env.lookupVariable(KnownSymbols.TotypeStar)).apply( env.lookupVariable(KnownSymbols.RightSide).crossCons( env.lookupVariable(KnownSymbols.Sco).crossCons(Compound.nil)) , null , globals))).forceAllSolutions();
 // Joint is looked up as a member of Tipo1 and applied to Tipo2, so the left operand's type decides
 // how the join is done.
-EvaluatorStream innerf = MUtils.the_sexecuting(KnownSymbols.Joint,env.lookupVariable(KnownSymbols.Tipo1));
+Flowable innerf = MUtils.the_sexecuting(KnownSymbols.Joint,env.lookupVariable(KnownSymbols.Tipo1));
 return innerf.apply( env.lookupVariable(KnownSymbols.Tipo2).crossCons(Compound.nil) , null , globals) ;
       }
       private int closureid = 0;

@@ -128,7 +128,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
         // DollarPlus is bound twice, first here and then on the next line. The second
         // defineVariable runs later, so its binding is the one lookups see.
         RuleConstructor.DefineRuleConstructor(KnownSymbols.DollarPlus, env, globals).forceAllSolutions();
-        PrimitiveRule03.z18033(KnownSymbols.DollarPlus, env, globals).forceAllSolutions();
+        PrimitiveRule03.Register(KnownSymbols.DollarPlus, env, globals).forceAllSolutions();
         // DollarMinus is also bound twice, here and on the next line. RuleSetConstructor.Register
         // runs last and therefore decides the final binding.
         PuzzleType.DefinePuzzleType(KnownSymbols.DollarMinus, env, globals).forceAllSolutions();
@@ -144,21 +144,21 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
         StreamTypeConstructor.DefineTypeConstructor(KnownSymbols.DollarXor, env, globals).forceAllSolutions();
         CoreTypeConstructor.DefineType(KnownSymbols.DollarBang, env, globals).forceAllSolutions();
         PatternTypeConstructor.Define(KnownSymbols.DollarBitAnd, env, globals).forceAllSolutions();
-        PrimitiveRule17.z18773(KnownSymbols.DollarEqualBitAnd, env, globals).forceAllSolutions();
+        PrimitiveRule17.Register(KnownSymbols.DollarEqualBitAnd, env, globals).forceAllSolutions();
         AmbTypeConstructor.DefineAmbType(KnownSymbols.DollarBitOr, env, globals).forceAllSolutions();
         TypeDefinition.DefineType(KnownSymbols.DollarEqualBitOr, env, globals).forceAllSolutions();
         RelationConstructor3.DefineConstructor(KnownSymbols.DollarBitXor, env, globals).forceAllSolutions();
         RelationConstructor4.DefineRelation(KnownSymbols.DollarEqualBitXor, env, globals).forceAllSolutions();
         SingletonType.Define(KnownSymbols.DollarBitNot, env, globals).forceAllSolutions();
-        RelationType2.m9098(KnownSymbols.DollarLess, env, globals).forceAllSolutions();
+        RelationType2.run(KnownSymbols.DollarLess, env, globals).forceAllSolutions();
         DefinitionConstructor.DefineTypeConstructor(KnownSymbols.DollarLessEqual, env, globals).forceAllSolutions();
         ListAppendConstructor.DefineConstructor(KnownSymbols.DollarGreater, env, globals).forceAllSolutions();
         PairTypeConstructor.DefineTypeConstructor(KnownSymbols.DollarGreaterEqual, env, globals).forceAllSolutions();
         RuleTypeConstructor.DefineTypeConstructor(KnownSymbols.DollarNotEqual, env, globals).forceAllSolutions();
         ObjectTypeConstructor.DefineConstructor(KnownSymbols.DollarEqualEqual, env, globals).forceAllSolutions();
-        PrimitiveRule29.m9310(KnownSymbols.DollarNotEqualEqual, env, globals).forceAllSolutions();
+        PrimitiveRule29.Define(KnownSymbols.DollarNotEqualEqual, env, globals).forceAllSolutions();
         ListTypeConstructor.DefineTypeVariable(KnownSymbols.DollarTripleEqual, env, globals).forceAllSolutions();
-        PrimitiveRule31.z19377(KnownSymbols.DollarAt, env, globals).forceAllSolutions();
+        PrimitiveRule31.Define(KnownSymbols.DollarAt, env, globals).forceAllSolutions();
         // The return value is the constant 1 on every path that completes. A failure while forcing
         // a definition surfaces as an exception, not as a different return code.
         return 1;
@@ -170,44 +170,44 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
       /// </summary>
       public Flowable ForceNilSolutions (Environment env, Globals globals)
       {
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
-        (((Sexp) (Compound.nil)).forceAllSolutions());
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
+        ((Sexp) (Compound.nil)).forceAllSolutions();
         // Callers chain forceAllSolutions on this value, so it must be a Flowable. Nil satisfies
         // that and carries no solutions.
         return ((Flowable) (Compound.nil));

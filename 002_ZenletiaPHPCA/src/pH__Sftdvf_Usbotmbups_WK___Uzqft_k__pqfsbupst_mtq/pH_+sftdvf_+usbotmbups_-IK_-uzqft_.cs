@@ -166,7 +166,7 @@ private int closureid = (int) 0;
 public TypedExpressionRule(int cid,Environment env, Globals globals):base(env) {closureid=cid;}
 public override
 Zenletia.Kablok.Runtime.evaluator.streams.Flowable apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound args, Zenletia.Kablok.Runtime.evaluator.streams.Flowable exp, Zenletia.Kablok.Runtime.evaluator.Globals globals){
-Zenletia.Kablok.Runtime.evaluator.Globals g=globals==null? the_global_environment:globals;
+Zenletia.Kablok.Runtime.evaluator.Globals g=globals==null? Zenletia.Kablok.Runtime.evaluator.Globals.actualglobals:globals;
 Zenletia.Kablok.Runtime.evaluator.streams.Flowable result=null;
  Zenletia.Kablok.Runtime.evaluator.streams.Flowable encounter=null;
 switch(closureid){
@@ -238,7 +238,7 @@ private int closureid = (int) 0;
 public RuleProcedure(int cid,Zenletia.Kablok.Runtime.evaluator.environments.Environment env, Zenletia.Kablok.Runtime.evaluator.Globals globals):base(env) {closureid=cid;}
 public override
 Zenletia.Kablok.Runtime.evaluator.streams.Flowable apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound args, Zenletia.Kablok.Runtime.evaluator.streams.Flowable exp, Zenletia.Kablok.Runtime.evaluator.Globals globals){
-Zenletia.Kablok.Runtime.evaluator.Globals g=globals==null? the_global_environment:globals;
+Zenletia.Kablok.Runtime.evaluator.Globals g=globals==null? Zenletia.Kablok.Runtime.evaluator.Globals.actualglobals:globals;
 Zenletia.Kablok.Runtime.evaluator.streams.Flowable result=null;
  Zenletia.Kablok.Runtime.evaluator.streams.Flowable encounter=null;
 switch(closureid){

@@ -124,18 +124,18 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjp
             // Each call from here to the post-decrement one binds one compound-assignment or
             // increment/decrement symbol. The symbol passed in is what gets bound, whatever the
             // helper class is called.
-            IncrementOperators.DefineOperator(SymbolCatalog.StrConcatAssignSymbol, env, globals).forceAllSolutions();
-            ShiftOperators.DefineOperator(SymbolCatalog.PlusAssignSymbol, env, globals).forceAllSolutions();
+            IncrementOperators.Define(SymbolCatalog.StrConcatAssignSymbol, env, globals).forceAllSolutions();
+            ShiftOperators.Define(SymbolCatalog.PlusAssignSymbol, env, globals).forceAllSolutions();
             ReduceTypeConstructor.DefineConstructor(SymbolCatalog.MinusAssignSymbol, env, globals).forceAllSolutions();
-            BitwiseOperators.DefineOperator(SymbolCatalog.MultiplyAssignSymbol, env, globals).forceAllSolutions();
+            BitwiseOperators.Define(SymbolCatalog.MultiplyAssignSymbol, env, globals).forceAllSolutions();
             SolverTypeConstructor.DefineConstructor(SymbolCatalog.DivideAssignSymbol, env, globals).forceAllSolutions();
             DefinitionTypeConstructor.DefineConstructor(SymbolCatalog.ModuloAssignSymbol, env, globals).forceAllSolutions();
             NegationOperators.DefineConstructor(SymbolCatalog.ShiftLeftAssignSymbol, env, globals).forceAllSolutions();
             AmbConstructor.DefineConstructorVariable(SymbolCatalog.ShiftRightAssignSymbol, env, globals).forceAllSolutions();
             ObjectTypeConstructor.DefineTypeInEnvironment(SymbolCatalog.PreIncrementSymbol, env, globals).forceAllSolutions();
-            ReferenceOperators.DefineOperator(SymbolCatalog.PreDecrementSymbol, env, globals).forceAllSolutions();
+            ReferenceOperators.Define(SymbolCatalog.PreDecrementSymbol, env, globals).forceAllSolutions();
             ClassConstructor.DefineConstructor(SymbolCatalog.PostIncrementSymbol, env, globals).forceAllSolutions();
-            RuleTypeConstructor.DefineConstructor(SymbolCatalog.PostDecrementSymbol, env, globals).forceAllSolutions();
+            RuleTypeConstructor.Define(SymbolCatalog.PostDecrementSymbol, env, globals).forceAllSolutions();
             // This is bound last, after every compound-assignment and pre/post increment and
             // decrement symbol has been defined.
             env.defineVariable(SymbolCatalog.IncDecOpSymbol, new ConditionalClosure3(1, env, globals)).forceAllSolutions();

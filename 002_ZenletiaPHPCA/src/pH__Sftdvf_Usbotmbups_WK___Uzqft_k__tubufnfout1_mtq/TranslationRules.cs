@@ -26,10 +26,10 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfout1_mtq
 			CreateEmptyFlow( env, globals ).forceAllSolutions();
 			BreakRule.Install( Symbols.BreakName, env, globals ).forceAllSolutions();
 			ContinueRule.Install( Symbols.ContinueName, env, globals ).forceAllSolutions();
-			SwitchRule.Install( Symbols.SwitchName, env, globals ).forceAllSolutions();
-			ReturnRule.Install( Symbols.ReturnName, env, globals ).forceAllSolutions();
-			IfRule.Install( Symbols.IfName, env, globals ).forceAllSolutions();
-			WhileRule.Install( Symbols.WhileName, env, globals ).forceAllSolutions();
+			SwitchRule.Define( Symbols.SwitchName, env, globals ).forceAllSolutions();
+			ReturnRule.Define( Symbols.ReturnName, env, globals ).forceAllSolutions();
+			IfRule.Define( Symbols.IfName, env, globals ).forceAllSolutions();
+			WhileRule.Define( Symbols.WhileName, env, globals ).forceAllSolutions();
 			CollectTypeConstructor.DefineCollectConstructor( Symbols.CollectName, env, globals ).forceAllSolutions();
 			SegmentTypeConstructor.DefineConstructor( Symbols.SegmentName, env, globals ).forceAllSolutions();
 			SingleTypeConstructor.DefineSingleType( Symbols.SingleTypeName, env, globals ).forceAllSolutions();
@@ -50,7 +50,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfout1_mtq
 			// which body the closure runs; the same closure class is reused with different indices
 			// for different entries.
 			env.defineVariable( Symbols.TryName, new TryClosure( 0, env, globals ) ).forceAllSolutions();
-			UnaryRule.Install( Symbols.UnaryName, env, globals ).forceAllSolutions();
+			UnaryRule.Define( Symbols.UnaryName, env, globals ).forceAllSolutions();
 			new BinaryRule( env, globals ).forceAllSolutions();
 			ComparisonRule.Install( Symbols.ComparisonName, env, globals ).forceAllSolutions();
 			LogicalRule.Install( Symbols.OperatorName, env, globals ).forceAllSolutions();

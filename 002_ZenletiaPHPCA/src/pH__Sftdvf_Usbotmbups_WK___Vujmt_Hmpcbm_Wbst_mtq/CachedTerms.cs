@@ -11,7 +11,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Hmpcbm_Wbst_mtq {
     /// static, though, so no field value is carried by serializing an instance.
     /// </summary>
     [SerializableAttribute()]
-    public class CachedTerms {
+    public partial class CachedTerms {
         
         public static IntegerAtom ZeroAtom;
         

@@ -487,7 +487,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Hmpcbm_Wbst_mtq
             if (exp==SymbolNames.CallXOperator)
             result = KStream.theEmptyStream;
             else
-            if (exp is AtomAtom)
+            if (exp is SymbolAtom)
             result = exp;
             else
             throw new OutOfTheLanguageException(exp);

@@ -18,7 +18,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq 
    /// here as on the other classes in this file.
    /// </summary>
    [Serializable]
-   public class Symbols { // code behind rt
+   public partial class Symbols { // code behind rt
      /// <summary>
      /// Each field holds the atom returned by SymbolTable.getSymbol for its text. The atoms are
      /// created once, when the class is initialised, and shared by every rule that uses this class.
@@ -170,7 +170,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq 
    /// compare character atoms.
    /// </summary>
    [Serializable]
-   public class ExpressionSource { // code behind rt
+   public partial class ExpressionSource { // code behind rt
      public static CharacterAtom CharO = new CharacterAtom('o');
      public static CharacterAtom CharP = new CharacterAtom('p');
      public static CharacterAtom CharAt = new CharacterAtom('@');

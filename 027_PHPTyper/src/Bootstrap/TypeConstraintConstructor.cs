@@ -10,6 +10,7 @@ namespace PHPTyper.Bootstrap {
   //----------------------------
   using System.Windows.Forms;
   using System;
+using Binding = Zenletia.Kablok.Runtime.evaluator.environments.Binding;
   using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
   
   [Serializable]

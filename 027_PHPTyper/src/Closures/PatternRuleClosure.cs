@@ -97,7 +97,7 @@ return rtarget.interleave(new GenericPromise(this,1,new Object[] {(Compound)exp,
 // When the loop exits, exp is nil, so this always yields the empty stream.
 return MatchHeadLiteral(exp,cframe,env,globals);
 }	
-		public Flowable MatchHeadLiteral(Compound exp,Frame cframe,Environment env,Globals globals) { if(!((!SexpressionList.equals(exp,Compound.nil)) && (((((Sexp)(((Sexp)(((SexpressionList)(exp)).car)))).equalp(ConstantAtoms.BackslashChar)))))) {return
+		public Flowable MatchHeadLiteral(Compound exp,Frame cframe,Environment env,Globals globals) { if(!((!SexpressionList.equals(exp,Compound.nil)) && (((((Sexp)(((Sexp)(SexpressionList.car((Compound)(exp)))))).equalp(ConstantAtoms.BackslashChar)))))) {return
 KStream.theEmptyStream;}			
 exp=(SexpressionList.cdr((Compound) exp))
 ;
@@ -119,7 +119,7 @@ SegmentAtom segatom=new SegmentAtom(iseg,exp);	cframe = cframe.addBinding(new Bi
 while(!(SexpressionList.equals(exp,Compound.nil))) { 
 if (!(
 SexpressionList.equals(
-		rtarget=(MatchItemAsFrame(((Sexp)(((SexpressionList)(exp)).car)),backupframe,env,globals)),
+		rtarget=(MatchItemAsFrame(((Sexp)(SexpressionList.car((Compound)(exp)))),backupframe,env,globals)),
 		KStream.theEmptyStream)
 		)) { 
 exp=((Compound)exp).cdr;
@@ -218,7 +218,7 @@ env.lookupVariable(TyperSymbols.Name)).crossCons(Compound.nil),null,globals).cro
 				case	  0:
 {return 	MatchSequenceItems((Compound)((object[])state)[0],(Compound)((object[])state)[1],(Frame)(Frame)arg,(Environment)((object[])state)[2],(Globals)((object[])state)[3]);
 }case	  1:
-{return 	MatchSegmentFrom((Compound)((SexpressionList)((object[])state)[0]).cdr,(Compound)((object[])state)[1],(Frame)((object[])state)[2],(Environment)((object[])state)[3],(Globals)((object[])state)[4]);
+{return 	MatchSegmentFrom((Compound)SexpressionList.cdr((Compound)((object[])state)[0]),(Compound)((object[])state)[1],(Frame)((object[])state)[2],(Environment)((object[])state)[3],(Globals)((object[])state)[4]);
 }			}
 			return null;
  		}

@@ -66,22 +66,22 @@ namespace PHPTyper.Closures2
             // chooses which body apply runs.
             env.defineVariable(
                 TyperSymbols.m1784,
-                new m1780(0,env,globals));
+                new FrameClosure(0,env,globals));
             env.defineVariable(
                 TyperSymbols.z11787,
-                new m1780(1,env,globals));
+                new FrameClosure(1,env,globals));
             env.defineVariable(
                 TyperSymbols.z11791,
-                new m1780(2,env,globals));
+                new FrameClosure(2,env,globals));
             env.defineVariable(
                 TyperSymbols.z11797,
-                new m1780(3,env,globals));
+                new FrameClosure(3,env,globals));
             env.defineVariable(
                 TyperSymbols.m1666,
-                new z11799(0,env,globals));
+                new ScopeClosure(0,env,globals));
             env.defineVariable(
                 TyperSymbols.z11825,
-                new z11799(4,env,globals));
+                new ScopeClosure(4,env,globals));
             env.defineVariable(
                 TyperSymbols.z11839,
                 new LogicClosure(0,env,globals));

@@ -17,7 +17,7 @@ namespace PHPTyper.Closures2
 	/// table instead of building new atoms.
 	/// </summary>
 	[System.Serializable()]
-	public class TyperSymbols
+	public partial class TyperSymbols
 	{
 		public static SymbolAtom EqPredicate = SymbolTable.getSymbol("eq?");
 		public static SymbolAtom EmptySegmentPredicate = SymbolTable.getSymbol("empty-segment?");
@@ -153,7 +153,7 @@ namespace PHPTyper.Closures2
 	/// copied on each use.
 	/// </summary>
 	[System.Serializable()]
-	public class TyperConstants
+	public partial class TyperConstants
 	{
 		public static IntegerAtom Zero = new IntegerAtom(0L);
 		public static StringAtom Semicolon = new StringAtom(";");

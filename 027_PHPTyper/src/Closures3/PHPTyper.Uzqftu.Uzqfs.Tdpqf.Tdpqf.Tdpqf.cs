@@ -25,7 +25,7 @@ public int initialize(Environment env,Globals globals)
 // before the next step.
 LoadPrerequisites(env,globals).forceAllSolutions();
 TypeDefinition.DefineTypeConstructor(SymbolNames.ArrowDoubleStar,env,globals).forceAllSolutions();
-ProcedureDefiner.DefineProcedure(SymbolNames.NullEnv,env,globals).forceAllSolutions();
+ProcedureDefiner.Define(SymbolNames.NullEnv,env,globals).forceAllSolutions();
 env.defineVariable(SymbolNames.SetTyperLibraryScope,new ExecutionRuleAtom(0,env,globals)).forceAllSolutions();
 env.defineVariable(SymbolNames.SetTyperProjectScope,new ExecutionRuleAtom(1,env,globals)).forceAllSolutions();
 // Returns 1 after every step has been forced to completion.

@@ -644,8 +644,7 @@ public override Flowable call(int label,object[] state,Sexp arg) {
   /// cid selects which rule apply runs; an id outside 0 to 3 leaves mresult null, so apply falls
   /// through to the no-match handling.
   /// </summary>
-  public RuleClosure2(int cid, Environment env, Globals globals) {
-    super(env);
+  public RuleClosure2(int cid, Environment env, Globals globals) : base(env) {
     this.closureid = cid;
   }
   public override Flowable apply(Compound args, Flowable exp,Globals globals) {

@@ -114,7 +114,7 @@ namespace PHPTyper.Closures5 {
             (@env).defineVariable(TyperSymbols.TyperProjectName, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) AtomConstants.EmptyString).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.ExtSymboltableEnvStar, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.ExtSymboltableType, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil).forceAllSolutions();
-            (@env).defineVariable(TyperSymbols.ListModuleNames, ((@env).lookupVariable(TyperSymbols.SegmentSymbol)).apply((@global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals)).forceAllSolutions();
+            (@env).defineVariable(TyperSymbols.ListModuleNames, ((@env).lookupVariable(TyperSymbols.SegmentSymbol)).apply((global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.TyperCurrentStatement, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.ViewDot, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new RuntimeClosure(1, @env, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.GenerateVbtableCollection, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new RuntimeClosure(2, @env, @globals)).forceAllSolutions();
@@ -125,7 +125,7 @@ namespace PHPTyper.Closures5 {
             (@env).defineVariable(TyperSymbols.IsALibraryClassP, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new RuleClosure(3, @env, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.IsALibraryClassP, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new ClauseClosure(0, @env, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.IsLibraryPatchP, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new ClauseClosure(1, @env, @globals)).forceAllSolutions();
-            (@env).defineVariable(TyperSymbols.TyperUtils, ((@env).lookupVariable(TyperSymbols.TyperUtilsArrow)).apply((@global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals)).forceAllSolutions();
+            (@env).defineVariable(TyperSymbols.TyperUtils, ((@env).lookupVariable(TyperSymbols.TyperUtilsArrow)).apply((global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.TotypeStar, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new ClauseClosure(2, @env, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.TotypeStar, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new ClauseClosure(3, @env, @globals)).forceAllSolutions();
             (@env).defineVariable(TyperSymbols.TostringStar, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable) new SpecialFormClosure(0, @env, @globals)).forceAllSolutions();
@@ -179,7 +179,7 @@ namespace PHPTyper.Closures5 {
             // with a null continuation. If SegmentSymbol is not bound in env when this runs, the
             // lookup fails before any helper is defined, because initialize calls this method
             // first.
-            return ((@env).lookupVariable(TyperSymbols.SegmentSymbol)).apply((@global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals);
+            return ((@env).lookupVariable(TyperSymbols.SegmentSymbol)).apply((global::Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil), (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)null, @globals);
         }
     }
 }

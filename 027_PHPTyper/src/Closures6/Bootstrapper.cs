@@ -38,16 +38,16 @@ namespace PHPTyper.Closures6
             // From here on, each call binds one symbol from KnownSymbols to a definition in env.
             // Reordering these calls changes which entries already exist when a later call runs.
             PHPTyper.Closures6.TypeDefinitionConstructor.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z12809,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.m2870.z12871(PHPTyper.Closures6.KnownSymbols.z12997,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.m3024.z13025(PHPTyper.Closures6.KnownSymbols.z13151,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.BasicTypesModule.Define(PHPTyper.Closures6.KnownSymbols.z12997,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.BasicTypesConstructor.Define(PHPTyper.Closures6.KnownSymbols.z13151,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PreludeConstructor.RegisterTypeConstructor(PHPTyper.Closures6.KnownSymbols.z13305,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinInstaller.DefineSelfProcedure(PHPTyper.Closures6.KnownSymbols.z13459,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinTypeConstructor.DefineConstructor(PHPTyper.Closures6.KnownSymbols.z13613,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PrimitiveInstaller.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z13767,env,globals).forceAllSolutions();
             PHPTyper.Closures6.InterpreterConstructor.DefineInterpreterAtom(PHPTyper.Closures6.KnownSymbols.z13921,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.m3948.z13949(PHPTyper.Closures6.KnownSymbols.z14075,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.TypeTableConstructor.Define(PHPTyper.Closures6.KnownSymbols.z14075,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PrimitiveTypeConstructor.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z14229,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.Prelude.z14257(PHPTyper.Closures6.KnownSymbols.z14383,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.Prelude.Define(PHPTyper.Closures6.KnownSymbols.z14383,env,globals).forceAllSolutions();
             PHPTyper.Closures6.LogicTypeConstructor.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z14537,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinsConstructor.RegisterConstructor(PHPTyper.Closures6.KnownSymbols.z14691,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PrimitiveType.DefineType(PHPTyper.Closures6.KnownSymbols.z14845,env,globals).forceAllSolutions();
@@ -55,9 +55,9 @@ namespace PHPTyper.Closures6
             PHPTyper.Closures6.Prelude2.DefineConstructor(PHPTyper.Closures6.KnownSymbols.z12841,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinTypeConstructor3.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.m5324,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PrimitiveType2.DefineType(PHPTyper.Closures6.KnownSymbols.z15317,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.m5498.z15499(PHPTyper.Closures6.KnownSymbols.z15623,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.StateTypeConstructor.Register(PHPTyper.Closures6.KnownSymbols.z15623,env,globals).forceAllSolutions();
             PHPTyper.Closures6.PrimitiveTypeConstructor2.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.m2672,env,globals).forceAllSolutions();
-            PHPTyper.Closures6.m5820.z15821(PHPTyper.Closures6.KnownSymbols.z15947,env,globals).forceAllSolutions();
+            PHPTyper.Closures6.TyperTypesConstructor.Define(PHPTyper.Closures6.KnownSymbols.z15947,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinTypeConstructor4.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z16099,env,globals).forceAllSolutions();
             PHPTyper.Closures6.BuiltinTypeConstructor5.DefineTypeConstructor(PHPTyper.Closures6.KnownSymbols.z16253,env,globals).forceAllSolutions();
             // This definition is forced last, after every other symbol above has been registered.

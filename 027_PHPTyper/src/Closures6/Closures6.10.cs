@@ -28,7 +28,7 @@ namespace PHPTyper.Closures6
 	/// touched, and shared by all callers. Serializing an instance carries none of them.
 	/// </summary>
 	[Serializable]
-	public class KnownSymbols
+	public partial class KnownSymbols
 	{
 		/// <summary>
 		/// Symbols are fetched by their exact text. The leading colon, question mark, asterisks and
@@ -162,7 +162,7 @@ namespace PHPTyper.Closures6
 	/// and set in the static constructor, which runs once before any member is first used.
 	/// </summary>
 	[Serializable]
-	public class TypeLabels
+	public partial class TypeLabels
 	{
 		public static  StringAtom CloseParenSpace ;
 		public static  StringAtom NothingLabel ;

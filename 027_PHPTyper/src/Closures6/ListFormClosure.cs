@@ -41,7 +41,7 @@ public class ListFormClosure : ClosureAtom{
     // Passes a fresh closure with id 1 together with the bound argument, so whatever z12711 does
     // ends up running ExecuteOperator.
     return env.lookupVariable(KnownSymbols.z12711).apply(
-(ListFormClosure)(new ListFormClosure(1,env,globals))
+((ListFormClosure)new ListFormClosure(1,env,globals))
           .crossCons(
           env.lookupVariable(KnownSymbols.m2614).crossCons(
             Compound.nil

@@ -339,10 +339,10 @@ namespace PHPTyper.Closures6 {
       env.lookupVariable(KnownSymbols.z12737).apply(env.lookupVariable(KnownSymbols.m2644).crossCons(Compound.nil),null,globals).forceAllSolutions();
       env.defineVariable(KnownSymbols.z12839,new PrimitiveProcedure(2,env,globals));
       env.defineVariable(KnownSymbols.z12843,new PrimitiveProcedure(3,env,globals));
-      env.defineVariable(KnownSymbols.z12759,new m5472(0,env,globals));
-      env.defineVariable(KnownSymbols.z12713,new m5472(1,env,globals));
-      env.defineVariable(KnownSymbols.z12713,new m5472(2,env,globals));
-      env.defineVariable(KnownSymbols.z12713,new m5472(3,env,globals));
+      env.defineVariable(KnownSymbols.z12759,new FunctorTestClosure(0,env,globals));
+      env.defineVariable(KnownSymbols.z12713,new FunctorTestClosure(1,env,globals));
+      env.defineVariable(KnownSymbols.z12713,new FunctorTestClosure(2,env,globals));
+      env.defineVariable(KnownSymbols.z12713,new FunctorTestClosure(3,env,globals));
     }
 
     /// <summary>

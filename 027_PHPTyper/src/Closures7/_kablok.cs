@@ -22,7 +22,7 @@ public class ExpandClosure:ClosureAtom
 /// </summary>
 public Flowable ExpandNestedCross(Environment env,Globals globals)
 {
-    return env.lookupVariable((SymbolAtom)SymbolConstants.BangKeyword).apply(env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.ToRef, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.ToRef, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals).crossCons(Compound.nil), (Flowable)null, globals);
+    return env.lookupVariable((SymbolAtom)SymbolConstants.BangKeyword).apply(env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.ToRef, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.ToRef, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals).crossCons(Compound.nil), (Flowable)null, globals);
 }
 /// <summary>
 /// Builds a string type by appending three parts in order: the string form of Args, the result of
@@ -30,7 +30,7 @@ public Flowable ExpandNestedCross(Environment env,Globals globals)
 /// </summary>
 public Flowable ExpandCrossChain(Environment env,Globals globals)
 {
-    return env.lookupVariable((SymbolAtom)SymbolConstants.StringAppend).apply(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.ToStringSymbol, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(env.lookupVariable((SymbolAtom)SymbolConstants.MySymbol).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.ToStringSymbol, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil))), (Flowable)null, globals);
+    return env.lookupVariable((SymbolAtom)SymbolConstants.StringAppend).apply(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.ToStringSymbol, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(env.lookupVariable((SymbolAtom)SymbolConstants.MySymbol).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.ToStringSymbol, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil))), (Flowable)null, globals);
 }
 /// <summary>
 /// Arrow over clones of Args and Obj, so the arrow does not share those values with the
@@ -38,14 +38,14 @@ public Flowable ExpandCrossChain(Environment env,Globals globals)
 /// </summary>
 public Flowable ExpandPairing(Environment env,Globals globals)
 {
-    return env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.Clone, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.Clone, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals);
+    return env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.Clone, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.Clone, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals);
 }
 /// <summary>
 /// Arrow over the flattened forms of Args and Obj.
 /// </summary>
 public Flowable ExpandSingleCross(Environment env,Globals globals)
 {
-    return env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.Flat, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((ClosureAtom)SymbolConstants.Flat, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals);
+    return env.lookupVariable((SymbolAtom)SymbolConstants.Arrow).apply(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.Flat, env.lookupVariable((SymbolAtom)SymbolConstants.Args)).apply(Compound.nil, (Flowable)null, globals).crossCons(MUtils.the_sexecuting((SymbolAtom)SymbolConstants.Flat, env.lookupVariable((SymbolAtom)SymbolConstants.Obj)).apply(Compound.nil, (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals);
 }
 private int closureid = 0;public ExpandClosure(int cid,Environment env,Globals globals) : base(env)
 {
@@ -379,7 +379,7 @@ public Flowable ExtractNameBinding(Compound exp,Environment env,Globals globals)
 /// </summary>
 public Flowable ApplyNameListTail(Environment env,Globals globals)
 {
-    return MUtils.the_sexecuting((ClosureAtom)SymbolConstants.IsSame, env.lookupVariable(SymbolConstants.X)).apply(env.lookupVariable(SymbolConstants.Self).crossCons(Compound.nil), (Flowable)null, globals);
+    return MUtils.the_sexecuting((SymbolAtom)SymbolConstants.IsSame, env.lookupVariable(SymbolConstants.X)).apply(env.lookupVariable(SymbolConstants.Self).crossCons(Compound.nil), (Flowable)null, globals);
 }
 private int closureid = 0;public ListBindingClosure(int cid,Environment env,Globals globals) : base(env)
 {

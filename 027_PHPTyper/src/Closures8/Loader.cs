@@ -26,7 +26,7 @@ namespace PHPTyper.Closures8
             LoadExtras(env, globals).forceAllSolutions();
             // Each type constructor is defined against its own symbol and forced at once; defining
             // it without forcing could leave a lazy stream that is never evaluated.
-            FrameTypeConstructor.m7942(SymbolTable2.z17955, env, globals).forceAllSolutions();
+            FrameTypeConstructor.Define(SymbolTable2.z17955, env, globals).forceAllSolutions();
             MemberTypeConstructor.DefineTypeConstructor(SymbolTable2.m7978, env, globals).forceAllSolutions();
             // The closures below are given ids 0 to 3; the id picks which body each closure runs,
             // so the numbers must match the cases in SegmentClosure.

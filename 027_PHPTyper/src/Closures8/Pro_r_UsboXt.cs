@@ -111,7 +111,7 @@ public class PairFunctor : ClosureAtom {
     /// discarded.
     /// </summary>
     public Flowable EvalCase0(Environment env, Globals globals) {
-        (((Sexp) (env.defineVariable(SymbolTable2.z18107, env.lookupVariable(SymbolTable2.z18031).apply(Compound.nil, null, globals)))).forceAllSolutions());
+        ((Sexp) (env.defineVariable(SymbolTable2.z18107, env.lookupVariable(SymbolTable2.z18031).apply(Compound.nil, null, globals)))).forceAllSolutions();
 
         // Passes the current z18003 value into the new object's m8034.
         MUtils.the_sexecuting(SymbolTable2.m8034, env.lookupVariable(SymbolTable2.z18107)).apply(env.lookupVariable(SymbolTable2.z18003).crossCons(Compound.nil), null, globals).forceAllSolutions();

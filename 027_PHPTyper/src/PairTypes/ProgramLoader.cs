@@ -29,7 +29,7 @@ namespace PHPTyper.PairTypes {
             // Defined only after the rules from BuildResultStream are registered and before the
             // type-checking rule runs.
             TypeDefinition.DefineTypeConstructor(KnownSymbols.TypeMarkerSymbol, env, globals).forceAllSolutions();
-            RuleRunner.Run(KnownSymbols.IsTypeSymbol, env, globals).forceAllSolutions();
+            RuleRunner.Define(KnownSymbols.IsTypeSymbol, env, globals).forceAllSolutions();
             return 1;
         }
         

@@ -38,24 +38,25 @@ namespace PHPTyper.pH__Sftdvf_Usbotmbups_Uzqfs_Uzqft_Dpotusbjou_mtq {
 			// starting value bound to z19125.
 			var initial = env.lookupVariable(Symbols.m9126).apply((Compound)Compound.nil, (Flowable)null, globals);
 			env.defineVariable(Symbols.z19125, initial);
-			env.defineVariable(Symbols.z19127, new z19111(0, env, globals));
+			// The closure classes below are built under the names they have in PHPTyper.cs (the calls named them by generated numbers).
+			env.defineVariable(Symbols.z19127, new StateClosure(0, env, globals));
 			env.defineVariable(Symbols.z19133, env.lookupVariable(Symbols.m9134));
 			env.defineVariable(Symbols.z19135, env.lookupVariable(Symbols.m9136));
 			env.defineVariable(Symbols.z19137, env.lookupVariable(Symbols.m9138));
-			env.defineVariable(Symbols.z19139, new z19111(1, env, globals));
-			env.defineVariable(Symbols.m9142, new z19111(2, env, globals));
-			env.defineVariable(Symbols.z19145, new z19111(3, env, globals));
-			env.defineVariable(Symbols.m9152, new z19147(0, env, globals));
-			env.defineVariable(Symbols.z19155, new z19147(1, env, globals));
-			env.defineVariable(Symbols.z19163, new z19147(2, env, globals));
-			env.defineVariable(Symbols.m9166, new z19147(3, env, globals));
-			env.defineVariable(Symbols.z19175, new m9168(0, env, globals));
-			env.defineVariable(Symbols.m9178, new m9168(1, env, globals));
-			env.defineVariable(Symbols.m9184, new m9168(2, env, globals));
-			env.defineVariable(Symbols.z19193, new m9168(3, env, globals));
-			env.defineVariable(Symbols.m9198, new z19195(0, env, globals));
-			env.defineVariable(Symbols.z19203, new z19195(1, env, globals));
-			env.defineVariable(Symbols.z19213, new z19195(3, env, globals));
+			env.defineVariable(Symbols.z19139, new StateClosure(1, env, globals));
+			env.defineVariable(Symbols.m9142, new StateClosure(2, env, globals));
+			env.defineVariable(Symbols.z19145, new StateClosure(3, env, globals));
+			env.defineVariable(Symbols.m9152, new AccessorClosure(0, env, globals));
+			env.defineVariable(Symbols.z19155, new AccessorClosure(1, env, globals));
+			env.defineVariable(Symbols.z19163, new AccessorClosure(2, env, globals));
+			env.defineVariable(Symbols.m9166, new AccessorClosure(3, env, globals));
+			env.defineVariable(Symbols.z19175, new BuilderClosure(0, env, globals));
+			env.defineVariable(Symbols.m9178, new BuilderClosure(1, env, globals));
+			env.defineVariable(Symbols.m9184, new BuilderClosure(2, env, globals));
+			env.defineVariable(Symbols.z19193, new BuilderClosure(3, env, globals));
+			env.defineVariable(Symbols.m9198, new ForwardingClosure(0, env, globals));
+			env.defineVariable(Symbols.z19203, new ForwardingClosure(1, env, globals));
+			env.defineVariable(Symbols.z19213, new ForwardingClosure(3, env, globals));
 			// The second definition under m9218 follows straight after, so the closure with index
 			// 1 is the one left bound.
 			env.defineVariable(Symbols.m9218, new TypeCheckClosure(0, env, globals));

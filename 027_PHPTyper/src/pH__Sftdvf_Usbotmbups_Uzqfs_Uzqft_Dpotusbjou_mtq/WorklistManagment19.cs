@@ -25,7 +25,7 @@ namespace PHPTyper.pH__Sftdvf_Usbotmbups_Uzqfs_Uzqft_Dpotusbjou_mtq {
     /// The fields are static and not readonly, so assigning one changes it for every reader.
     /// </summary>
     [Serializable]
-    public class Symbols
+    public partial class Symbols
     {
         public static SymbolAtom DominantTypeSymbol = SymbolTable.getSymbol("dominanttype");
         public static SymbolAtom CloneSymbol = SymbolTable.getSymbol("clone");
@@ -117,7 +117,7 @@ namespace PHPTyper.pH__Sftdvf_Usbotmbups_Uzqfs_Uzqft_Dpotusbjou_mtq {
     /// Holds string atoms built once in the static constructor, before any field is first read.
     /// </summary>
     [Serializable]
-    public class ArgumentSlots
+    public partial class ArgumentSlots
     {
         public static StringAtom OpenBracket;
         public static StringAtom JointErrorMessage;

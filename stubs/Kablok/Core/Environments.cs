@@ -186,7 +186,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
                 Flowable r;
                 try { r = c.apply(args, marker, globals); }
                 catch (OutOfTheLanguageException) { continue; }
-                if (r == marker) continue;
+                if (r == null || r == marker) continue;
                 return r;
             }
             if (exp is SymbolAtom) return exp;

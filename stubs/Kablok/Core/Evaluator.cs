@@ -23,19 +23,37 @@ namespace Zenletia.Kablok.Runtime.evaluator
             return result;
         }
 
+        /// <summary>
+        /// The value of exp in env: a symbol's binding, a form's value, an application's result
+        /// (proc.apply(args, exp, globals)); anything else stands for itself. An argument that
+        /// fails makes the application fail.
+        /// </summary>
         public static Flowable Eval(Sexp exp, Environment env, Globals globals)
         {
             if (exp is SymbolAtom) return env.lookupVariable(exp);
             Compound c = exp as Compound;
             if (c == null || c == Compound.nil) return exp;
-            Flowable f;
-            if (c.car is SymbolAtom && TrySpecialForm((SymbolAtom)c.car, c, env, globals, out f)) return f;
-            Flowable proc = Eval(c.car, env, globals);
-            List<Sexp> args = new List<Sexp>();
-            for (Compound a = c.cdr; a != Compound.nil; a = a.cdr) args.Add(Eval(a.car, env, globals).getHead());
-            Compound list = Compound.nil;
-            for (int i = args.Count - 1; i >= 0; i--) list = new Compound(args[i], list);
-            return proc.apply(list, c, globals);
+            Environment saved = CurrentEnv;
+            CurrentEnv = env;
+            try
+            {
+                Flowable f;
+                if (c.car is SymbolAtom && TrySpecialForm((SymbolAtom)c.car, c, env, globals, out f)) return f;
+                Flowable proc = Eval(c.car, env, globals);
+                if (Streams.IsEmpty(proc)) return KStream.theEmptyStream;
+                List<Sexp> args = new List<Sexp>();
+                for (Compound a = c.cdr; a != Compound.nil; a = a.cdr)
+                {
+                    Flowable v = Eval(a.car, env, globals);
+                    if (Streams.IsEmpty(v)) return KStream.theEmptyStream;
+                    args.Add(v.getHead());
+                }
+                Compound list = Compound.nil;
+                for (int i = args.Count - 1; i >= 0; i--) list = new Compound(args[i], list);
+                CurrentEnv = env;
+                return proc.getHead().apply(list, c, globals) ?? KStream.theEmptyStream;
+            }
+            finally { CurrentEnv = saved; }
         }
 
         static partial void SpecialForm(SymbolAtom head, Compound exp, Environment env, Globals globals, ref Flowable result, ref bool handled);

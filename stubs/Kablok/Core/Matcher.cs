@@ -71,6 +71,8 @@ namespace Zenletia.Kablok.Runtime.matcher
         /// <summary>exp when it is a form headed by functor, otherwise null.</summary>
         public static Compound wfeFunctorCheckExpression(Sexp exp, Sexp functor)
         {
+            KObject k = exp as KObject;
+            if (k != null) return k.constructor.functor != null && k.constructor.functor.equalp(functor) ? new Compound(k.constructor.functor, k.args) : null;
             Compound c = exp as Compound;
             if (c == null || c == Compound.nil || c.car == null || !c.car.equalp(functor)) return null;
             return c;

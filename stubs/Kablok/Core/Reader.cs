@@ -110,8 +110,9 @@ namespace Zenletia.Kablok.Runtime.parser
                     if (lc != null) tail = lc;
                     else
                     {
-                        // A dotted atom tail is kept as a segment-free improper end: (a . b) reads as (a b) with b spliced.
-                        tail = new Compound(last, Compound.nil);
+                        Compound r0 = Compound.Dotted(items[items.Count - 1], last);
+                        items.RemoveAt(items.Count - 1);
+                        tail = r0;
                     }
                     break;
                 }
@@ -201,7 +202,7 @@ namespace Zenletia.Kablok.Runtime.parser
         static void Append(StringBuilder sb, Flowable f, bool write)
         {
             if (f == null) { sb.Append("#<null>"); return; }
-            if (f == KStream.theEmptyStream) { sb.Append("#<fail>"); return; }
+            if (f == KStream.theEmptyStream || f == Compound.Failed) { sb.Append("#<fail>"); return; }
             if (f is KStream) { sb.Append("#<stream>"); return; }
             if (f == Globals.TRUE) { sb.Append("#t"); return; }
             if (f == Globals.FALSE) { sb.Append("#f"); return; }
@@ -257,12 +258,16 @@ namespace Zenletia.Kablok.Runtime.parser
                     if (!first) sb.Append(' ');
                     first = false;
                     Append(sb, c.car, write);
+                    if (c.dotted != null) { sb.Append(" . "); Append(sb, c.dotted, write); }
                 }
                 sb.Append(')');
                 return;
             }
+            KObject ko = f as KObject;
+            if (ko != null && ko.constructor.functor != null) { Append(sb, new Compound(ko.constructor.functor, ko.args), write); return; }
             ObjectAtom o = f as ObjectAtom;
             if (o != null) { sb.Append("#<object ").Append(o.value).Append('>'); return; }
+            if (f is evaluator.PrimitiveProcedure) { sb.Append("#<primitive ").Append(f).Append('>'); return; }
             sb.Append("#<").Append(f.GetType().Name).Append('>');
         }
     }

@@ -27,14 +27,21 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions
             throw new KablokException("not a procedure: " + Printer.ToString(this));
         }
 
+        /// <summary>Applies this procedure; an argument list with a failed argument gives the empty stream.</summary>
         public Flowable apply(Flowable args, Flowable exp, Globals globals)
         {
+            if (args == Compound.Failed || (args != null && Streams.IsEmpty(args))) return KStream.theEmptyStream;
             return apply(Streams.ToCompound(args), exp, globals);
         }
 
-        public virtual Compound crossCons(Flowable tail) { return new Compound(this, Streams.ToCompound(tail)); }
+        /// <summary>(cons this tail); a failed tail stays failed.</summary>
+        public virtual Compound crossCons(Flowable tail)
+        {
+            Compound t = Streams.ArgsTail(tail);
+            return t == Compound.Failed ? t : new Compound(this, t);
+        }
 
-        public virtual Flowable crossAppend(Flowable tail) { return new Compound(this, Streams.ToCompound(tail)); }
+        public virtual Flowable crossAppend(Flowable tail) { return crossCons(tail); }
 
         public virtual Sexp getHead() { return this; }
         public virtual Flowable tail() { return KStream.theEmptyStream; }
@@ -66,7 +73,14 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
     public partial class Compound : Sexp
     {
         public static readonly Compound nil = new Compound();
+        /// <summary>
+        /// The argument list built when one argument failed (crossCons of the empty stream): there is
+        /// no combination of argument values, so applying a procedure to it gives the empty stream.
+        /// </summary>
+        public static readonly Compound Failed = new Compound();
         public Sexp car;
+        /// <summary>The atom after the dot of an improper list's last cell, (a . b); null in a proper list.</summary>
+        public Sexp dotted;
 
         Compound() { }
 
@@ -75,6 +89,19 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
             this.car = car;
             this.cdr = cdr ?? nil;
         }
+
+        /// <summary>The cell (car . tail) for a tail that is not a list.</summary>
+        public static Compound Dotted(Sexp car, Sexp tail)
+        {
+            Compound c = tail as Compound;
+            if (c != null) return new Compound(car, c);
+            Compound r = new Compound(car, nil);
+            r.dotted = tail;
+            return r;
+        }
+
+        /// <summary>The cdr as a value: the dotted atom of an improper end, else the rest of the list.</summary>
+        public Sexp Rest() { return dotted ?? (Sexp)cdr; }
 
         public static Compound list(params Sexp[] items)
         {
@@ -115,8 +142,9 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
 
         public override Flowable crossAppend(Flowable tail)
         {
-            Compound t = Streams.ToCompound(tail);
-            if (this == nil) return t;
+            Compound t = Streams.ArgsTail(tail);
+            if (this == nil || t == Failed) return t;
+            if (this == Failed) return this;
             List<Sexp> items = new List<Sexp>();
             for (Compound c = this; c != nil; c = c.cdr) items.Add(c.car);
             for (int i = items.Count - 1; i >= 0; i--) t = new Compound(items[i], t);
@@ -132,6 +160,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
             while (a != nil && o != nil)
             {
                 if (a.car == null ? o.car != null : !a.car.equalp(o.car)) return false;
+                if (a.dotted == null ? o.dotted != null : o.dotted == null || !a.dotted.equalp(o.dotted)) return false;
                 a = a.cdr; o = o.cdr;
                 if (a == null || o == null) return a == o;
             }

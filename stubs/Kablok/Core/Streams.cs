@@ -67,6 +67,14 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
             throw new KablokException("not a list: " + Printer.ToString(h));
         }
 
+        /// <summary>The list a crossCons conses onto: Compound.Failed when the tail is a failure.</summary>
+        public static Compound ArgsTail(Flowable tail)
+        {
+            if (tail == null) return Compound.nil;
+            if (tail == Compound.Failed || IsEmpty(tail)) return Compound.Failed;
+            return ToCompound(tail);
+        }
+
         public static Flowable Append(Flowable a, Func<Flowable> b)
         {
             if (IsEmpty(a)) return Normalize(b());
@@ -104,7 +112,7 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
 
         public static Flowable Apply(Flowable s, Flowable args, Flowable exp, Globals globals)
         {
-            if (IsEmpty(s) || IsEmpty(args)) return KStream.theEmptyStream;
+            if (IsEmpty(s) || IsEmpty(args) || args == Compound.Failed) return KStream.theEmptyStream;
             if (s is Sexp) return ((Sexp)s).apply(ToCompound(args), exp, globals);
             Compound a = ToCompound(args);
             return Flatmap(s, new LambdaInternalFunction(v => v.apply(a, exp, globals)));
@@ -137,8 +145,8 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
         public abstract Flowable tail();
 
         public virtual Flowable apply(Flowable args, Flowable exp, Globals globals) { return Streams.Apply(this, args, exp, globals); }
-        public virtual Compound crossCons(Flowable tail) { return getHead().crossCons(tail); }
-        public virtual Flowable crossAppend(Flowable tail) { return getHead().crossAppend(tail); }
+        public virtual Compound crossCons(Flowable tail) { return isEmpty() ? Compound.Failed : getHead().crossCons(tail); }
+        public virtual Flowable crossAppend(Flowable tail) { return isEmpty() ? Compound.Failed : getHead().crossAppend(tail); }
         public virtual Flowable flatmap(InternalFunction f) { return Streams.Flatmap(this, f); }
         public virtual Flowable interleave(Flowable other) { return Streams.Interleave(this, other); }
         public virtual Flowable forceAllSolutions() { return Streams.ForceAll(this); }
@@ -154,8 +162,8 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
         public override bool isEmpty() { return true; }
         public override Sexp getHead() { throw new KablokException("the empty stream has no head"); }
         public override Flowable tail() { return this; }
-        public override Compound crossCons(Flowable tail) { throw new KablokException("crossCons of the empty stream"); }
-        public override Flowable crossAppend(Flowable tail) { return this; }
+        public override Compound crossCons(Flowable tail) { return Compound.Failed; }
+        public override Flowable crossAppend(Flowable tail) { return Compound.Failed; }
         public override Flowable flatmap(InternalFunction f) { return this; }
         public override Flowable forceAllSolutions() { return this; }
         public override bool isSingletonStream() { return false; }

@@ -184,10 +184,10 @@ namespace Zenletia.PHPCA
 				m_AssemblyIndexes = new Hashtable();
 
 				MapManager m = new MapManager();     // creo necesario esto para obtener el currentAssembly
-				string dirBase = m.GetType().Assembly.CodeBase;
+				string dirBase = new Uri(m.GetType().Assembly.CodeBase).LocalPath.Replace('\\', '/');
 				m = null;
 
-				// CodeBase is a URI, so the last '/' separates the directory from the file name.
+				// The local path of CodeBase (with / separators): the last '/' separates the directory from the file name.
 				dirBase = dirBase.Substring(0, dirBase.LastIndexOf("/"));
 
 				m_BaseDir = dirBase + "/Maps/";

@@ -14,17 +14,17 @@ namespace Zenletia.PHPCA
 	class MyKhash : Khash
 	{
 		/// <summary>
-		/// Static probe key shared by every instance; each new table overwrites its function and
-		/// globals, so lookups on older tables use the newest comparator.
+		/// Probe key of this table, holding its own function and globals, so each lookup compares
+		/// with this table's equality.
 		/// </summary>
-		private static MyKeyObject tmpKey;
+		private MyKeyObject tmpKey;
 		protected  Sexp		 function;
 		protected	 Globals		g;
 		public MyKhash(Sexp function, Globals g)
 		{
 			hashTable = new Hashtable();
 			this.function = function;
-			MyKhash.tmpKey = new MyKeyObject(null, function, g);
+			tmpKey = new MyKeyObject(null, function, g);
 			this.g = g;
 		}
 

@@ -50,6 +50,9 @@ namespace Zenletia.PHPCA
 		{
 			foreach (String AssemblyName in _AssemblyNames)
 			{
+				// Loads each listed assembly that exists here; a missing one is skipped. The
+				// partial name is given without its ".dll" ("mscorlib.dll").
+				LoadAssembly(AssemblyName.EndsWith(".dll") ? AssemblyName.Substring(0, AssemblyName.Length - 4) : AssemblyName);
 			}
 		}
 

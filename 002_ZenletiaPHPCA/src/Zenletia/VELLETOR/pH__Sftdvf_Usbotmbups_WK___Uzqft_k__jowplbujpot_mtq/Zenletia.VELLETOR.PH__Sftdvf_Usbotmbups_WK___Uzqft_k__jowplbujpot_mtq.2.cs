@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.utils;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
-namespace Zenletia.VELLETOR.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__jowplbujpot_mtq
+namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__jowplbujpot_mtq
 {
     /// <summary>
     /// Each instance runs one of four rule bodies selected by its construction id. These bodies

@@ -1,0 +1,21 @@
+using System;
+using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.environments;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+namespace Zenletia.PHPCA.Closures5 {
+  /// <summary>
+  /// Definer that Closures5/index.cs:150 calls and no file of the module defines. Like the module's other
+  /// TypeConstructors, each static definer binds the functor it is given to a new instance.
+  /// </summary>
+  [Serializable]
+  public class BuiltinRegistrar06 : TypeConstructor {
+    public BuiltinRegistrar06(Environment e, Globals g, Sexp f) : base(f) { env = e; globals = g; }
+    public static Flowable Register(Sexp functor, Environment env, Globals globals) => env.defineVariable(functor, new BuiltinRegistrar06(env, globals, functor));
+  }
+}

@@ -1,0 +1,11 @@
+// Symbol fields that callers in this module use and no file of the module defines.
+// Texts marked "placeholder" could not be derived from any use or definition.
+using System;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+namespace Zenletia.PHPCA.Evaluation {
+  public partial class TranslatorSymbols {
+    public static SymbolAtom EndMarker = SymbolTable.getSymbol("TranslatorSymbols.EndMarker"); // placeholder
+  }
+}

@@ -1,0 +1,19 @@
+// Symbol fields that callers in this module use and no file of the module defines.
+// Texts marked "placeholder" could not be derived from any use or definition.
+using System;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+  public partial class Symbols3 {
+    public static SymbolAtom ChoiceJoinFunction = SymbolTable.getSymbol("Symbols3.ChoiceJoinFunction"); // placeholder
+    public static SymbolAtom ConcatFunction = SymbolTable.getSymbol("Symbols3.ConcatFunction"); // placeholder
+    public static SymbolAtom HeadKey = SymbolTable.getSymbol("Symbols3.HeadKey"); // placeholder
+    public static SymbolAtom RepetitionJoinFunction = SymbolTable.getSymbol("Symbols3.RepetitionJoinFunction"); // placeholder
+    public static SymbolAtom RestSegmentKey = SymbolTable.getSymbol("Symbols3.RestSegmentKey"); // placeholder
+    public static SymbolAtom SegmentJoinFunction = SymbolTable.getSymbol("Symbols3.SegmentJoinFunction"); // placeholder
+    public static SymbolAtom SegmentKey = SymbolTable.getSymbol("Symbols3.SegmentKey"); // placeholder
+    public static SymbolAtom SeparatorKey = SymbolTable.getSymbol("Symbols3.SeparatorKey"); // placeholder
+    public static SymbolAtom SequenceJoinFunction = SymbolTable.getSymbol("Symbols3.SequenceJoinFunction"); // placeholder
+    public static SymbolAtom TailSegmentKey = SymbolTable.getSymbol("Symbols3.TailSegmentKey"); // placeholder
+    public static SymbolAtom TerminatorKey = SymbolTable.getSymbol("Symbols3.TerminatorKey"); // placeholder
+  }

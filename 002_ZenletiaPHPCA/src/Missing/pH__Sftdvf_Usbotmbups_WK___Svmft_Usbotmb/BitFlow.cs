@@ -1,0 +1,21 @@
+using System;
+using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.environments;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Usbotmbujpo_Svmft_mtq {
+  /// <summary>
+  /// Class that pH__Sftdvf_Usbotmbups_WK___Svmft_Usbotmbujpo_Svmft_mtq/PreludeLoader.cs:143 builds and force and no file of the module defines. Like the
+  /// module's other TypeConstructors it is built with the environment; no clause body or
+  /// functor survives, so it binds nothing and forcing it yields itself.
+  /// </summary>
+  [Serializable]
+  public class BitFlow : TypeConstructor {
+    public BitFlow(Environment e, Globals g) : base(e) { env = e; globals = g; }
+  }
+}

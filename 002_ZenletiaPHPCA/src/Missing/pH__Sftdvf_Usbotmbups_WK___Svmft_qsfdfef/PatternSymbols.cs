@@ -1,0 +1,112 @@
+// Symbol fields that callers in this module use and no file of the module defines.
+// Texts marked "placeholder" could not be derived from any use or definition.
+using System;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
+  public partial class PatternSymbols {
+    public static SymbolAtom AltSeparatorKey = SymbolTable.getSymbol("PatternSymbols.AltSeparatorKey"); // placeholder
+    public static SymbolAtom BlockFunction = SymbolTable.getSymbol("PatternSymbols.BlockFunction"); // placeholder
+    public static SymbolAtom BranchBuilder = SymbolTable.getSymbol("PatternSymbols.BranchBuilder"); // placeholder
+    public static SymbolAtom ChainBuilder = SymbolTable.getSymbol("PatternSymbols.ChainBuilder"); // placeholder
+    public static SymbolAtom ChoiceJoinFunction = SymbolTable.getSymbol("PatternSymbols.ChoiceJoinFunction"); // placeholder
+    public static SymbolAtom ClauseFunction = SymbolTable.getSymbol("PatternSymbols.ClauseFunction"); // placeholder
+    public static SymbolAtom ClauseHead = SymbolTable.getSymbol("PatternSymbols.ClauseHead"); // placeholder
+    public static SymbolAtom ClauseOperator = SymbolTable.getSymbol("PatternSymbols.ClauseOperator"); // placeholder
+    public static SymbolAtom ConcatFunction = SymbolTable.getSymbol("PatternSymbols.ConcatFunction"); // placeholder
+    public static SymbolAtom DisjunctionFunction = SymbolTable.getSymbol("PatternSymbols.DisjunctionFunction"); // placeholder
+    public static SymbolAtom ExpectedHeadSymbol = SymbolTable.getSymbol("PatternSymbols.ExpectedHeadSymbol"); // placeholder
+    public static SymbolAtom GroupFunction = SymbolTable.getSymbol("PatternSymbols.GroupFunction"); // placeholder
+    public static SymbolAtom HeadKey = SymbolTable.getSymbol("PatternSymbols.HeadKey"); // placeholder
+    public static SymbolAtom HeadSymbol = SymbolTable.getSymbol("PatternSymbols.HeadSymbol"); // placeholder
+    public static SymbolAtom InitialJoinFunction = SymbolTable.getSymbol("PatternSymbols.InitialJoinFunction"); // placeholder
+    public static SymbolAtom JoinPatternFunction = SymbolTable.getSymbol("PatternSymbols.JoinPatternFunction"); // placeholder
+    public static SymbolAtom KeywordSymbol = SymbolTable.getSymbol("PatternSymbols.KeywordSymbol"); // placeholder
+    public static SymbolAtom ListHeadSymbol = SymbolTable.getSymbol("PatternSymbols.ListHeadSymbol"); // placeholder
+    public static SymbolAtom ListOperator = SymbolTable.getSymbol("PatternSymbols.ListOperator"); // placeholder
+    public static SymbolAtom MarkerKey = SymbolTable.getSymbol("PatternSymbols.MarkerKey"); // placeholder
+    public static SymbolAtom MergeJoinFunction = SymbolTable.getSymbol("PatternSymbols.MergeJoinFunction"); // placeholder
+    public static SymbolAtom OperatorSymbol = SymbolTable.getSymbol("operator");
+    public static SymbolAtom OptionalFunction = SymbolTable.getSymbol("PatternSymbols.OptionalFunction"); // placeholder
+    public static SymbolAtom OptionalQueryFunction = SymbolTable.getSymbol("PatternSymbols.OptionalQueryFunction"); // placeholder
+    public static SymbolAtom PatternHead = SymbolTable.getSymbol("PatternSymbols.PatternHead"); // placeholder
+    public static SymbolAtom PatternHeadSymbol = SymbolTable.getSymbol("PatternSymbols.PatternHeadSymbol"); // placeholder
+    public static SymbolAtom PhraseFunction = SymbolTable.getSymbol("PatternSymbols.PhraseFunction"); // placeholder
+    public static SymbolAtom QueryFunction = SymbolTable.getSymbol("PatternSymbols.QueryFunction"); // placeholder
+    public static SymbolAtom RepeatedQueryFunction = SymbolTable.getSymbol("PatternSymbols.RepeatedQueryFunction"); // placeholder
+    public static SymbolAtom RepetitionFunction = SymbolTable.getSymbol("PatternSymbols.RepetitionFunction"); // placeholder
+    public static SymbolAtom RepetitionJoinFunction = SymbolTable.getSymbol("PatternSymbols.RepetitionJoinFunction"); // placeholder
+    public static SymbolAtom RestSegmentKey = SymbolTable.getSymbol("PatternSymbols.RestSegmentKey"); // placeholder
+    public static SymbolAtom ResultFunction = SymbolTable.getSymbol("PatternSymbols.ResultFunction"); // placeholder
+    public static SymbolAtom ResultFunction0 = SymbolTable.getSymbol("PatternSymbols.ResultFunction0"); // placeholder
+    public static SymbolAtom ResultFunction1 = SymbolTable.getSymbol("PatternSymbols.ResultFunction1"); // placeholder
+    public static SymbolAtom ResultFunction2 = SymbolTable.getSymbol("PatternSymbols.ResultFunction2"); // placeholder
+    public static SymbolAtom ResultFunction3 = SymbolTable.getSymbol("PatternSymbols.ResultFunction3"); // placeholder
+    public static SymbolAtom RootFunction = SymbolTable.getSymbol("PatternSymbols.RootFunction"); // placeholder
+    public static SymbolAtom Rule0Function = SymbolTable.getSymbol("PatternSymbols.Rule0Function"); // placeholder
+    public static SymbolAtom Rule1Function = SymbolTable.getSymbol("PatternSymbols.Rule1Function"); // placeholder
+    public static SymbolAtom Rule2Function = SymbolTable.getSymbol("PatternSymbols.Rule2Function"); // placeholder
+    public static SymbolAtom Rule3Function = SymbolTable.getSymbol("PatternSymbols.Rule3Function"); // placeholder
+    public static SymbolAtom RuleFunction0 = SymbolTable.getSymbol("PatternSymbols.RuleFunction0"); // placeholder
+    public static SymbolAtom RuleFunction1 = SymbolTable.getSymbol("PatternSymbols.RuleFunction1"); // placeholder
+    public static SymbolAtom RuleFunction2 = SymbolTable.getSymbol("PatternSymbols.RuleFunction2"); // placeholder
+    public static SymbolAtom RuleFunction3 = SymbolTable.getSymbol("PatternSymbols.RuleFunction3"); // placeholder
+    public static SymbolAtom SearchPatternFunction = SymbolTable.getSymbol("PatternSymbols.SearchPatternFunction"); // placeholder
+    public static SymbolAtom SearchSequenceFunction = SymbolTable.getSymbol("PatternSymbols.SearchSequenceFunction"); // placeholder
+    public static SymbolAtom SegmentJoinFunction = SymbolTable.getSymbol("PatternSymbols.SegmentJoinFunction"); // placeholder
+    public static SymbolAtom SegmentKey = SymbolTable.getSymbol("PatternSymbols.SegmentKey"); // placeholder
+    public static SymbolAtom SegmentQueryFunction = SymbolTable.getSymbol("PatternSymbols.SegmentQueryFunction"); // placeholder
+    public static SymbolAtom SeparatorKey = SymbolTable.getSymbol("PatternSymbols.SeparatorKey"); // placeholder
+    public static SymbolAtom SequenceBuilder = SymbolTable.getSymbol("PatternSymbols.SequenceBuilder"); // placeholder
+    public static SymbolAtom SequenceFunction = SymbolTable.getSymbol("PatternSymbols.SequenceFunction"); // placeholder
+    public static SymbolAtom SequenceJoinFunction = SymbolTable.getSymbol("PatternSymbols.SequenceJoinFunction"); // placeholder
+    public static SymbolAtom SeriesBuilder = SymbolTable.getSymbol("PatternSymbols.SeriesBuilder"); // placeholder
+    public static SymbolAtom TailPatternFunction = SymbolTable.getSymbol("PatternSymbols.TailPatternFunction"); // placeholder
+    public static SymbolAtom TailQueryFunction = SymbolTable.getSymbol("PatternSymbols.TailQueryFunction"); // placeholder
+    public static SymbolAtom TailSegmentKey = SymbolTable.getSymbol("PatternSymbols.TailSegmentKey"); // placeholder
+    public static SymbolAtom TerminatorKey = SymbolTable.getSymbol("PatternSymbols.TerminatorKey"); // placeholder
+    public static SymbolAtom m23452 = SymbolTable.getSymbol("PatternSymbols.m23452"); // placeholder
+    public static SymbolAtom m23454 = SymbolTable.getSymbol("PatternSymbols.m23454"); // placeholder
+    public static SymbolAtom m23456 = SymbolTable.getSymbol("PatternSymbols.m23456"); // placeholder
+    public static SymbolAtom m23458 = SymbolTable.getSymbol("PatternSymbols.m23458"); // placeholder
+    public static SymbolAtom m23460 = SymbolTable.getSymbol("PatternSymbols.m23460"); // placeholder
+    public static SymbolAtom m23462 = SymbolTable.getSymbol("PatternSymbols.m23462"); // placeholder
+    public static SymbolAtom m23464 = SymbolTable.getSymbol("PatternSymbols.m23464"); // placeholder
+    public static SymbolAtom m23466 = SymbolTable.getSymbol("PatternSymbols.m23466"); // placeholder
+    public static SymbolAtom m23468 = SymbolTable.getSymbol("PatternSymbols.m23468"); // placeholder
+    public static SymbolAtom m23474 = SymbolTable.getSymbol("PatternSymbols.m23474"); // placeholder
+    public static SymbolAtom m23476 = SymbolTable.getSymbol("PatternSymbols.m23476"); // placeholder
+    public static SymbolAtom m23480 = SymbolTable.getSymbol("PatternSymbols.m23480"); // placeholder
+    public static SymbolAtom m23482 = SymbolTable.getSymbol("PatternSymbols.m23482"); // placeholder
+    public static SymbolAtom m23484 = SymbolTable.getSymbol("PatternSymbols.m23484"); // placeholder
+    public static SymbolAtom m23486 = SymbolTable.getSymbol("PatternSymbols.m23486"); // placeholder
+    public static SymbolAtom m23488 = SymbolTable.getSymbol("PatternSymbols.m23488"); // placeholder
+    public static SymbolAtom m23490 = SymbolTable.getSymbol("PatternSymbols.m23490"); // placeholder
+    public static SymbolAtom m23492 = SymbolTable.getSymbol("PatternSymbols.m23492"); // placeholder
+    public static SymbolAtom m23496 = SymbolTable.getSymbol("PatternSymbols.m23496"); // placeholder
+    public static SymbolAtom m23498 = SymbolTable.getSymbol("PatternSymbols.m23498"); // placeholder
+    public static SymbolAtom m23500 = SymbolTable.getSymbol("PatternSymbols.m23500"); // placeholder
+    public static SymbolAtom m23536 = SymbolTable.getSymbol("PatternSymbols.m23536"); // placeholder
+    public static SymbolAtom z123453 = SymbolTable.getSymbol("PatternSymbols.z123453"); // placeholder
+    public static SymbolAtom z123455 = SymbolTable.getSymbol("PatternSymbols.z123455"); // placeholder
+    public static SymbolAtom z123457 = SymbolTable.getSymbol("PatternSymbols.z123457"); // placeholder
+    public static SymbolAtom z123459 = SymbolTable.getSymbol("PatternSymbols.z123459"); // placeholder
+    public static SymbolAtom z123461 = SymbolTable.getSymbol("PatternSymbols.z123461"); // placeholder
+    public static SymbolAtom z123463 = SymbolTable.getSymbol("PatternSymbols.z123463"); // placeholder
+    public static SymbolAtom z123465 = SymbolTable.getSymbol("PatternSymbols.z123465"); // placeholder
+    public static SymbolAtom z123467 = SymbolTable.getSymbol("PatternSymbols.z123467"); // placeholder
+    public static SymbolAtom z123473 = SymbolTable.getSymbol("PatternSymbols.z123473"); // placeholder
+    public static SymbolAtom z123475 = SymbolTable.getSymbol("PatternSymbols.z123475"); // placeholder
+    public static SymbolAtom z123477 = SymbolTable.getSymbol("PatternSymbols.z123477"); // placeholder
+    public static SymbolAtom z123479 = SymbolTable.getSymbol("PatternSymbols.z123479"); // placeholder
+    public static SymbolAtom z123481 = SymbolTable.getSymbol("PatternSymbols.z123481"); // placeholder
+    public static SymbolAtom z123483 = SymbolTable.getSymbol("PatternSymbols.z123483"); // placeholder
+    public static SymbolAtom z123485 = SymbolTable.getSymbol("PatternSymbols.z123485"); // placeholder
+    public static SymbolAtom z123487 = SymbolTable.getSymbol("PatternSymbols.z123487"); // placeholder
+    public static SymbolAtom z123489 = SymbolTable.getSymbol("PatternSymbols.z123489"); // placeholder
+    public static SymbolAtom z123491 = SymbolTable.getSymbol("PatternSymbols.z123491"); // placeholder
+    public static SymbolAtom z123497 = SymbolTable.getSymbol("PatternSymbols.z123497"); // placeholder
+    public static SymbolAtom z123499 = SymbolTable.getSymbol("PatternSymbols.z123499"); // placeholder
+  }
+}

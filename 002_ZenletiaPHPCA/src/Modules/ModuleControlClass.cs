@@ -1,0 +1,40 @@
+using System;
+using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.environments;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+
+namespace Zenletia.PHPCA
+{
+    /// <summary>
+    /// The control classes GlobalVars instantiates with no arguments (>>statistics, >>profiler,
+    /// >>advance-control): applying one to () gives a fresh object of the class. The modules that
+    /// defined their methods left no code for them, so the object holds no methods yet.
+    /// </summary>
+    [Serializable]
+    public class ModuleControlClass : TypeConstructor
+    {
+        public ModuleControlClass(SymbolAtom functor, Environment e, Globals g) : base(functor)
+        {
+            env = e;
+            globals = g;
+            type = functor;
+        }
+
+        public override void execbody(Environment env, Globals globals)
+        {
+        }
+
+        /// <summary>
+        /// Only the empty argument list matches.
+        /// </summary>
+        public override Flowable match(Compound exp, Environment env, Globals globals)
+        {
+            if (exp == Compound.nil) return PairFrame.nil;
+            return KStream.theEmptyStream;
+        }
+    }
+}

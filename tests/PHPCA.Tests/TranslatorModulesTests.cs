@@ -1,0 +1,81 @@
+// Tests of the 002 start-up modules written in 002_ZenletiaPHPCA/src/Modules (issue 5).
+// Excluded from the build until 002 compiles: the lead defines TRANSLATOR_MODULES and adds the
+// ProjectReference to 002_ZenletiaPHPCA/002_ZenletiaPHPCA.csproj.
+#if TRANSLATOR_MODULES
+using System;
+using System.Linq;
+using Xunit;
+using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+using Zenletia.Kablok.Runtime.utils;
+using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
+
+namespace PHPCA.Tests
+{
+	public class TranslatorModulesTests
+	{
+		private static Environment Start()
+		{
+			Zenletia.PHPCA.mainclass main = new Zenletia.PHPCA.mainclass();
+			main.mainmethod(new SegmentAtom(Compound.nil, Compound.nil));
+			return main.env;
+		}
+
+		[Fact]
+		public void StartDefinesTheNamesOfTheNewModules()
+		{
+			Environment env = Start();
+			foreach (string name in new[] { "entry-point", ">>statistics", ">>profiler", ">>advance-control",
+				"getproject", "crsprojectinfo-showendconvert", "crsprojectinfo-showperformancestatus",
+				"uigetextstringlink", "cvjproject-addextreference", "remove-paren", "segments-union", "pairtotype" })
+				Assert.True(env.IsBound(SymbolTable.getSymbol(name)), name);
+		}
+
+		[Theory]
+		[InlineData(typeof(Zenletia.PHPCA.Statistics.StatisticsModule))]
+		[InlineData(typeof(Zenletia.PHPCA.Closures3.ProfilerModule))]
+		[InlineData(typeof(Zenletia.PHPCA.SpecialForms.IoModule))]
+		[InlineData(typeof(Zenletia.PHPCA.Closures4.PreProcessRulesModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tqfdjbm_dmbttft_mtq.SpecialClassesModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__gjfme_efdmbsbujpot_mtq.FieldDeclarationsModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__nfuipe_efdmbsbujpo_mtq.MethodDeclarationModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__puifs_tubufnfout_mtq.OtherStatementsModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__gmpx_dpouspm_tubufnfout_mtq.FlowControlModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Bewbodf_Dpouspm_mtq.AdvanceControlModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Usbotmbujpo_Svmft2_mtq.Translation2Module))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.GrammarRulesModule))]
+		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbnnbs_Svmft_mtq.PrimitiveLibrary))]
+		public void EachNewModuleDefinesNames(Type module)
+		{
+			Globals globals = new Globals();
+			globals.reinitializeKablok();
+			Environment env = globals.THE_USER_ENVIRONMENT;
+			int before = env.LocalNames().Count();
+			Assert.Equal(1, ((FileBase)Activator.CreateInstance(module)).initialize(env, globals));
+			Assert.True(env.LocalNames().Count() > before);
+		}
+
+		[Fact]
+		public void HostCallRejectsWrongArity()
+		{
+			Environment env = Start();
+			Assert.Throws<UnknownErrorException>(() =>
+				env.lookupVariable(SymbolTable.getSymbol("getproject")).apply(new Compound(new IntegerAtom(1), Compound.nil), null, null));
+		}
+
+		[Fact]
+		public void ControlClassTakesNoArguments()
+		{
+			Environment env = Start();
+			Flowable statistics = env.lookupVariable(SymbolTable.getSymbol(">>statistics"));
+			Assert.NotNull(statistics.apply(Compound.nil, null, null).getHead());
+			Assert.Throws<OutOfTheLanguageException>(() =>
+				statistics.apply(new Compound(new IntegerAtom(1), Compound.nil), null, null));
+		}
+	}
+}
+#endif

@@ -349,8 +349,8 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null),
             globals).crossCons(
             ((Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound
-            .nil))))), (
-            Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null), globals)).
+            .nil)))))), (
+            Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null), globals).
             forceAllSolutions();
             env.lookupVariable(KnownSymbols.UpdateOper).apply(env.lookupVariable(KnownSymbols.Sco).crossCons(
             env.lookupVariable(KnownSymbols.RightSide).crossCons(env.lookupVariable(KnownSymbols.Op2Type).crossCons(
@@ -360,8 +360,8 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__pqfsbupst_mtq
             Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null),
             globals).crossCons(
             ((Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound
-            .nil))))), (
-            Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null), globals)).
+            .nil)))))), (
+            Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(null), globals).
             forceAllSolutions();
             // Returns the environment's current MyType, which the step above has just updated.
             return env.lookupVariable(KnownSymbols.MyType);

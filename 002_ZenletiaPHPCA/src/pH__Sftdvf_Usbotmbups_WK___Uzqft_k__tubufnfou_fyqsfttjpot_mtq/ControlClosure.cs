@@ -225,7 +225,7 @@ public Flowable WarnStringShiftLeft(Environment env,Globals globals)
  env.lookupVariable(SymbolCatalog.ArrowTokenSymbol).apply(
  env.lookupVariable(SymbolCatalog.RightSideSymbol).crossCons((Flowable)Compound.nil),
  (Flowable)null,
- globals).crossCons((Flowable)Compound.nil))).crossCons(
+ globals).crossCons((Flowable)Compound.nil)), (Flowable)null, globals).crossCons(
  (Flowable)Compound.nil)),
  (Flowable)null,
  globals);

@@ -402,6 +402,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
         static void InstallStrings()
         {
             Def("string-append", a => { StringBuilder sb = new StringBuilder(); foreach (Sexp s in Items(a)) sb.Append(Str(s)); return new StringAtom(sb.ToString()); });
+            Def("string", a => { StringBuilder sb = new StringBuilder(); foreach (Sexp s in Items(a)) sb.Append(Str(s)); return new StringAtom(sb.ToString()); });
             Def("string=?", a => B(Str(Arg(a, 0)) == Str(Arg(a, 1))));
             Def("string<?", a => B(string.CompareOrdinal(Str(Arg(a, 0)), Str(Arg(a, 1))) < 0));
             Def("string-ci=?", a => B(string.Compare(Str(Arg(a, 0)), Str(Arg(a, 1)), StringComparison.OrdinalIgnoreCase) == 0));

@@ -18,6 +18,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
     public static SymbolAtom DisjunctionFunction = SymbolTable.getSymbol("PatternSymbols.DisjunctionFunction"); // placeholder
     public static SymbolAtom ExpectedHeadSymbol = SymbolTable.getSymbol("PatternSymbols.ExpectedHeadSymbol"); // placeholder
     public static SymbolAtom GroupFunction = SymbolTable.getSymbol("PatternSymbols.GroupFunction"); // placeholder
+    public static SymbolAtom GroupJoinFunction = SymbolTable.getSymbol("PatternSymbols.GroupJoinFunction"); // placeholder
     public static SymbolAtom HeadKey = SymbolTable.getSymbol("PatternSymbols.HeadKey"); // placeholder
     public static SymbolAtom HeadSymbol = SymbolTable.getSymbol("PatternSymbols.HeadSymbol"); // placeholder
     public static SymbolAtom InitialJoinFunction = SymbolTable.getSymbol("PatternSymbols.InitialJoinFunction"); // placeholder
@@ -27,6 +28,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_qsfdfefodf_svmft_mtq {
     public static SymbolAtom ListOperator = SymbolTable.getSymbol("PatternSymbols.ListOperator"); // placeholder
     public static SymbolAtom MarkerKey = SymbolTable.getSymbol("PatternSymbols.MarkerKey"); // placeholder
     public static SymbolAtom MergeJoinFunction = SymbolTable.getSymbol("PatternSymbols.MergeJoinFunction"); // placeholder
+    public static SymbolAtom NestedMarker = SymbolTable.getSymbol("PatternSymbols.NestedMarker"); // placeholder
     public static SymbolAtom OperatorSymbol = SymbolTable.getSymbol("operator");
     public static SymbolAtom OptionalFunction = SymbolTable.getSymbol("PatternSymbols.OptionalFunction"); // placeholder
     public static SymbolAtom OptionalQueryFunction = SymbolTable.getSymbol("PatternSymbols.OptionalQueryFunction"); // placeholder

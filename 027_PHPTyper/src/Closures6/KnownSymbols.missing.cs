@@ -87,7 +87,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom m6354 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m6354");
 		public static SymbolAtom m6358 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m6358");
 		public static SymbolAtom m6438 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m6438");
-		public static SymbolAtom z12607 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12607");
+		public static SymbolAtom z12607 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("segment") /* the prelude (segment) every module start applies, as KnownSymbols.Segment */;
 		public static SymbolAtom z12617 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12617");
 		public static SymbolAtom z12621 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12621");
 		public static SymbolAtom z12627 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12627");

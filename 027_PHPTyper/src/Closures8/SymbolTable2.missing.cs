@@ -107,7 +107,7 @@ namespace PHPTyper.Closures8
 		public static SymbolAtom m8968 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m8968");
 		public static SymbolAtom m9002 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m9002");
 		public static SymbolAtom m9074 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m9074");
-		public static SymbolAtom z17909 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z17909");
+		public static SymbolAtom z17909 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("segment") /* the prelude (segment) every module start applies, as SymbolTable2.SegmentSymbol */;
 		public static SymbolAtom z17919 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z17919");
 		public static SymbolAtom z17923 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z17923");
 		public static SymbolAtom z17929 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z17929");

@@ -31,7 +31,7 @@ namespace PHPCA.Tests
 			Environment env = Start();
 			foreach (string name in new[] { "entry-point", ">>statistics", ">>profiler", ">>advance-control",
 				"getproject", "crsprojectinfo-showendconvert", "crsprojectinfo-showperformancestatus",
-				"uigetextstringlink", "cvjproject-addextreference", "remove-paren", "segments-union", "pairtotype" })
+				"uigetextstringlink", "cvjproject-addextreference", "remove-paren", "segments-union", "pairtotype", "maps-add-pre-stats", "idr-mysqlsupport" })
 				Assert.True(env.IsBound(SymbolTable.getSymbol(name)), name);
 		}
 
@@ -40,6 +40,7 @@ namespace PHPCA.Tests
 		[InlineData(typeof(Zenletia.PHPCA.Closures3.ProfilerModule))]
 		[InlineData(typeof(Zenletia.PHPCA.SpecialForms.IoModule))]
 		[InlineData(typeof(Zenletia.PHPCA.Closures4.PreProcessRulesModule))]
+		[InlineData(typeof(Zenletia.PHPCA.PreStats.PreStatsModule))]
 		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tqfdjbm_dmbttft_mtq.SpecialClassesModule))]
 		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__gjfme_efdmbsbujpot_mtq.FieldDeclarationsModule))]
 		[InlineData(typeof(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__nfuipe_efdmbsbujpo_mtq.MethodDeclarationModule))]

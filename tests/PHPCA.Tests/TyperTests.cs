@@ -8,13 +8,47 @@ using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 /// <summary>Part 027: the typer's entry, as the translator's start loads it.</summary>
 public class TyperTests
 {
+    static Environment Start(out Globals g)
+    {
+        g = new Globals(); g.reinitializeKablok(); Environment env = g.THE_USER_ENVIRONMENT;
+        Builtins.LoadCompiled("PHPTyper:PHPTyper", env, g);
+        return env;
+    }
+
     [Fact]
     public void EntryDefinesTyperApiInCallersEnvironment()
     {
-        Globals g = new Globals(); g.reinitializeKablok(); Environment env = g.THE_USER_ENVIRONMENT;
-        Builtins.LoadCompiled("PHPTyper:PHPTyper", env, g);
+        Globals g; Environment env = Start(out g);
         Assert.NotNull(env.lookupVariable(SymbolTable.getSymbol("*typerapi*")));
         // what the typer modules define lands in the caller's env too
         Assert.NotNull(env.lookupVariable(SymbolTable.getSymbol("phpprjname")));
+    }
+
+    static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp Sym(Environment env, string name)
+    {
+        return (Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(SymbolTable.getSymbol(name));
+    }
+
+    // (send *typerapi* message args...) as 002 sends it (RuleClosure.cs: MUtils.the_sexecuting).
+    static Zenletia.Kablok.Runtime.evaluator.streams.Flowable Send(Environment env, Globals g, string message, params Zenletia.Kablok.Runtime.parser.sexpressions.Sexp[] args)
+    {
+        var list = Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil;
+        for (int i = args.Length - 1; i >= 0; i--) list = args[i].crossCons(list);
+        var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol(message), env.lookupVariable(SymbolTable.getSymbol("*typerapi*"))).apply(list, null, g);
+        r.forceAllSolutions();
+        return r;
+    }
+
+    // 002's translate-files: (init *typerapi* phpprjname) once, then per file totype and reset.
+    // *st* is 002's symbol table object; here the table it starts from (an empty hash table).
+    [Fact]
+    public void TyperApiAnswersInitAndReset()
+    {
+        Globals g; Environment env = Start(out g);
+        Evaluator.EvalString("(define *st* (makehash))", env, g).forceAllSolutions();
+        Send(env, g, "init", Sym(env, "phpprjname"));
+        Assert.Equal("PHPProject", Sym(env, "*typer-project-name*").ToString().Trim('"'));
+        Send(env, g, "reset");
+        Assert.NotEqual(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, Sym(env, "*typer-project-scope*"));
     }
 }

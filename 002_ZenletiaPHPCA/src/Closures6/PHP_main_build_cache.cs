@@ -100,6 +100,10 @@ namespace Zenletia.PHPCA.Closures6 {
         /// </summary>
         public override int initialize(Environment env, Globals globals) {
             ((Sexp)ForceEmptyStream(env, globals)).forceAllSolutions();
+            // The context classifications (looked up, compared with equal and defined nowhere
+            // else): each tag is its own symbol; the constructors below default to expression-name.
+            foreach (SymbolAtom tag in new SymbolAtom[] { WellKnownSymbols.ExpressionName, WellKnownSymbols.TypeName, WellKnownSymbols.MethodName, WellKnownSymbols.ConstructorName, WellKnownSymbols.ConstantName, Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("ambiguous-name") })
+                ((Sexp)env.defineVariable(tag, tag)).forceAllSolutions();
             ((Sexp)InvokeEntryFunction(env, globals)).forceAllSolutions();
             ((Sexp)(new TypeMarkerProperty(env, globals))).forceAllSolutions();
             ((Sexp)(new SingleElementProperty(env, globals))).forceAllSolutions();

@@ -27,7 +27,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Bewbodf_Dpouspm_mtq
 
     /// <summary>
     /// Initializer of the advance-control module: defines the closure labels that nothing else creates, in label
-    /// order class by class, and the >>advance-control class that GlobalVars applies.
+    /// order class by class, and the >>advance-control class that GlobalVars applies (Modules/AdvanceControlClass.cs).
     /// Labels whose own rule body calls its name recursively are defined under that name; the others
     /// under the placeholders above.
     /// </summary>
@@ -36,7 +36,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Bewbodf_Dpouspm_mtq
     {
         public override int initialize(Environment env, Globals globals)
         {
-            ((Sexp)env.defineVariable(AdvanceControlModuleNames.AdvanceControlClass, (Flowable)new Zenletia.PHPCA.ModuleControlClass(AdvanceControlModuleNames.AdvanceControlClass, env, globals))).forceAllSolutions();
+            ((Sexp)env.defineVariable(AdvanceControlModuleNames.AdvanceControlClass, (Flowable)new AdvanceControlClass(AdvanceControlModuleNames.AdvanceControlClass, env, globals))).forceAllSolutions();
             ((Sexp)env.defineVariable(AdvanceControlModuleNames.ClauseClosure0, (Flowable)new ClauseClosure(0, env, globals))).forceAllSolutions();
             ((Sexp)env.defineVariable(AdvanceControlModuleNames.ClauseClosure1, (Flowable)new ClauseClosure(1, env, globals))).forceAllSolutions();
             ((Sexp)env.defineVariable(AdvanceControlModuleNames.ClauseClosure2, (Flowable)new ClauseClosure(2, env, globals))).forceAllSolutions();

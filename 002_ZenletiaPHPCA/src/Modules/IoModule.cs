@@ -145,6 +145,11 @@ namespace Zenletia.PHPCA.SpecialForms
             ((Sexp)env.defineVariable(HostSymbols.MigrationLogLog, new HostMigrationLogLog())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.MigrationLogLogExt, new HostMigrationLogLogExt())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.ShowPerformanceStatus, new HostShowPerformanceStatus())).forceAllSolutions();
+            // The host's resource ids (idr-*, looked up only, e.g. by the supp-* pairs of Prelude):
+            // the host stand-in resolves a key to itself, so each id is its own name as the key.
+            foreach (System.Reflection.FieldInfo f in typeof(Zenletia.PHPCA.Prelude.MessageSymbols).GetFields())
+                if (f.Name.StartsWith("Idr"))
+                    ((Sexp)env.defineVariable((SymbolAtom)f.GetValue(null), new StringAtom(((SymbolAtom)f.GetValue(null)).name))).forceAllSolutions();
             return 1;
         }
     }

@@ -28,14 +28,14 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom m1620 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1620");
 		public static SymbolAtom m1636 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1636");
 		public static SymbolAtom m1638 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1638");
-		public static SymbolAtom m1640 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1640");
+		public static SymbolAtom m1640 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("segment") /* (guess) applied to no arguments for the initial value of collections of solutions (m1872, z11639) */;
 		public static SymbolAtom m1644 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1644");
 		public static SymbolAtom m1652 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1652");
 		public static SymbolAtom m1654 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1654");
 		public static SymbolAtom m1666 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1666");
 		public static SymbolAtom m1668 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1668");
 		public static SymbolAtom m1686 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1686");
-		public static SymbolAtom m1722 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1722");
+		public static SymbolAtom m1722 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("frame") /* the type of (<-*) instances: Closures3 TypeDefinition (<-**) requires its first argument to be a frame */;
 		public static SymbolAtom m1740 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1740");
 		public static SymbolAtom m1742 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1742");
 		public static SymbolAtom m1744 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1744");
@@ -99,9 +99,9 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom z11743 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11743");
 		public static SymbolAtom z11745 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11745");
 		public static SymbolAtom z11747 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11747");
-		public static SymbolAtom z11757 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11757");
+		public static SymbolAtom z11757 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("my-hash-table") /* applied to one two-argument comparison closure: 026 MyHashtable, bound as my-hash-table by Translation.Bootstrapper */;
 		public static SymbolAtom z11761 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11761");
-		public static SymbolAtom z11765 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11765");
+		public static SymbolAtom z11765 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("hashtable->segment") /* (guess) applied to the my-hash-table m1756; its result m1764 is reset to a constant when the table is cleared */;
 		public static SymbolAtom z11769 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11769");
 		public static SymbolAtom z11787 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11787");
 		public static SymbolAtom z11789 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11789");
@@ -119,7 +119,7 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom z11867 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11867");
 		public static SymbolAtom z11873 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11873");
 		public static SymbolAtom z11889 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11889");
-		public static SymbolAtom z11903 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11903");
+		public static SymbolAtom z11903 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("<-*") /* the functor of the constructor TyperRuleFile defines under "<-*" (AssignMany) */;
 		public static SymbolAtom z11905 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11905");
 		public static SymbolAtom z11907 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11907");
 		public static SymbolAtom z11921 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11921");

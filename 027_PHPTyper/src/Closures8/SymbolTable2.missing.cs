@@ -179,7 +179,7 @@ namespace PHPTyper.Closures8
 		public static SymbolAtom z18749 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18749");
 		public static SymbolAtom z18757 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18757");
 		public static SymbolAtom z18805 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18805");
-		public static SymbolAtom z18811 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18811");
+		public static SymbolAtom z18811 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("segment") /* (guess) applied to no arguments at the end of the module start, (define z19073 (z18811)), and matched as the empty shape by ClosureFunctor; the name is not known: an empty segment is taken */;
 		public static SymbolAtom z18883 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18883");
 		public static SymbolAtom z18891 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18891");
 		public static SymbolAtom z18893 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.z18893");

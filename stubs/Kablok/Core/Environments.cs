@@ -100,12 +100,14 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         /// <summary>
         /// Binds name in this environment's own frame. A compiled closure defined under a name that
         /// already holds compiled closures there is added to them as one more clause (the modules
-        /// register multi-clause procedures so); any other value replaces the earlier one.
+        /// register multi-clause procedures so); a type constructor there stays as the clause of last
+        /// resort (e.g. `$id`: constructor, then a two-argument rule); any other value replaces the
+        /// earlier one.
         /// </summary>
         public Flowable defineVariable(Sexp name, Flowable value)
         {
             Binding b;
-            if (frame.TryGetValue(name, out b)) b.value = ClauseSet.IsClause(b.value) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
+            if (frame.TryGetValue(name, out b)) b.value = (ClauseSet.IsClause(b.value) || b.value is TypeConstructor) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
             else { frame[name] = new Binding(name, value); order.Add(name); }
             return name;
         }
@@ -173,7 +175,9 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             ClauseSet set = new ClauseSet();
             ClauseSet o = old as ClauseSet;
             if (o != null) set.clauses.AddRange(o.clauses); else set.clauses.Add((ClosureAtom)old);
-            set.clauses.Add(clause);
+            int last = set.clauses.Count - 1;
+            if (set.clauses[last] is TypeConstructor) set.clauses.Insert(last, clause);
+            else set.clauses.Add(clause);
             return set;
         }
 

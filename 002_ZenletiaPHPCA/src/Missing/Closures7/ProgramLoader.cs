@@ -10,12 +10,12 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.Closures7 {
   /// <summary>
-  /// Definer that Closures7/EnvironmentBootstrap.cs:176 calls and no file of the module defines. Like the module's other
-  /// TypeConstructors, each static definer binds the functor it is given to a new instance.
+  /// Definer that Closures7/EnvironmentBootstrap.cs:176 calls and no file of the module defines. It binds the functor it
+  /// is given ($$symbol-table) to the symbol-table class, Modules/SymbolTableProgram.cs.
   /// </summary>
   [Serializable]
   public class ProgramLoader : TypeConstructor {
     public ProgramLoader(Environment e, Globals g, Sexp f) : base(f) { env = e; globals = g; }
-    public static Flowable Load(Sexp functor, Environment env, Globals globals) => env.defineVariable(functor, new ProgramLoader(env, globals, functor));
+    public static Flowable Load(Sexp functor, Environment env, Globals globals) => env.defineVariable(functor, new SymbolTableProgram(env, globals, functor));
   }
 }

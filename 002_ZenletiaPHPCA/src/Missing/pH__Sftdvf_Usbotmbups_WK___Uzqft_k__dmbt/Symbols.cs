@@ -31,7 +31,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__dmbtt_efdmbsbujpo_m
     public static SymbolAtom Identity = SymbolTable.getSymbol("Symbols.Identity"); // placeholder
     public static SymbolAtom InitialQuery = SymbolTable.getSymbol("Symbols.InitialQuery"); // placeholder
     public static SymbolAtom IsRunning = SymbolTable.getSymbol("Symbols.IsRunning"); // placeholder
-    public static SymbolAtom ListToSolutions = SymbolTable.getSymbol("Symbols.ListToSolutions"); // placeholder
+    public static SymbolAtom ListToSolutions = SymbolTable.getSymbol("list");
     public static SymbolAtom Lookup = SymbolTable.getSymbol("lookup");
     public static SymbolAtom Marker = SymbolTable.getSymbol("Symbols.Marker"); // placeholder
     public static SymbolAtom PendingGoals = SymbolTable.getSymbol("Symbols.PendingGoals"); // placeholder

@@ -51,4 +51,15 @@ public class TyperTests
         Send(env, g, "reset");
         Assert.NotEqual(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, Sym(env, "*typer-project-scope*"));
     }
+
+    // The Closures6 type constructors the literal rule applies: :integer takes no argument, and
+    // :array takes exactly one vbtype (its element type); other shapes are out of the language.
+    [Fact]
+    public void TypeConstructorsRejectWrongArguments()
+    {
+        Globals g; Environment env = Start(out g);
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(:integer 1)", env, g).forceAllSolutions());
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(:array 1)", env, g).forceAllSolutions());
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(:array)", env, g).forceAllSolutions());
+    }
 }

@@ -64,7 +64,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom m2660 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2660");
 		public static SymbolAtom m2664 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2664");
 		public static SymbolAtom m2670 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2670");
-		public static SymbolAtom m2672 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2672");
+		public static SymbolAtom m2672 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol(":boolean") /* (guess) the type every type gives back from its one-vbtype-argument method (TypedStateClosure case 1: a comparison); met in the common method template, hence its early number */;
 		public static SymbolAtom m2678 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2678");
 		public static SymbolAtom m2690 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2690");
 		public static SymbolAtom m2702 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2702");
@@ -74,7 +74,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom m2730 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2730");
 		public static SymbolAtom m2736 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2736");
 		public static SymbolAtom m2742 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2742");
-		public static SymbolAtom m2746 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2746");
+		public static SymbolAtom m2746 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("string-append") /* applied to ("Array(" (tostring elem) ")") by :array's tostring */;
 		public static SymbolAtom m2756 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2756");
 		public static SymbolAtom m2758 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2758");
 		public static SymbolAtom m2760 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.m2760");
@@ -90,7 +90,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom z12607 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("segment") /* the prelude (segment) every module start applies, as KnownSymbols.Segment */;
 		public static SymbolAtom z12617 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12617");
 		public static SymbolAtom z12621 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12621");
-		public static SymbolAtom z12627 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12627");
+		public static SymbolAtom z12627 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol(":array") /* the one type constructor whose match takes an argument (a vbtype, m6284): its tostring is "Array(" elem ")" (SegmentClosureAtom) */;
 		public static SymbolAtom z12641 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12641");
 		public static SymbolAtom z12645 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12645");
 		public static SymbolAtom z12649 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12649");
@@ -120,14 +120,14 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom z12755 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12755");
 		public static SymbolAtom z12759 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12759");
 		public static SymbolAtom z12761 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12761");
-		public static SymbolAtom z12765 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12765");
+		public static SymbolAtom z12765 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("vbtype") /* (guess) the type of all 24 Closures6 type constructors (this.type) and what :array requires of its argument; vbtype is the unused name of that family in KnownSymbols */;
 		public static SymbolAtom z12789 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12789");
-		public static SymbolAtom z12809 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12809");
+		public static SymbolAtom z12809 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol(":zero") /* (guess) the only type whose conversion method z12839 gives another type, z12841 (:integer), while the others give themselves; every type matches (z12809) as an argument that leaves it unchanged */;
 		public static SymbolAtom z12819 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12819");
 		public static SymbolAtom z12823 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12823");
 		public static SymbolAtom z12839 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12839");
-		public static SymbolAtom z12841 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12841");
-		public static SymbolAtom z12843 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12843");
+		public static SymbolAtom z12841 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol(":integer") /* (guess) what z12839 of :zero gives (ClauseClosure2); first met in :zero's definition, hence its early number */;
+		public static SymbolAtom z12843 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tostring") /* the method each type answers with (m2742 label); :array sends it to its element type to build its own label */;
 		public static SymbolAtom z12997 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12997");
 		public static SymbolAtom z13151 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z13151");
 		public static SymbolAtom z13305 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z13305");

@@ -23,17 +23,17 @@ namespace PHPTyper.Closures6
 		public static StringAtom m4540 = new StringAtom("unresolved:TypeLabels.m4540");
 		public static StringAtom m4694 = new StringAtom("unresolved:TypeLabels.m4694");
 		public static StringAtom m4848 = new StringAtom("unresolved:TypeLabels.m4848");
-		public static StringAtom m5166 = new StringAtom("unresolved:TypeLabels.m5166");
+		public static StringAtom m5166 = new StringAtom("Integer ") /* label of :integer (PredicateClosure), TypeLabels.IntegerLabel's text */;
 		public static StringAtom m5320 = new StringAtom("unresolved:TypeLabels.m5320");
 		public static StringAtom m5474 = new StringAtom("unresolved:TypeLabels.m5474");
 		public static StringAtom m5628 = new StringAtom("unresolved:TypeLabels.m5628");
-		public static StringAtom m5796 = new StringAtom("unresolved:TypeLabels.m5796");
+		public static StringAtom m5796 = new StringAtom("Boolean ") /* label of :boolean (DispatchClosure2), TypeLabels.BooleanLabel's text */;
 		public static StringAtom m5950 = new StringAtom("unresolved:TypeLabels.m5950");
 		public static StringAtom m6104 = new StringAtom("unresolved:TypeLabels.m6104");
 		public static StringAtom m6258 = new StringAtom("unresolved:TypeLabels.m6258");
-		public static StringAtom m6366 = new StringAtom("unresolved:TypeLabels.m6366");
-		public static StringAtom m6368 = new StringAtom("unresolved:TypeLabels.m6368");
-		public static StringAtom z12845 = new StringAtom("unresolved:TypeLabels.z12845");
+		public static StringAtom m6366 = new StringAtom("Array(") /* first part of :array's label when the element is not a z12617 form (TypeLabels.ArrayOpenLabel) */;
+		public static StringAtom m6368 = new StringAtom("Array") /* the label when the element is a z12617 form, whose own text brings its parentheses (TypeLabels.ArrayLabel) */;
+		public static StringAtom z12845 = new StringAtom("Zero ") /* label of :zero (ClauseClosure2), TypeLabels.ZeroLabel's text */;
 		public static Compound z13001;	// cache of a one-element argument list, built on first use
 		public static Compound z13155;	// cache of a one-element argument list, built on first use
 		public static Compound z13309;	// cache of a one-element argument list, built on first use
@@ -54,6 +54,6 @@ namespace PHPTyper.Closures6
 		public static Compound z15951;	// cache of a one-element argument list, built on first use
 		public static Compound z16105;	// cache of a one-element argument list, built on first use
 		public static Compound z16259;	// cache of a one-element argument list, built on first use
-		public static StringAtom z16367 = new StringAtom("unresolved:TypeLabels.z16367");
+		public static StringAtom z16367 = new StringAtom(")") /* closes m6366 (TypeLabels.CloseParen) */;
 	}
 }

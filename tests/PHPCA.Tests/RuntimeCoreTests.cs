@@ -179,6 +179,41 @@ public class RuntimeCoreTests
         Assert.Throws<OutOfTheLanguageException>(() => p.apply(Compound.list(N(1)), null, null));
     }
 
+    /// <summary>A `$joker`-like type: one expression, bound to x; its body defines First.</summary>
+    class Joker : Pair
+    {
+        public Joker(Environment e, Globals g) : base(e, g) { }
+        public override Flowable match(Compound exp, Environment env, Globals globals)
+        {
+            return exp.Length() == 1 ? (Flowable)PairFrame.nil.addBinding(new Binding(X, exp.car)) : KStream.theEmptyStream;
+        }
+    }
+
+    [Fact]
+    public void UnboundFunctorHeadsBuildTermsAndTypeTermsAnswerThroughTheJoker()
+    {
+        Globals g = new Globals();
+        g.reinitializeKablok();
+        Environment env = g.THE_USER_ENVIRONMENT;
+        SymbolAtom str = SymbolTable.getSymbol("$string-test"), kw = SymbolTable.getSymbol(":integer"), node = SymbolTable.getSymbol("%id");
+        Assert.Same(kw, env.lookupVariable(kw));
+        Assert.Equal("(:integer 1)", Printer.ToString(env.lookupVariable(kw).apply(Compound.list(N(1)), null, g)));
+        Assert.Equal("(%id 1)", Printer.ToString(env.lookupVariable(node).apply(Compound.list(N(1)), null, g)));
+        Assert.Throws<UnknownVariableException>(() => env.lookupVariable(SymbolTable.getSymbol("plain-unbound")));
+        Sexp t = env.lookupVariable(str).apply(Compound.nil, null, g).getHead();
+        Assert.Equal("($string-test)", Printer.ToString(t));
+        Assert.True(t.equalp(env.lookupVariable(str).apply(Compound.nil, null, g)));
+        Assert.NotNull(WfeHelper.wfeFunctorCheckExpression(t, str));
+        // $joker is defined after the term was built: its body answers the first message.
+        env.defineVariable(SymbolTable.getSymbol("$joker"), new Joker(env, g));
+        Assert.Equal("($string-test)", Printer.ToString(MUtils.the_sexecuting(X, t)));
+        Assert.Equal("\"clause0\"", Printer.ToString(MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g)));
+        // In an object's environment a second definition replaces the first instead of adding a clause.
+        Environment slots = ((KObject)t).env;
+        slots.defineVariable(Pair.First, new Clause(1, slots));
+        Assert.Throws<OutOfTheLanguageException>(() => MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g));
+    }
+
     [Fact]
     public void KCatchRunsTheHandlerOnTheThrownTypeAndContents()
     {

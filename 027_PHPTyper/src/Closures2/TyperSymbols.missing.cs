@@ -110,7 +110,7 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom z11797 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11797");
 		public static SymbolAtom z11801 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11801");
 		public static SymbolAtom z11813 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11813");
-		public static SymbolAtom z11821 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11821");
+		public static SymbolAtom z11821 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("callxoperator") /* the no-match marker the closures' fallback compares exp against, as CallXOperator in the other modules and the runtime's ClauseSet passes */;
 		public static SymbolAtom z11825 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11825");
 		public static SymbolAtom z11829 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11829");
 		public static SymbolAtom z11839 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11839");

@@ -38,7 +38,7 @@ switch(closureid)
 // is returned.
 case 0:tmp_frame=MatchTypedHead(args,env,globals);if(tmp_frame!=KStream.theEmptyStream)result=ExecuteSexecuting(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);break;}
 // This is the same failure convention used by the other closures.
-if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.Fail)
+if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.z12789)
 result=KStream.theEmptyStream;
 else if(exp is SymbolAtom)
 result=exp;

@@ -49,9 +49,9 @@ switch(closureid)
 // Ids 3 and 0 take exactly one argument of any type. Ids 2 and 1 take none. There is no type check
 // here, unlike PairAccessorClosure.
 case 3:tmp_frame=MatchAnyArgument(args,env,globals);if(tmp_frame!=KStream.theEmptyStream)result=StoreAnyArgument(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);break;case 2:if(args==Compound.nil){tmp_frame=PairFrame.nil;result=LoadStored(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);}else tmp_frame=KStream.theEmptyStream;break;case 1:if(args==Compound.nil){tmp_frame=PairFrame.nil;result=ReturnFalse(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);}else tmp_frame=KStream.theEmptyStream;break;case 0:tmp_frame=MatchTypedArgument(args,env,globals);if(tmp_frame!=KStream.theEmptyStream)result=StoreTypedArgument(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);break;}
-// Uses the same failure convention as the other closures: Fail gives the empty stream, a symbol is
+// Uses the same failure convention as the other closures: z12789 gives the empty stream, a symbol is
 // echoed back, and anything else is out of the language.
-if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.Fail)
+if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.z12789)
 result=KStream.theEmptyStream;
 else if(exp is SymbolAtom)
 result=exp;

@@ -54,10 +54,10 @@ switch(closureid)
 // check. Ids 2 and 0 need an empty argument list and otherwise fall through to the failure
 // handling below.
 case 3:tmp_frame=MatchSingleArgument(args,env,globals);if(tmp_frame!=KStream.theEmptyStream)result=StoreArgument(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);break;case 2:if(args==Compound.nil){tmp_frame=PairFrame.nil;result=LoadResult(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);}else tmp_frame=KStream.theEmptyStream;break;case 1:tmp_frame=MatchSingleValue(args,env,globals);if(tmp_frame!=KStream.theEmptyStream)result=InvokeFirstPair(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);break;case 0:if(args==Compound.nil){tmp_frame=PairFrame.nil;result=LoadResultFallback(env.adjoin((Frame)(object)tmp_frame.getHead()),globals);}else tmp_frame=KStream.theEmptyStream;break;}
-// When no clause matched, the caller's exp decides the outcome. KnownSymbols.Fail yields the empty
+// When no clause matched, the caller's exp decides the outcome. KnownSymbols.z12789 yields the empty
 // stream, any other symbol is returned as the result, and anything else throws
 // OutOfTheLanguageException.
-if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.Fail)
+if(tmp_frame == KStream.theEmptyStream)if(exp == KnownSymbols.z12789)
 result=KStream.theEmptyStream;
 else if(exp is SymbolAtom)
 result=exp;

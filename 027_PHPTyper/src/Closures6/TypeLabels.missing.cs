@@ -8,8 +8,8 @@ namespace PHPTyper.Closures6
 {
 	public partial class TypeLabels
 	{
-		public static StringAtom m2748 = new StringAtom("unresolved:TypeLabels.m2748");
-		public static StringAtom m2750 = new StringAtom("unresolved:TypeLabels.m2750");
+		public static StringAtom m2748 = new StringAtom("(") /* opens the strength after the trimmed label in m2742 ((trimr label) m2748 (number->string strength) m2750); TypeLabels.OpenParen's text */;
+		public static StringAtom m2750 = new StringAtom(") ") /* closes the strength and restores the trailing space the labels end in; TypeLabels.CloseParenSpace's text, "differs from CloseParen only by a trailing space" */;
 		public static Compound m2846;	// cache of a one-element argument list, built on first use
 		public static StringAtom m3000 = new StringAtom("unresolved:TypeLabels.m3000");
 		public static StringAtom m3154 = new StringAtom("unresolved:TypeLabels.m3154");

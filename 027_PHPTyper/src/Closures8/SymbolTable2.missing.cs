@@ -16,7 +16,7 @@ namespace PHPTyper.Closures8
 		public static SymbolAtom SegmentVariable = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.SegmentVariable");
 		public static SymbolAtom m7916 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7916");
 		public static SymbolAtom m7926 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7926");
-		public static SymbolAtom m7956 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7956");
+		public static SymbolAtom m7956 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("callxoperator") /* the no-match marker the closures' fallback compares exp against, as CallXOperator in the other modules and the runtime's ClauseSet passes */;
 		public static SymbolAtom m7978 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7978");
 		public static SymbolAtom m7994 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7994");
 		public static SymbolAtom m7998 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:SymbolTable2.m7998");

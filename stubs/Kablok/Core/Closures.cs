@@ -3,6 +3,7 @@
 using System;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Zenletia.Kablok.Runtime.evaluator;
@@ -62,6 +63,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             Flowable frames = match(args, env, globals ?? this.globals);
             if (Streams.IsEmpty(frames)) throw new OutOfTheLanguageException(new Compound(functor ?? type, args));
             KObject obj = new KObject(this, args, env.adjoin(frames.getHead()));
+            obj.env.ObjectSlots = true;
             obj.env.defineVariable(SymbolTable.getSymbol("self"), obj);
             execbody(obj.env, globals ?? this.globals);
             return obj;
@@ -86,8 +88,73 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     {
         public readonly TypeConstructor constructor;
         public readonly Compound args;
-        public readonly Environment env;
+        public Environment env;
         public KObject(TypeConstructor constructor, Compound args, Environment env) { this.constructor = constructor; this.args = args; this.env = env; }
+    }
+
+    /// <summary>The type of the terms of one `$…` head that nothing binds (see SymbolAtom.apply).</summary>
+    [Serializable]
+    public partial class TermConstructor : TypeConstructor
+    {
+        static readonly Dictionary<Sexp, TermConstructor> all = new Dictionary<Sexp, TermConstructor>();
+        TermConstructor(SymbolAtom functor) : base(functor) { }
+
+        public static TermConstructor For(SymbolAtom functor)
+        {
+            TermConstructor t;
+            if (!all.TryGetValue(functor, out t)) all[functor] = t = new TermConstructor(functor);
+            return t;
+        }
+
+        public override Flowable apply(Compound args, Flowable exp, Globals globals)
+        {
+            return new TermObject((SymbolAtom)functor, args, globals ?? Globals.actualglobals);
+        }
+    }
+
+    /// <summary>
+    /// A term (functor . args) of a `$…` type head that nothing binds: an object of the `$joker`
+    /// type (the type that wraps any one expression) over the term. The `$joker` type's body gives
+    /// it its methods on the first message sent to it, since the modules define `$joker` after
+    /// some of them have built such terms. It equals any term of the same functor and arguments.
+    /// </summary>
+    [Serializable]
+    public partial class TermObject : KObject
+    {
+        static readonly SymbolAtom Joker = SymbolTable.getSymbol("$joker");
+        readonly Globals globals;
+        bool joined;
+
+        public TermObject(SymbolAtom functor, Compound args, Globals globals)
+            : base(TermConstructor.For(functor), args, globals.THE_USER_ENVIRONMENT)
+        {
+            this.globals = globals;
+        }
+
+        /// <summary>Runs the `$joker` body for this object once, when `$joker` is bound.</summary>
+        public void Join()
+        {
+            if (joined) return;
+            Binding b = env.Find(Joker);
+            TypeConstructor joker = b == null ? null : b.value as TypeConstructor;
+            if (joker == null) return;
+            joined = true;
+            Flowable frames = joker.match(new Compound(new Compound(constructor.functor, args), Compound.nil), joker.env, joker.globals ?? globals);
+            if (Streams.IsEmpty(frames)) return;
+            env = joker.env.adjoin(frames.getHead());
+            env.ObjectSlots = true;
+            env.defineVariable(SymbolTable.getSymbol("self"), this);
+            constructor.type = joker.type;
+            joker.execbody(env, joker.globals ?? globals);
+        }
+
+        public override bool equalp(Flowable other)
+        {
+            KObject k = other as KObject;
+            return k != null && k.constructor.functor == constructor.functor && k.args.equalp(args);
+        }
+
+        public override int GetHashCode() { return constructor.functor.GetHashCode(); }
     }
 
     /// <summary>A primitive written in .NET; its name is its ToString.</summary>

@@ -73,6 +73,9 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         readonly List<Sexp> order = new List<Sexp>();
         public readonly Environment parent;
 
+        /// <summary>Set on the environment of an object made by a type: its definitions replace.</summary>
+        public bool ObjectSlots;
+
         public Environment(Environment parent) { this.parent = parent; }
         public Environment() : this(null) { }
 
@@ -90,10 +93,18 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         public bool IsLocallyBound(Sexp name) { return frame.ContainsKey(name); }
         public IEnumerable<Sexp> LocalNames() { return order; }
 
+        /// <summary>
+        /// The value of name. A functor name that nothing binds (`$…`, `%…`, `&…` AST and type
+        /// heads, `:…` keywords) stands for itself: applying it builds its term (SymbolAtom.apply).
+        /// </summary>
         public Flowable lookupVariable(Sexp name)
         {
             Binding b = Find(name);
-            if (b == null) throw new UnknownVariableException(name);
+            if (b == null)
+            {
+                if (SymbolAtom.IsFunctorName(name)) return name;
+                throw new UnknownVariableException(name);
+            }
             return b.value;
         }
 
@@ -102,12 +113,13 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         /// already holds compiled closures there is added to them as one more clause (the modules
         /// register multi-clause procedures so); a type constructor there stays as the clause of last
         /// resort (e.g. `$id`: constructor, then a two-argument rule); any other value replaces the
-        /// earlier one.
+        /// earlier one. In an object's environment (ObjectSlots) a definition always replaces: a
+        /// type body rebinds its methods ("Whatever runs last wins", Closures6/ModuleConstructor).
         /// </summary>
         public Flowable defineVariable(Sexp name, Flowable value)
         {
             Binding b;
-            if (frame.TryGetValue(name, out b)) b.value = (ClauseSet.IsClause(b.value) || b.value is TypeConstructor) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
+            if (frame.TryGetValue(name, out b)) b.value = !ObjectSlots && (ClauseSet.IsClause(b.value) || b.value is TypeConstructor) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
             else { frame[name] = new Binding(name, value); order.Add(name); }
             return name;
         }

@@ -21,6 +21,7 @@ namespace Zenletia.Kablok.Runtime.matcher
             Sexp o = obj.getHead();
             Sexp m = message.getHead();
             KObject k = o as KObject;
+            if (k is TermObject) ((TermObject)k).Join();
             if (k != null) return k.env.lookupVariable(m);
             Environment e = o as Environment;
             if (e != null) return e.lookupVariable(m);

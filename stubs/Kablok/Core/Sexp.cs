@@ -190,6 +190,24 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
         public override bool symbolicP() { return true; }
         public override bool equalp(Flowable other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return name.GetHashCode(); }
+
+        /// <summary>Whether s is a functor name that stands for itself when nothing binds it.</summary>
+        public static bool IsFunctorName(Sexp s)
+        {
+            SymbolAtom a = s as SymbolAtom;
+            return a != null && a.name.Length > 1 && "$%&:".IndexOf(a.name[0]) >= 0;
+        }
+
+        /// <summary>
+        /// Applying an unbound functor builds its term: a `$…` type head gives an object of the
+        /// `$joker` type over the term (TermObject), the other heads give the plain term (f . args).
+        /// </summary>
+        public override Flowable apply(Compound args, Flowable exp, Globals globals)
+        {
+            if (!IsFunctorName(this)) return base.apply(args, exp, globals);
+            if (name[0] == '$') return new TermObject(this, args, globals ?? Globals.actualglobals);
+            return new Compound(this, args);
+        }
     }
 
     [Serializable]

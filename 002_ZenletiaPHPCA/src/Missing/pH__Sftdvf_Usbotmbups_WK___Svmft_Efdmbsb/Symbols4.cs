@@ -12,7 +12,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Efdmbsbujpo_Dpogmjdut_
     public static SymbolAtom m30642 = SymbolTable.getSymbol("Symbols4.m30642"); // placeholder
     public static SymbolAtom m30646 = SymbolTable.getSymbol("Symbols4.m30646"); // placeholder
     public static SymbolAtom m30650 = SymbolTable.getSymbol("Symbols4.m30650"); // placeholder
-    public static SymbolAtom m30656 = SymbolTable.getSymbol("Symbols4.m30656"); // placeholder
+    public static SymbolAtom m30656 = SymbolTable.getSymbol("callxoperator"); // the all-solutions marker: compared with exp where every generated closure compares CallXOperator
     public static SymbolAtom m30660 = SymbolTable.getSymbol("Symbols4.m30660"); // placeholder
     public static SymbolAtom m30684 = SymbolTable.getSymbol("Symbols4.m30684"); // placeholder
     public static SymbolAtom m30686 = SymbolTable.getSymbol("Symbols4.m30686"); // placeholder
@@ -36,7 +36,9 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Efdmbsbujpo_Dpogmjdut_
     public static SymbolAtom z130659 = SymbolTable.getSymbol("Symbols4.z130659"); // placeholder
     public static SymbolAtom z130661 = SymbolTable.getSymbol("Symbols4.z130661"); // placeholder
     public static SymbolAtom z130687 = SymbolTable.getSymbol("Symbols4.z130687"); // placeholder
-    public static SymbolAtom z130705 = SymbolTable.getSymbol("Symbols4.z130705"); // placeholder
+    // The starting value of slot m30704 (set with m30650 by ProcessTwoArguments), read as a variable
+    // from the enclosing scope: the empty value nil, as its sibling slots start empty.
+    public static SymbolAtom z130705 = SymbolTable.getSymbol("nil");
     public static SymbolAtom z130707 = SymbolTable.getSymbol("Symbols4.z130707"); // placeholder
     public static SymbolAtom z130713 = SymbolTable.getSymbol("Symbols4.z130713"); // placeholder
     public static SymbolAtom z130717 = SymbolTable.getSymbol("Symbols4.z130717"); // placeholder

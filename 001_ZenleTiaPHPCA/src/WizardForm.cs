@@ -398,7 +398,7 @@ namespace ZenleTia.PHPCA
 		/// </summary>
 		protected virtual string RunMigration(string sourceFolder, string targetFolder, string projectName)
 		{
-			string error = "The migration engine is not built into this wizard.";
+			string error = null;
 			RunEngine(sourceFolder, targetFolder, projectName, ref error);
 			return error;
 		}

@@ -62,4 +62,63 @@ public class TyperTests
         Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(:array 1)", env, g).forceAllSolutions());
         Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(:array)", env, g).forceAllSolutions());
     }
+
+    // The literal rule *totype* (Closures5 ClauseClosure 3), after init, in the project scope.
+    static Environment StartAndInit(out Globals g)
+    {
+        Environment env = Start(out g);
+        Evaluator.EvalString("(define *st* (makehash))", env, g).forceAllSolutions();
+        Send(env, g, "init", Sym(env, "phpprjname"));
+        return env;
+    }
+
+    static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp TypeOfLiteral(string literal, out string label)
+    {
+        Globals g; Environment env = StartAndInit(out g);
+        var t = Evaluator.EvalString("(*totype* " + literal + " *typer-project-scope*)", env, g).getHead();
+        var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("tostring"), t).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, null, g);
+        label = r.getHead().ToString().Trim('"');
+        return t;
+    }
+
+    [Fact]
+    public void LiteralRuleTypesANumberInIntegerRangeAsInteger()
+    {
+        string label; var t = TypeOfLiteral("42", out label);
+        Assert.Equal("(:integer)", t.ToString());
+        Assert.Equal("Integer ", label);
+    }
+
+    [Fact]
+    public void LiteralRuleTypesATextAsString()
+    {
+        string label; var t = TypeOfLiteral("\"abc\"", out label);
+        Assert.Equal("(:string)", t.ToString());
+        Assert.Equal("String ", label);
+    }
+
+    // a number outside the integer bounds takes the double branch, not :integer
+    [Fact]
+    public void LiteralRuleTypesANumberOutOfIntegerRangeAsDouble()
+    {
+        Globals g; Environment env = StartAndInit(out g);
+        Assert.StartsWith("(:double", Evaluator.EvalString("(*totype* 5000000000 *typer-project-scope*)", env, g).getHead().ToString());
+    }
+
+    [Fact]
+    public void LiteralRuleThrowsInvalidLiteralForOtherValues()
+    {
+        Globals g; Environment env = StartAndInit(out g);
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.UserThrownKablokException>(() => Evaluator.EvalString("(*totype* (quote x) *typer-project-scope*)", env, g).forceAllSolutions());
+    }
+
+    // :array's label wraps its element type's label (SegmentClosureAtom / TypeLabels m6366, z16367)
+    [Fact]
+    public void ArrayTypeLabelWrapsElementLabel()
+    {
+        Globals g; Environment env = Start(out g);
+        var t = Evaluator.EvalString("(:array (:integer))", env, g).getHead();
+        var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("tostring"), t).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, null, g);
+        Assert.Equal("Array(Integer )", r.getHead().ToString().Trim('"'));
+    }
 }

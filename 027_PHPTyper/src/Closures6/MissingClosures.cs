@@ -45,15 +45,12 @@ namespace PHPTyper.Closures6
 		}
 	}
 	[System.Serializable]
-	public class ResultClosure : ClosureAtom
+	// BuiltinsConstructor builds ResultClosure 0-3 in the slots where the other type constructors build
+	// ListTypeClosure 0-3 (BasicTypesModule: m2722, z12731, z12737, m2742), and its JoinClosure sends
+	// m2742 its label as those types do: the same four clauses.
+	public class ResultClosure : ListTypeClosure
 	{
-		private int closureid = 0;
-		public ResultClosure(int cid, Environment env, Globals globals) : base(env) { this.closureid = cid; }
-		public override Flowable apply(Compound args, Flowable exp, Globals globals)
-		{
-			if (exp is SymbolAtom) return exp;
-			throw new OutOfTheLanguageException(exp);
-		}
+		public ResultClosure(int cid, Environment env, Globals globals) : base(cid, env, globals) { }
 	}
 	[System.Serializable]
 	public class UpdateClosure : ClosureAtom

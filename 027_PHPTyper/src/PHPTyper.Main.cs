@@ -46,6 +46,10 @@ namespace PHPTyper.Entry
 			new global::PHPTyper.pH__Sftdvf_Usbotmbups_Uzqfs_UMboh_UJMboh_mtq.RuleSetLoader().initialize(env, globals);
 			// Root code: (define tocorrectsymboltable ...) for &typer's totype, and
 			// (define *typerapi* (&typer)), the object the translator sends init, totype and reset.
+			// *variant*, the type a symbol takes before typing (importsymboltable sets each imported
+			// symbol's type to it), is read by Closures, Closures2 and Closures8 and defined by none:
+			// the (:variant) instance.
+			((Sexp)(env.defineVariable(global::PHPTyper.Closures.TyperSymbols.VariantValue, env.lookupVariable(global::PHPTyper.TyperSymbols.VariantKeyword).apply(Compound.nil, null, globals)))).forceAllSolutions();
 			((Sexp)(env.defineVariable(global::PHPTyper.TyperSymbols.ToCorrectSymbolTable, new global::PHPTyper.FrameClosure(1, env, globals)))).forceAllSolutions();
 			return env.defineVariable(global::PHPTyper.TyperSymbols.TyperApi, env.lookupVariable(global::PHPTyper.TyperSymbols.TyperMarker).apply(Compound.nil, null, globals)).forceAllSolutions();
 		}

@@ -6,6 +6,11 @@ using System.Resources;
 using Xunit;
 using Zenletia.PHPCA;
 using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.streams;
+using Zenletia.Kablok.Runtime.parser;
+using Zenletia.Kablok.Runtime.parser.sexpressions;
+using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
+using Zenletia.Kablok.Runtime.utils;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 
@@ -16,24 +21,76 @@ namespace PHPCA.Tests
     {
         static string BinDir { get { return Path.GetDirectoryName(typeof(MapManager).Assembly.Location); } }
 
-        [Fact]
-        public void GetMap_finds_the_map_class_of_each_part_and_NOMAP_for_an_unknown_name()
+        // The translator as it starts: Engine() runs every module initializer, GetMaps loads bin/Maps.
+        static readonly Lazy<Engine> started = new Lazy<Engine>(() => { Engine e = new Engine(); e.GetMaps(false); return e; });
+
+        static Globals TranslatorGlobals
         {
-            if (Globals.actualglobals == null) new Globals();
-            MapManager.LoadVJMapsAssembly(false);
+            get { return ((MainBase)typeof(Engine).GetField("m_evaluator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(started.Value)).getGlobals(); }
+        }
+
+        /// <summary>(get-map name) as the rules call it: the map closure, or nil.</summary>
+        static Sexp GetMap(string name)
+        {
+            Globals g = TranslatorGlobals;
+            return g.THE_USER_ENVIRONMENT.lookupVariable(SymbolTable.getSymbol("get-map")).apply(new Compound(new StringAtom(name), Compound.nil), null, g).getHead();
+        }
+
+        /// <summary>The map found by get-map applied to the PHP expression, as ExpandEvalForm does: (the-map-function expression).</summary>
+        static string Rewrite(string map, string phpAst)
+        {
+            return ((Flowable)GetMap(map)).apply(new Compound(SymbolTable.parse(phpAst), Compound.nil), null, TranslatorGlobals).getHead().ToString();
+        }
+
+        [Fact]
+        public void GetMap_finds_the_map_class_of_each_part_and_nil_for_an_unknown_name()
+        {
             string[] names = {
-                "dummypackage.dummyclass.func_get_args", "dummypackage.dummyclass.header", "dummypackage.dummyclass.tanh",
-                "dummypackage.dummyclass.usleep", "dummypackage.dummyclass.ociparse", "dummypackage.odbc_prepare_resource",
-                "dummypackage.dummyclass.main", "dummypackage.dummyclass.session_unset", "dummypackage.dummyclass.strstr",
-                "dummypackage.dummyclass.$_SERVER".Replace("$", ""), "dummypackage.dummyclass.HTTP_SERVER_VARS",
+                "dummypackage.dummyclass.func_get_args", "dummypackage.dummyclass.tanh", "dummypackage.dummyclass.header",
+                "dummypackage.dummyclass.usleep", "dummypackage.dummyclass.ociparse",
+                "dummypackage.odbc_prepare_resource", "dummypackage.dummyclass.main", "dummypackage.dummyclass.session_unset",
+                "dummypackage.dummyclass.strstr", "dummypackage.dummyclass._SERVER", "dummypackage.dummyclass.HTTP_SERVER_VARS",
                 "dummypackage.dummyclass.xml_set_unparsed_entity_decl_handler" };
             foreach (string n in names)
-            {
-                Atom a = MapManager.GetMap(n);
-                Assert.True(a is ClosureAtom, n + " gave " + a);
-            }
-            Assert.Equal("Zenletia.PHPCA.Maps.dummypackage_dummyclass_strstr", MapManager.GetMap("dummypackage.dummyclass.strstr").GetType().FullName);
-            Assert.Equal("NOMAP", ((StringAtom)MapManager.GetMap("dummypackage.dummyclass.nosuchfunction")).toUnquotedString());
+                Assert.True(GetMap(n) is ClosureAtom, n + " gave " + GetMap(n));
+            Assert.Equal("Zenletia.PHPCA.Maps.dummypackage_dummyclass_strstr", GetMap("dummypackage.dummyclass.strstr").GetType().FullName);
+            Assert.Same(Compound.nil, GetMap("dummypackage.dummyclass.nosuchfunction"));
+        }
+
+        [Fact]
+        public void Strstr_becomes_IndexOf_and_Substring()
+        {
+            Assert.Equal("(%? (%!= (%call (%dot (%paren ($id \"$agent\")) \"IndexOf\") (%param (%paren \"Mozilla\"))) -1) "
+                + "(%call (%dot (%paren ($id \"$agent\")) \"Substring\") (%param (%call (%dot (%paren ($id \"$agent\")) \"IndexOf\") (%param (%paren \"Mozilla\"))))) \"\")",
+                Rewrite("dummypackage.dummyclass.strstr", "($call ($id \"strstr\") ($id \"$agent\") \"Mozilla\")"));
+        }
+
+        [Fact]
+        public void A_map_gives_nil_for_a_call_it_does_not_match()
+        {
+            // strstr takes exactly (b haystack needle); $_SERVER wants an indexed read.
+            Assert.Equal("()", Rewrite("dummypackage.dummyclass.strstr", "($call ($id \"strstr\") ($id \"$agent\"))"));
+            Assert.Equal("()", Rewrite("dummypackage.dummyclass._SERVER", "($call ($id \"$_SERVER\"))"));
+        }
+
+        [Fact]
+        public void Session_unset_becomes_Session_RemoveAll()
+        {
+            Assert.Equal("(%call (%dot (%id \"Session\") \"RemoveAll\") (%param))", Rewrite("dummypackage.dummyclass.session_unset", "($call ($id \"session_unset\"))"));
+        }
+
+        [Fact]
+        public void Server_variables_become_Request_ServerVariables()
+        {
+            string expected = "(%array-access (%dot (%id \"Request\") \"ServerVariables\") (%paren \"HTTP_USER_AGENT\"))";
+            Assert.Equal(expected, Rewrite("dummypackage.dummyclass._SERVER", "($array-access ($id \"$_SERVER\") \"HTTP_USER_AGENT\")"));
+            Assert.Equal(expected, Rewrite("dummypackage.dummyclass.HTTP_SERVER_VARS", "($array-access ($id \"$HTTP_SERVER_VARS\") \"HTTP_USER_AGENT\")"));
+        }
+
+        [Fact]
+        public void Ocicommit_is_marked_not_mapped()
+        {
+            Assert.Equal("not-map", Rewrite("dummypackage.dummyclass.ocicommit", "($call ($id \"ocicommit\") ($id \"$conn\"))"));
         }
 
         /// <summary>Runs MapManager in its own application domain whose base folder holds a Maps/ of emitted dlls.</summary>

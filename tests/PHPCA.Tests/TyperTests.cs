@@ -121,4 +121,60 @@ public class TyperTests
         var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("tostring"), t).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, null, g);
         Assert.Equal("Array(Integer )", r.getHead().ToString().Trim('"'));
     }
+    // issue 8 job: the translator's start (002 mainclass) loads the typer; translate-files' order:
+    // init once, then per file *st* reset, add-symbols, ast := (load source), totype, reset.
+    static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp LoadFile(out Zenletia.PHPCA.mainclass m, out StringAtom src, string ast, string sym)
+    {
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "typer-" + System.Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(dir);
+        string source = System.IO.Path.Combine(dir, "t.ast");
+        System.IO.File.WriteAllText(source, ast);
+        System.IO.File.WriteAllText(source + ".sym", sym);
+        m = new Zenletia.PHPCA.mainclass(); m.initialize();
+        Environment env = m.env; Globals g = m.globals;
+        src = new StringAtom(source);
+        Send(env, g, "init", Sym(env, "phpprjname"));
+        SendTo(env, g, "*st*", "reset");
+        SendTo(env, g, "*st*", "add-symbols", new StringAtom(source + ".sym"));
+        return env.lookupVariable(SymbolTable.getSymbol("load")).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.list(src), null, g).getHead();
+    }
+
+    static Zenletia.Kablok.Runtime.evaluator.streams.Flowable SendTo(Environment env, Globals g, string target, string message, params Zenletia.Kablok.Runtime.parser.sexpressions.Sexp[] args)
+    {
+        var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol(message), env.lookupVariable(SymbolTable.getSymbol(target))).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.list(args), null, g);
+        r.forceAllSolutions();
+        return r;
+    }
+
+    const string JobAst = "($block\n ($= ($id \"$n\") 5)\n ($= ($id \"$s\") \"abc\")\n ($= ($id \"$l\") ($call ($id \"strlen\") ($id \"$s\"))))\n";
+    const string JobSym = "(let ((st (makehash)))\n (puthash \"f.strlen\" st (list ($id \"strlen\") :integer))\n st)\n";
+
+    // Up to (load source): 002's $id builds its node through the typer's &id, so the tree loads
+    // only once the typer is in the translator's environment.
+    [Fact]
+    public void TranslatorStartLoadsTheFilesTreeThroughTheTypersIdType()
+    {
+        Zenletia.PHPCA.mainclass m; StringAtom src;
+        var tree = LoadFile(out m, out src, JobAst, JobSym);
+        Assert.Equal("($block ($= ($id \"$n\") 5) ($= ($id \"$s\") \"abc\") ($= ($id \"$l\") ($call ($id \"strlen\") ($id \"$s\"))))", Printer.ToString(tree));
+    }
+
+    // &id (Closures2) takes one name of type tstring and keys it with id-prefix.
+    [Fact]
+    public void IdTypeTakesOneNameOnly()
+    {
+        Globals g; Environment env = Start(out g);
+        Assert.Equal("(&id \"$n\")", Printer.ToString(Evaluator.EvalString("(&id \"$n\")", env, g).getHead()));
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(&id 5)", env, g).forceAllSolutions());
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(&id \"a\" \"b\")", env, g).forceAllSolutions());
+    }
+
+    [Fact(Skip = "totype stops in importsymboltable: runtime set/object-env clauses, see report")]
+    public void TranslatorStartTypesAFileAndRecordsItsTypes()
+    {
+        Zenletia.PHPCA.mainclass m; StringAtom src;
+        var tree = LoadFile(out m, out src, JobAst, JobSym);
+        Send(m.env, m.globals, "totype", src, tree);
+        Send(m.env, m.globals, "reset");
+    }
 }

@@ -33,7 +33,7 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom m1652 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1652");
 		public static SymbolAtom m1654 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1654");
 		public static SymbolAtom m1666 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1666");
-		public static SymbolAtom m1668 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1668");
+		public static SymbolAtom m1668 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("string-append") /* applied to a prefix and a name (z11949 of &id, &type, &function) and to texts and constants: it joins texts */;
 		public static SymbolAtom m1686 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1686");
 		public static SymbolAtom m1722 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("frame") /* the type of (<-*) instances: Closures3 TypeDefinition (<-**) requires its first argument to be a frame */;
 		public static SymbolAtom m1740 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1740");
@@ -67,9 +67,9 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom m1894 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1894");
 		public static SymbolAtom m1902 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1902");
 		public static SymbolAtom m1904 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1904");
-		public static SymbolAtom m1924 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1924");
+		public static SymbolAtom m1924 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("&type") /* the functor of SegmentRule, which TyperRuleFile installs under "&type" (TypeKeyword) */;
 		public static SymbolAtom m1946 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1946");
-		public static SymbolAtom m1950 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1950");
+		public static SymbolAtom m1950 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("id-prefix") /* the prefix &id joins to its name (z11949); Translation.Bootstrapper defines id-prefix, type-prefix and func-prefix */;
 		public static SymbolAtom m1958 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1958");
 		public static SymbolAtom m1960 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1960");
 		public static SymbolAtom m1968 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.m1968");
@@ -122,14 +122,14 @@ namespace PHPTyper.Closures2
 		public static SymbolAtom z11903 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("<-*") /* the functor of the constructor TyperRuleFile defines under "<-*" (AssignMany) */;
 		public static SymbolAtom z11905 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11905");
 		public static SymbolAtom z11907 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11907");
-		public static SymbolAtom z11921 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11921");
-		public static SymbolAtom z11927 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11927");
-		public static SymbolAtom z11941 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11941");
+		public static SymbolAtom z11921 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("&id") /* the functor of StructTypeConstructor, which TyperRuleFile defines under "&id" (IdKeyword) */;
+		public static SymbolAtom z11927 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("&function") /* the functor of TypeCheckRule, which TyperRuleFile installs under "&function" (FunctionKeyword) */;
+		public static SymbolAtom z11941 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tstring") /* the type of the name that &id, &type and &function take first; PairTypes.TypeDefinition checks its &type name as tstring (KnownSymbols.TypeStringSymbol) */;
 		public static SymbolAtom z11949 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11949");
 		public static SymbolAtom z11965 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11965");
 		public static SymbolAtom z11967 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11967");
-		public static SymbolAtom z11987 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z11987");
-		public static SymbolAtom z12015 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z12015");
+		public static SymbolAtom z11987 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("type-prefix") /* the prefix &type (SegmentRule) joins to its name, as &id joins id-prefix */;
+		public static SymbolAtom z12015 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("func-prefix") /* the prefix &function (TypeCheckRule) joins to its name, as &id joins id-prefix */;
 		public static SymbolAtom z12029 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:TyperSymbols.z12029");
 	}
 }

@@ -36,10 +36,11 @@ namespace Zenletia.Kablok.Runtime.matcher
             return r;
         }
 
-        /// <summary>A new environment on env binding var to args.</summary>
+        /// <summary>(lambda (var) …): a new environment on env binding var to the one argument.</summary>
         public static Environment mmpat(SymbolAtom var, Sexp args, Environment env)
         {
-            return env.adjoin(PairFrame.nil.addBinding(new Binding(var, args)));
+            Compound c = args as Compound;
+            return env.adjoin(PairFrame.nil.addBinding(new Binding(var, c != null && c != Compound.nil && c.cdr == Compound.nil ? c.car : args)));
         }
     }
 
@@ -79,9 +80,11 @@ namespace Zenletia.Kablok.Runtime.matcher
             return c;
         }
 
-        /// <summary>exp when it is a well-formed form (a non-empty list), otherwise null.</summary>
+        /// <summary>exp when it is a well-formed form (a non-empty list, or a term object as (functor . args)), otherwise null.</summary>
         public static Sexp wfeCheckExpression(Sexp exp)
         {
+            KObject k = exp as KObject;
+            if (k != null) return k.constructor.functor != null ? new Compound(k.constructor.functor, k.args) : null;
             Compound c = exp as Compound;
             return c != null && c != Compound.nil ? c : null;
         }

@@ -72,7 +72,7 @@ namespace PHPCA.Tests
             Sexp order = Send(m, "*st*", "get-order-migration-file", Call(m, "segment", new StringAtom("\\src\\index.ast"), new StringAtom("\\src\\lib.ast")));
 
             var got = new List<string>();
-            foreach (Sexp s in Items(order.segmentValue())) got.Add(Printer.ToString(s).Trim('"'));
+            foreach (Sexp s in Items(order.segmentValue())) got.Add(((StringAtom)s).value);
             Assert.Equal(new[] { "\\src\\lib", "\\src\\index" }, got.ToArray());
         }
 

@@ -145,6 +145,13 @@ namespace Zenletia.PHPCA.SpecialForms
             ((Sexp)env.defineVariable(HostSymbols.MigrationLogLog, new HostMigrationLogLog())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.MigrationLogLogExt, new HostMigrationLogLogExt())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.ShowPerformanceStatus, new HostShowPerformanceStatus())).forceAllSolutions();
+            // The target languages that entry-point's first argument names and init-migration and
+            // the grammar rules compare *target-language* with by value: each names itself.
+            ((Sexp)env.defineVariable(Zenletia.PHPCA.MigrationSymbols.Vb7, Zenletia.PHPCA.MigrationSymbols.Vb7)).forceAllSolutions();
+            ((Sexp)env.defineVariable(Zenletia.PHPCA.Closures6.WellKnownSymbols.Csharp, Zenletia.PHPCA.Closures6.WellKnownSymbols.Csharp)).forceAllSolutions();
+            // init-migration writes the maps linker mode to the log; nothing in the project turns the
+            // linker on, so it starts off.
+            ((Sexp)env.defineVariable(Zenletia.PHPCA.MigrationSymbols.MapsLinkerActive, Globals.FALSE)).forceAllSolutions();
             // The host's resource ids (idr-*, looked up only, e.g. by the supp-* pairs of Prelude):
             // the host stand-in resolves a key to itself, so each id is its own name as the key.
             foreach (System.Reflection.FieldInfo f in typeof(Zenletia.PHPCA.Prelude.MessageSymbols).GetFields())

@@ -130,7 +130,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
 
         static void InstallLists()
         {
-            Def("list", a => a);
+            Def("list", a => ListAtom.Of(a));
             Def("list*", a =>
             {
                 List<Sexp> l = Items(a);
@@ -138,7 +138,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
                 Compound r = tail as Compound ?? (tail is SegmentAtom ? tail.segmentValue() : null);
                 if (r == null) { r = Compound.Dotted(l[l.Count - 2], tail); l.RemoveAt(l.Count - 1); }
                 for (int i = l.Count - 2; i >= 0; i--) r = new Compound(l[i], r);
-                return r;
+                return ListAtom.Of(r);
             });
             Def("cons", a => Compound.Dotted(Arg(a, 0), Arg(a, 1)));
             Def("car", a => L(Arg(a, 0)).car);
@@ -158,10 +158,10 @@ namespace Zenletia.Kablok.Runtime.evaluator
             {
                 Compound c = (Compound)Arg(a, 0);
                 Compound t = Arg(a, 1) as Compound;
-                if (t != null) { c.cdr = t; c.dotted = null; } else { c.cdr = Compound.nil; c.dotted = Arg(a, 1); }
+                c.cdr = t ?? Compound.Ending(Arg(a, 1));
                 return Compound.nil;
             });
-            Def("reverse", a => L(Arg(a, 0)).reverse());
+            Def("reverse", a => ListAtom.Of(L(Arg(a, 0)).reverse()));
             Def("length", a => new IntegerAtom(L(Arg(a, 0)).Length()));
             Def("append", a =>
             {
@@ -169,9 +169,10 @@ namespace Zenletia.Kablok.Runtime.evaluator
                 if (l.Count == 0) return Compound.nil;
                 Flowable r = l[l.Count - 1];
                 for (int i = l.Count - 2; i >= 0; i--) r = L(l[i]).crossAppend(r);
-                return r;
+                Compound rc = r as Compound;
+                return rc != null ? ListAtom.Of(rc) : r;
             });
-            Def("sort", (a, e, g) => List(Sorted(L(Arg(a, 0)), Arg(a, 1), g)));
+            Def("sort", (a, e, g) => ListAtom.Of(List(Sorted(L(Arg(a, 0)), Arg(a, 1), g))));
             Def("vector", a => new Kvector(Items(a).ToArray()));
             Def("vector-ref", a => ((Kvector)Arg(a, 0)).items[I(Arg(a, 1))]);
             Def("vector-set!", a => { ((Kvector)Arg(a, 0)).items[I(Arg(a, 1))] = Arg(a, 2); return Compound.nil; });
@@ -221,7 +222,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
         {
             Def("segment", a => Seg(a));
             Def("list->segment", a => Seg(L(Arg(a, 0))));
-            Def("segment->list", a => L(Arg(a, 0)));
+            Def("segment->list", a => ListAtom.Of(L(Arg(a, 0))));
             Def("segment-first", a => L(Arg(a, 0)).car);
             Def("segment-rest", a => Seg(L(Arg(a, 0)).cdr));
             Def("segment-length", a => new IntegerAtom(L(Arg(a, 0)).Length()));
@@ -336,6 +337,8 @@ namespace Zenletia.Kablok.Runtime.evaluator
             Def("segment?", a => B(Arg(a, 0) is SegmentAtom));
             Def("vector?", a => B(Arg(a, 0) is Kvector));
             Def("procedure?", a => B(Arg(a, 0) is ClosureAtom || Arg(a, 0) is PrimitiveProcedure || Arg(a, 0) is LambdaProcedure || Arg(a, 0) is ClauseSet));
+            // Whether x is a typed value, an object of a type (pre-process-object leaves untyped atoms alone).
+            Def("typed?", a => B(Arg(a, 0) is KObject || Arg(a, 0).typedExpressionp()));
         }
 
         // ---- numbers ----

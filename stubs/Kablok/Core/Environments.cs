@@ -165,7 +165,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
     using Zenletia.Kablok.Runtime.evaluator.environments;
 
     /// <summary>
-    /// The clauses defined under one name, tried in the order they were defined. Under CallXOperator
+    /// The clauses defined under one name, the newest first. Under CallXOperator
     /// every clause's solutions are appended; otherwise a clause that returns the symbol it was
     /// called with (the generated code's "no rule matched") or throws OutOfTheLanguageException
     /// passes the call to the next clause.
@@ -187,9 +187,16 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             ClauseSet set = new ClauseSet();
             ClauseSet o = old as ClauseSet;
             if (o != null) set.clauses.AddRange(o.clauses); else set.clauses.Add((ClosureAtom)old);
-            int last = set.clauses.Count - 1;
-            if (set.clauses[last] is TypeConstructor) set.clauses.Insert(last, clause);
-            else set.clauses.Add(clause);
+            // The newest clause is tried first: pre-process-object is defined with its catch-all
+            // clause (send pre-process) first and the ($block ...)/(segment ...) walkers after it
+            // (transition1.cs), order-files-included with (file includes) before (file ()). A type
+            // constructor stays the last resort.
+            set.clauses.Insert(0, clause);
+            if (set.clauses[set.clauses.Count - 1] is TypeConstructor == false)
+            {
+                int tc = set.clauses.FindIndex(c => c is TypeConstructor);
+                if (tc >= 0) { ClosureAtom t = set.clauses[tc]; set.clauses.RemoveAt(tc); set.clauses.Add(t); }
+            }
             return set;
         }
 

@@ -258,7 +258,7 @@ namespace Zenletia.Kablok.Runtime.parser
                     if (!first) sb.Append(' ');
                     first = false;
                     Append(sb, c.car, write);
-                    if (c.dotted != null) { sb.Append(" . "); Append(sb, c.dotted, write); }
+                    if (c.dotted != null) { sb.Append(" . "); Append(sb, c.dotted, write); break; }
                 }
                 sb.Append(')');
                 return;

@@ -79,10 +79,16 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
         /// </summary>
         public static readonly Compound Failed = new Compound();
         public Sexp car;
+        /// <summary>
+        /// Whether this cell is the ending atom of an improper list: its car is the value after the
+        /// dot, not an element. (a . b) is the cells a, [b] with [b] ending; a list's cdr that is an
+        /// ending cell stands for its car (Rest, withEndingAtomToKons).
+        /// </summary>
+        public bool ending;
         /// <summary>The atom after the dot of an improper list's last cell, (a . b); null in a proper list.</summary>
-        public Sexp dotted;
+        public Sexp dotted { get { return cdr != null && cdr.ending ? cdr.car : null; } }
 
-        Compound() { }
+        protected Compound() { }
 
         public Compound(Sexp car, Compound cdr)
         {
@@ -90,13 +96,23 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
             this.cdr = cdr ?? nil;
         }
 
-        /// <summary>The cell (car . tail) for a tail that is not a list.</summary>
+        /// <summary>
+        /// The list value (car . tail): a list tail is kept, a segment tail stays the last element
+        /// (spliced in by getExpandedListContent), any other tail becomes the ending cell.
+        /// </summary>
         public static Compound Dotted(Sexp car, Sexp tail)
         {
             Compound c = tail as Compound;
-            if (c != null) return new Compound(car, c);
-            Compound r = new Compound(car, nil);
-            r.dotted = tail;
+            if (c != null) return new ListAtom(car, c);
+            if (tail is SegmentAtom) return new ListAtom(car, new Compound(tail, nil));
+            return new ListAtom(car, Ending(tail));
+        }
+
+        /// <summary>The ending cell of an improper list.</summary>
+        public static Compound Ending(Sexp tail)
+        {
+            Compound r = new Compound(tail, nil);
+            r.ending = true;
             return r;
         }
 
@@ -113,7 +129,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
         public int Length()
         {
             int n = 0;
-            for (Compound c = this; c != nil && c != null; c = c.cdr) n++;
+            for (Compound c = this; c != nil && c != null && !c.ending; c = c.cdr) n++;
             return n;
         }
 
@@ -124,13 +140,19 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.compounds
             return r;
         }
 
-        /// <summary>A list whose last element is a segment, with the segment's elements spliced in.</summary>
-        public Compound withEndingAtomToKons()
+        /// <summary>
+        /// The cells as a value, their ending atom turned into the list's tail: an ending cell gives
+        /// its atom (the rest of a pair (k . v) is v), a last element that is a segment gives the
+        /// segment's elements, and other cells give the list value (ListAtom) of their elements.
+        /// </summary>
+        public Sexp withEndingAtomToKons()
         {
             if (this == nil) return this;
-            if (cdr == nil && car is SegmentAtom) return ((SegmentAtom)car).segmentValue();
-            Compound rest = cdr.withEndingAtomToKons();
-            return rest == cdr ? this : new Compound(car, rest);
+            if (ending) return car;
+            if (cdr == nil && car is SegmentAtom) return ListAtom.Of(((SegmentAtom)car).segmentValue());
+            Sexp rest = cdr.withEndingAtomToKons();
+            if (rest == cdr && this is ListAtom) return this;
+            return new ListAtom(car, rest as Compound ?? Ending(rest));
         }
 
         public Compound rest() { return cdr; }
@@ -317,18 +339,52 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
         }
     }
 
-    /// <summary>A list value written as an atom.</summary>
+    /// <summary>
+    /// A list value (what list, cons, append and hashtable->segment give): the first cell of its
+    /// content, which may end in a segment (spliced in when expanded) or an ending cell (the atom
+    /// after the dot). The empty list is Compound.nil. Being a Compound, it is read with car/cdr
+    /// where the code walks lists; the rules match it with `is ListAtom`.
+    /// </summary>
     [Serializable]
-    public partial class ListAtom : Atom
+    public partial class ListAtom : Compound
     {
-        readonly Compound content;
-        public ListAtom(Compound content) { this.content = content; }
-        public Compound getExpandedListContent() { return content.withEndingAtomToKons(); }
-        public Compound toCons() { return content; }
-        public bool isProper() { return !(content != Compound.nil && LastCar(content) is SegmentAtom); }
-        static Sexp LastCar(Compound c) { while (c.cdr != Compound.nil) c = c.cdr; return c.car; }
+        public ListAtom(Sexp car, Compound cdr) : base(car, cdr) { }
+
+        /// <summary>The list value of the cells; nil stays nil.</summary>
+        public static Compound Of(Compound cells)
+        {
+            if (cells == null || cells == nil || cells is ListAtom) return cells ?? nil;
+            return new ListAtom(cells.car, cells.cdr);
+        }
+
+        /// <summary>The elements with a last segment spliced in; an ending cell stays the last cell.</summary>
+        public Compound getExpandedListContent()
+        {
+            if (!EndsInSegment(this)) return this;
+            List<Sexp> items = new List<Sexp>();
+            Compound c = this;
+            for (; c.cdr != nil; c = c.cdr) items.Add(c.car);
+            Compound r = ((SegmentAtom)c.car).segmentValue();
+            for (int i = items.Count - 1; i >= 0; i--) r = new Compound(items[i], r);
+            return r;
+        }
+
+        public Compound toCons() { return this; }
+        public bool isProper() { return !EndsInSegment(this) && dottedEnd(this) == null; }
+
+        static bool EndsInSegment(Compound c)
+        {
+            while (c.cdr != nil) c = c.cdr;
+            return !c.ending && c.car is SegmentAtom;
+        }
+
+        static Sexp dottedEnd(Compound c)
+        {
+            while (c.cdr != nil) c = c.cdr;
+            return c.ending ? c.car : null;
+        }
+
         public override Compound segmentValue() { return getExpandedListContent(); }
-        public override bool equalp(Flowable other) { ListAtom l = other as ListAtom; return l != null && l.content.equalp(content); }
     }
 
     /// <summary>A vector; its expression is (vector e1 e2 ...).</summary>

@@ -3,7 +3,6 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbn
     using System;
     using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
     using Zenletia.Kablok.Runtime.evaluator.environments;
-    using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
     using Zenletia.Kablok.Runtime.parser.sexpressions;
     using Zenletia.Kablok.Runtime.evaluator.streams;
     using Zenletia.Kablok.Runtime.evaluator;
@@ -225,10 +224,10 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbn
 
   public Flowable EvaluateTailPass(Compound exp, Frame cframe, Environment env, Globals globals)
   {
-    return this.BindTailSegment2(exp, exp, cframe, env, globals);
+    return this.BindTailSegment(exp, exp, cframe, env, globals);
   }
 
-  public Flowable BindTailSegment2(Compound exp, Compound iseg, Frame cframe, Environment env, Globals globals)
+  public Flowable BindTailSegment(Compound exp, Compound iseg, Frame cframe, Environment env, Globals globals)
   {
     {
       cframe = cframe.addBinding(new Binding(Symbols.m38366, (Flowable)new SegmentAtom(exp, Compound.nil)));
@@ -375,7 +374,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbn
   {
     if (exp != Compound.nil)
     {
-      Flowable _tmp215 = this.MatchSegmentAtom3(exp.car, cframe, env, globals);
+      Flowable _tmp215 = this.MatchSegmentAtom(exp.car, cframe, env, globals);
       // Tag 5 continues with the remaining arguments for every frame the first argument produces.
       return _tmp215.flatmap((InternalFunction)new GenericInternalFunction((DelayedCallInterface)this, 5, new object[]{exp.cdr, env, globals}));
     }

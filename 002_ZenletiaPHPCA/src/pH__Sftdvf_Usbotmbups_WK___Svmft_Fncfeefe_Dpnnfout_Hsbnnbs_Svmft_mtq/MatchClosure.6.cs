@@ -51,7 +51,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Fncfeefe_Dpnnfout_Hsbn
             return KStream.theEmptyStream;
     }
 
-    public Flowable MatchSegmentAtom3(Sexp exp, Frame cframe, Environment env, Globals globals) {
+    public Flowable MatchSegmentAtom(Sexp exp, Frame cframe, Environment env, Globals globals) {
         if (exp is SegmentAtom) {
             return MatchSegmentTail2(((SegmentAtom) exp).segmentValue(), cframe, env, globals);
         }

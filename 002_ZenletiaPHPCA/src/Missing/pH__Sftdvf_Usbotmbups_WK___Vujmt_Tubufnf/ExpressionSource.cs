@@ -6,6 +6,6 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
 using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq {
   public partial class ExpressionSource {
-    public static SymbolAtom m22590 = SymbolTable.getSymbol("ExpressionSource.m22590"); // placeholder
+    public static IntegerAtom m22590 = new IntegerAtom(1); // from use: the step enable-inhibit-requests adds to the counter
   }
 }

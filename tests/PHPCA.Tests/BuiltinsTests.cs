@@ -103,4 +103,13 @@ public class BuiltinsTests
         Assert.Equal("7", Ev("(lookup-variable 'q (<-** (<-* (<- 'q 7) (<- 'r 8))))"));
         Assert.Equal("#t", Ev("(eq? (system-environment) (system-environment))"));
     }
+
+    [Fact]
+    public void MapSegmentWalksSeveralSegmentsAndLoadOfAMissingFileIsCaughtAsAThrow()
+    {
+        Assert.Equal("(segment (1 a) (2 b))", Ev("(map-segment list (segment 1 2 3) (segment 'a 'b))"));
+        var e = Assert.ThrowsAny<UserThrownKablokException>(() => Ev("(load \"/nonexistent/x.ast\")"));
+        Assert.IsType<KablokFileException>(e);
+        Assert.IsAssignableFrom<UserThrownKablokException>(new UnknownVariableException(SymbolTable.getSymbol("x")));
+    }
 }

@@ -208,10 +208,16 @@ public class RuntimeCoreTests
         env.defineVariable(SymbolTable.getSymbol("$joker"), new Joker(env, g));
         Assert.Equal("($string-test)", Printer.ToString(MUtils.the_sexecuting(X, t)));
         Assert.Equal("\"clause0\"", Printer.ToString(MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g)));
-        // In an object's environment a second definition replaces the first instead of adding a clause.
+        // In an object's environment as in a module's: a definition right after one of the same
+        // name adds a clause; a redefinition after other definitions replaces.
         Environment slots = ((KObject)t).env;
+        SymbolAtom other = SymbolTable.getSymbol("other-slot");
+        slots.defineVariable(other, N(0));
         slots.defineVariable(Pair.First, new Clause(1, slots));
         Assert.Throws<OutOfTheLanguageException>(() => MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g));
+        slots.defineVariable(Pair.First, new Clause(0, slots));
+        Assert.Equal("\"clause0\"", Printer.ToString(MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g)));
+        Assert.Equal("\"clause1\"", Printer.ToString(MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0), N(1)), null, g)));
     }
 
     [Fact]

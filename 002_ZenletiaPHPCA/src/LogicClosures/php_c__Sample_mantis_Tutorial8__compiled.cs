@@ -151,6 +151,10 @@ namespace Zenletia.PHPCA.LogicClosures {
 			((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)(env.defineVariable(MappingSymbols.MtMap2, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(new RuleClosure3(2, env, globals))))).forceAllSolutions();
 			((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)(env.defineVariable(MappingSymbols.MtMap2, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(new RuleClosure3(3, env, globals))))).forceAllSolutions();
 			((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)(env.defineVariable(MappingSymbols.MtMap, (Zenletia.Kablok.Runtime.evaluator.streams.Flowable)(new SpecialFormClosure(0, env, globals))))).forceAllSolutions();
+			// not-map: the marker a map answers for a call it leaves untranslated; maps look it up as
+			// a variable and StringPrimitives compares results with it, so it names itself (as the
+			// marker symbols of the precedence rules module do) and nothing else binds it.
+			env.defineVariable(MappingSymbols.NotMap, MappingSymbols.NotMap).forceAllSolutions();
 			// The type constructor for DollarJoker is defined here, before the three joker and
 			// special-maps scopes below are built from env.
 			ModuleTypeConstructor.DefineTypeConstructor(MappingSymbols.DollarJoker, env, globals).forceAllSolutions();

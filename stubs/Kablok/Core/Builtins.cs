@@ -2,6 +2,7 @@
 // the builtin procedures of the user environment (lists, vectors, segments, equality, numbers,
 // strings, hash tables, bindings, eval/load, throw/fail, ports and format).
 using System;
+using System.Linq;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 using System.Collections;
 using System.Collections.Generic;
@@ -234,10 +235,15 @@ namespace Zenletia.Kablok.Runtime.evaluator
                 foreach (Sexp s in Items(a)) l.AddRange(Items(L(s)));
                 return Seg(l);
             });
+            // (map-segment f seg1 seg2 ...): f on the first items of each, then the second ones...
+            // up to the shortest (translate-files maps over sources, targets and names at once).
             Def("map-segment", (a, e, g) =>
             {
                 List<Sexp> l = new List<Sexp>();
-                foreach (Sexp s in Items(L(Arg(a, 1)))) { Sexp r = Call(Arg(a, 0), g, s); if (r != null) l.Add(r); }
+                List<List<Sexp>> segs = new List<List<Sexp>>();
+                for (Compound c = a.cdr; c != Compound.nil; c = c.cdr) segs.Add(Items(L(c.car)));
+                int n = segs.Count == 0 ? 0 : segs.Min(x => x.Count);
+                for (int i = 0; i < n; i++) { Sexp r = Call(Arg(a, 0), g, segs.Select(x => x[i]).ToArray()); if (r != null) l.Add(r); }
                 return Seg(l);
             });
             Def("segment-iterate", (a, e, g) =>
@@ -542,8 +548,11 @@ namespace Zenletia.Kablok.Runtime.evaluator
             Def("lookup-variable", (a, e, g) => { Sexp sym, where; Sym(a, out sym, out where); return EnvOf(where, g).lookupVariable(sym); });
             Def("set", (a, e, g) =>
             {
+                // (set name value) sets in the current environment, even when value is an object
+                // ((set symbtype *variant*), 027 EvaluationClosure.cs:170); a third argument is
+                // the environment (or object) to set in.
                 List<Sexp> l = Items(a);
-                Sexp env = l.Find(x => x is Environment || x is KObject);
+                Sexp env = l.Count > 2 ? l.Find(x => x is Environment || x is KObject) : null;
                 l.Remove(env);
                 Environment en = EnvOf(env, g);
                 if (en.IsBound(l[0])) en.setVariable(l[0], l[1]); else en.defineVariable(l[0], l[1]);
@@ -559,6 +568,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
             string path = file;
             if (!File.Exists(path) && Path.DirectorySeparatorChar == '/') path = file.Replace('\\', '/');
             Flowable r = Compound.nil;
+            if (!File.Exists(path)) throw new KablokFileException("load: no file " + file);
             foreach (Sexp s in Reader.ReadAll(File.ReadAllText(path))) r = Evaluator.Eval(s, env, globals).forceAllSolutions();
             return r;
         }

@@ -76,6 +76,11 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         /// <summary>Set on the environment of an object made by a type: its definitions replace.</summary>
         public bool ObjectSlots;
 
+        /// <summary>The name this frame's last definition bound (see defineVariable).</summary>
+        Sexp lastDefined;
+
+        static bool IsClauseOrType(Flowable v) { return ClauseSet.IsClause(v) || v is TypeConstructor; }
+
         public Environment(Environment parent) { this.parent = parent; }
         public Environment() : this(null) { }
 
@@ -109,18 +114,25 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         }
 
         /// <summary>
-        /// Binds name in this environment's own frame. A compiled closure defined under a name that
-        /// already holds compiled closures there is added to them as one more clause (the modules
-        /// register multi-clause procedures so); a type constructor there stays as the clause of last
-        /// resort (e.g. `$id`: constructor, then a two-argument rule); any other value replaces the
-        /// earlier one. In an object's environment (ObjectSlots) a definition always replaces: a
-        /// type body rebinds its methods ("Whatever runs last wins", Closures6/ModuleConstructor).
+        /// Binds name in this environment's own frame. Definitions of one name made one right after
+        /// the other (the previous definition in this frame was the same name) are clauses of one
+        /// procedure, tried newest first (the modules register multi-clause procedures and types so,
+        /// e.g. `$call`'s constructors, and the typer's `import-one-symbol` in its `&typer` body); a
+        /// compiled closure defined over a type constructor keeps the constructor as the clause of
+        /// last resort (e.g. `$id`: constructor, then a two-argument rule); otherwise a redefinition
+        /// after other definitions replaces ("Whatever runs last wins", Closures6/ModuleConstructor).
+        /// Module and object frames alike.
         /// </summary>
         public Flowable defineVariable(Sexp name, Flowable value)
         {
             Binding b;
-            if (frame.TryGetValue(name, out b)) b.value = !ObjectSlots && (ClauseSet.IsClause(b.value) || b.value is TypeConstructor) && ClauseSet.IsClause(value) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
+            if (frame.TryGetValue(name, out b))
+            {
+                bool consecutive = ReferenceEquals(lastDefined, name) && IsClauseOrType(b.value) && IsClauseOrType(value);
+                b.value = consecutive || (b.value is TypeConstructor && ClauseSet.IsClause(value)) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
+            }
             else { frame[name] = new Binding(name, value); order.Add(name); }
+            lastDefined = name;
             return name;
         }
 
@@ -189,13 +201,14 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             if (o != null) set.clauses.AddRange(o.clauses); else set.clauses.Add((ClosureAtom)old);
             // The newest clause is tried first: pre-process-object is defined with its catch-all
             // clause (send pre-process) first and the ($block ...)/(segment ...) walkers after it
-            // (transition1.cs), order-files-included with (file includes) before (file ()). A type
-            // constructor stays the last resort.
+            // (transition1.cs), order-files-included with (file includes) before (file ()). Type
+            // constructors stay the last resort (`$call` has several, tried newest first too).
             set.clauses.Insert(0, clause);
-            if (set.clauses[set.clauses.Count - 1] is TypeConstructor == false)
+            if (!(clause is TypeConstructor))
             {
-                int tc = set.clauses.FindIndex(c => c is TypeConstructor);
-                if (tc >= 0) { ClosureAtom t = set.clauses[tc]; set.clauses.RemoveAt(tc); set.clauses.Add(t); }
+                List<ClosureAtom> types = set.clauses.FindAll(c => c is TypeConstructor);
+                set.clauses.RemoveAll(c => c is TypeConstructor);
+                set.clauses.AddRange(types);
             }
             return set;
         }

@@ -51,6 +51,14 @@ namespace Zenletia.Kablok.Runtime.evaluator
                 Compound list = Compound.nil;
                 for (int i = args.Count - 1; i >= 0; i--) list = new Compound(args[i], list);
                 CurrentEnv = env;
+                // A `$…` node that none of its head's types accepts (e.g. a `$call` of a plain
+                // function: the call marker's constructors take only the directive calls) stands
+                // for itself as a term, as an unbound head does (SymbolAtom.apply).
+                if (SymbolAtom.IsFunctorName(c.car) && ((SymbolAtom)c.car).name[0] == '$')
+                {
+                    try { return proc.getHead().apply(list, c, globals) ?? KStream.theEmptyStream; }
+                    catch (OutOfTheLanguageException) { return ((SymbolAtom)c.car).apply(list, c, globals); }
+                }
                 return proc.getHead().apply(list, c, globals) ?? KStream.theEmptyStream;
             }
             finally { CurrentEnv = saved; }

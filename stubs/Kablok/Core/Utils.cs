@@ -161,6 +161,16 @@ namespace Zenletia.Kablok.Runtime.exceptions
         {
             this.type = type; this.contents = contents;
         }
+
+        /// <summary>
+        /// A runtime error: thrown as its message, so the rules' guards catch it as they catch a
+        /// throw (pre-process-files and translate-files log it as an unknown exception and go on
+        /// with the next file, MatchClosure.2.cs HandleThrow).
+        /// </summary>
+        protected UserThrownKablokException(string message) : base(message)
+        {
+            this.type = new StringAtom(message); this.contents = Compound.nil;
+        }
         public Flowable getContents() { return contents; }
     }
 
@@ -171,10 +181,17 @@ namespace Zenletia.Kablok.Runtime.exceptions
     }
 
     [Serializable]
-    public partial class UnknownVariableException : KablokException
+    public partial class UnknownVariableException : UserThrownKablokException
     {
         public readonly Sexp name;
         public UnknownVariableException(Sexp name) : base("unbound variable " + Printer.ToString(name)) { this.name = name; }
+    }
+
+    /// <summary>A file that a builtin reads or writes can't be had (load of a missing .ast).</summary>
+    [Serializable]
+    public partial class KablokFileException : UserThrownKablokException
+    {
+        public KablokFileException(string message) : base(message) { }
     }
 
     [Serializable]

@@ -20,6 +20,10 @@ namespace Zenletia.PHPCA {
     private int closureid = 0;
     public OrdinalValueStream(int cid, Environment env, Globals globals) : base(env) { closureid = cid; }
     public override Flowable apply(Compound args, Flowable exp, Globals globals) {
+      // Label 3 is the first clause of resolve-conflicts: the other one (ConditionalClosure#0,
+      // EvaluateSequence) takes a list of one conflict or more and passes on the rest, so this
+      // one ends the pass on no conflicts left with none.
+      if (closureid == 3 && args == Compound.nil) return Compound.nil;
       // No clause matched: the call marker yields no solutions, a symbol stands for itself,
       // anything else is outside the language.
       if (exp == CallXOperator) return KStream.theEmptyStream;

@@ -18,7 +18,9 @@ namespace Zenletia.Kablok.Runtime.evaluator
     {
         public static readonly Sexp TRUE = new BooleanAtom(true);
         public static readonly Sexp FALSE = new BooleanAtom(false);
-        public static readonly Flowable FAIL = KStream.theEmptyStream;
+        // The one use (002 Closures6/RuleClosure7.cs) takes it as the match of an empty argument
+        // list and adjoins its head, as other closures do with PairFrame.nil.
+        public static readonly Flowable FAIL = PairFrame.nil;
         public static readonly Sexp SCM_NIL = Compound.nil;
         /// <summary>The instance created last.</summary>
         public static Globals actualglobals;

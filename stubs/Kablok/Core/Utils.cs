@@ -137,9 +137,12 @@ namespace Zenletia.Kablok.Runtime.exceptions
         public KablokException(string message) : base(message) { }
     }
 
-    /// <summary>No clause of a procedure matches exp.</summary>
+    /// <summary>
+    /// No clause of a procedure matches exp. Thrown as its message, as the other runtime errors,
+    /// so the rules' guards catch it (translate-files logs it and goes on with the next file).
+    /// </summary>
     [Serializable]
-    public partial class OutOfTheLanguageException : KablokException
+    public partial class OutOfTheLanguageException : UserThrownKablokException
     {
         public readonly Flowable exp;
         public OutOfTheLanguageException(Flowable exp) : base("no rule matches " + Printer.ToString(exp)) { this.exp = exp; }

@@ -12,7 +12,8 @@ namespace Zenletia.PHPCA.Prelude {
   /// <summary>
   /// Closure class that Prelude/StandardLibrary.cs:220, Prelude/StandardLibrary.cs:221, Prelude/StandardLibrary.cs:222 create and no file of the module defines (labels 0, 1, 2, 3).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
-  /// label answers with the policy every generated closure uses when no clause matches.
+  /// label gives its message text when applied to no arguments (ResourceText) and otherwise
+  /// answers with the policy every generated closure uses when no clause matches.
   /// </summary>
   [Serializable]
   public class ListTailOperator : ClosureAtom {
@@ -20,7 +21,9 @@ namespace Zenletia.PHPCA.Prelude {
     private int closureid = 0;
     public ListTailOperator(int cid, Environment env, Globals globals) : base(env) { closureid = cid; }
     public override Flowable apply(Compound args, Flowable exp, Globals globals) {
-      // No clause matched: the call marker yields no solutions, a symbol stands for itself,
+      // Applied to no arguments it is a message text (ResourceText).
+      if (args == Compound.nil) return ResourceText.Get(this, closureid, globals);
+      // Otherwise no clause matched: the call marker yields no solutions, a symbol stands for itself,
       // anything else is outside the language.
       if (exp == CallXOperator) return KStream.theEmptyStream;
       else if (exp is SymbolAtom) return exp;

@@ -415,7 +415,8 @@ namespace ZenleTia.PHPCA
 
 		/// <summary>
 		/// The (entry-point ...) expression for a C# migration without extensibility maps of
-		/// every .php file under the source folder: (bag "dir\page.php" "\dir\page") reads
+		/// every file under the source folder that the parser left an .ast of (the run reads
+		/// nothing else; as stubs/MigrationHost): (bag "dir\page.php" "\dir\page") reads
 		/// &lt;source&gt;dir\page.ast. The source path ends in a separator, the target path not.
 		/// </summary>
 		protected static string GetEntryPoint(string sourceFolder, string targetFolder, string projectName)
@@ -426,13 +427,15 @@ namespace ZenleTia.PHPCA
 			string targetPath = targetFolder.TrimEnd('\\', '/');
 
 			StringBuilder files = new StringBuilder();
-			string[] names = Directory.GetFiles(sourcePath, "*.php", SearchOption.AllDirectories);
+			string[] names = Directory.GetFiles(sourcePath, "*.ast", SearchOption.AllDirectories);
 			Array.Sort(names, StringComparer.Ordinal);
 			foreach (string name in names)
 			{
-				string relative = name.Substring(sourcePath.Length);
-				string tmpName = "\\" + relative.Substring(0, relative.Length - ".php".Length);
-				files.AppendFormat(" (bag {0} {1})", KablokString(relative), KablokString(tmpName));
+				// A three-letter pattern also matches longer extensions on .NET (".astx").
+				if (!name.EndsWith(".ast", StringComparison.Ordinal))
+					continue;
+				string relative = name.Substring(sourcePath.Length, name.Length - sourcePath.Length - ".ast".Length);
+				files.AppendFormat(" (bag {0} {1})", KablokString(relative + ".php"), KablokString("\\" + relative));
 			}
 
 			return String.Format("(entry-point 'csharp #f {0} {1} {2} {3} '({4}) '())",

@@ -50,6 +50,10 @@ namespace PHPCA.Tests
 			Directory.CreateDirectory(Path.Combine(site, "inc"));
 			File.WriteAllText(Path.Combine(site, "index.php"), "<?php echo 1; ?>");
 			File.WriteAllText(Path.Combine(site, "inc", "lib.php"), "<?php ?>");
+			// The parser's trees: the run reads these; a page without one is left out.
+			File.WriteAllText(Path.Combine(site, "index.ast"), "($block)");
+			File.WriteAllText(Path.Combine(site, "inc", "lib.ast"), "($block)");
+			File.WriteAllText(Path.Combine(site, "inc", "config.php"), "<?php ?>");
 		}
 
 		public void Dispose()
@@ -190,7 +194,7 @@ namespace PHPCA.Tests
 		}
 
 		[Fact]
-		public void EntryPointNamesEveryPhpFileAndThePaths()
+		public void EntryPointNamesEveryParsedFileAndThePaths()
 		{
 			using (TestWizard wizard = OpenOnTargetPage())
 			{

@@ -121,6 +121,79 @@ public class TyperTests
         var r = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("tostring"), t).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil, null, g);
         Assert.Equal("Array(Integer )", r.getHead().ToString().Trim('"'));
     }
+    // The typer's local table (<-*, Closures2 BuiltinTypeConstructor) that every scope keeps as
+    // local: add-binding! takes a (<- id value), ids are the same when their names are (same?),
+    // bound?/free?/bound-to look a key up, update-binding! replaces its value.
+    static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp Ask(Globals g, Zenletia.Kablok.Runtime.parser.sexpressions.Sexp obj, string message, params Zenletia.Kablok.Runtime.parser.sexpressions.Sexp[] args)
+    {
+        return Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol(message), obj).apply(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.list(args), null, g).getHead();
+    }
+
+    [Fact]
+    public void LocalTableBindsIdsByName()
+    {
+        Globals g; Environment env = Start(out g);
+        var t = Evaluator.EvalString("(<-*)", env, g).getHead();
+        var v = Evaluator.EvalString("(<-*)", env, g).getHead();
+        env.defineVariable(SymbolTable.getSymbol("v"), v);
+        Assert.Same(t, Ask(g, t, "add-binding!", Evaluator.EvalString("(<- (&id \"$n\") v)", env, g).getHead()));
+        var n = Evaluator.EvalString("(&id \"$n\")", env, g).getHead();
+        var m = Evaluator.EvalString("(&id \"$m\")", env, g).getHead();
+        Assert.Equal(Globals.TRUE, Ask(g, t, "bound?", n));
+        Assert.Equal(Globals.FALSE, Ask(g, t, "free?", n));
+        Assert.Equal(Globals.TRUE, Ask(g, t, "free?", m));
+        Assert.Same(v, Ask(g, t, "bound-to", n));
+        // an unbound key is its own bound-to
+        Assert.Same(m, Ask(g, t, "bound-to", m));
+        Ask(g, t, "update-binding!", n, new StringAtom("x"));
+        Assert.Equal("\"x\"", Printer.ToString(Ask(g, t, "bound-to", n)));
+        Ask(g, t, "clear");
+        Assert.Equal(Globals.TRUE, Ask(g, t, "free?", n));
+        // add-bindings! adds each binding of its arguments (a loop ended by break/end)
+        Ask(g, t, "add-bindings!", Evaluator.EvalString("(<- (&id \"$a\") v)", env, g).getHead(), Evaluator.EvalString("(<- (&id \"$b\") v)", env, g).getHead());
+        Assert.Same(v, Ask(g, t, "bound-to", Evaluator.EvalString("(&id \"$a\")", env, g).getHead()));
+        Assert.Same(v, Ask(g, t, "bound-to", Evaluator.EvalString("(&id \"$b\")", env, g).getHead()));
+    }
+
+    // add-binding! takes only a binding; anything else is out of the language
+    [Fact]
+    public void LocalTableRejectsAnythingButABinding()
+    {
+        Globals g; Environment env = Start(out g);
+        var t = Evaluator.EvalString("(<-*)", env, g).getHead();
+        Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Ask(g, t, "add-binding!", new StringAtom("$n")));
+    }
+
+    // typer-project-scope-add-binding (totype's step before the rules) binds the project's name
+    // in the project scope to the scope's own local table.
+    [Fact]
+    public void ProjectScopeBindsTheProjectNameToItsLocalTable()
+    {
+        Globals g; Environment env = StartAndInit(out g);
+        Evaluator.EvalString("(typer-project-scope-add-binding)", env, g).forceAllSolutions();
+        var scope = Sym(env, "*typer-project-scope*");
+        var local = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("local"), scope).getHead();
+        var id = Evaluator.EvalString("(&id \"PHPProject\")", env, g).getHead();
+        Assert.Equal(Globals.TRUE, Ask(g, local, "bound?", id));
+        Assert.Same(local, Ask(g, local, "bound-to", id));
+    }
+
+    // typer-project-record-local (totype's step after the rules) records each binding of the
+    // project scope in the solved types, keyed by the scope's full name and the id's valfortable.
+    [Fact]
+    public void RecordLocalRecordsTheProjectScopesBindingsByFullName()
+    {
+        Globals g; Environment env = StartAndInit(out g);
+        Evaluator.EvalString("(typer-project-scope-add-binding)", env, g).forceAllSolutions();
+        var local = Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("local"), Sym(env, "*typer-project-scope*")).getHead();
+        var n = Evaluator.EvalString("(&id \"$n\")", env, g).getHead();
+        Ask(g, local, "add-binding!", Evaluator.EvalString("(<- (&id \"$n\") (<-*))", env, g).getHead());
+        Ask(g, local, "update-binding!", n, Evaluator.EvalString("(:integer)", env, g).getHead());
+        Evaluator.EvalString("(typer-project-record-local)", env, g).forceAllSolutions();
+        Assert.Equal("(:integer)", Printer.ToString(Evaluator.EvalString("(recall-type \"~.Libraries.PHPProject.@id_$n\")", env, g).getHead()));
+        Assert.Same(local, Evaluator.EvalString("(recall-type \"~.Libraries.PHPProject.@id_PHPProject\")", env, g).getHead());
+    }
+
     // issue 8 job: the translator's start (002 mainclass) loads the typer; translate-files' order:
     // init once, then per file *st* reset, add-symbols, ast := (load source), totype, reset.
     static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp LoadFile(out Zenletia.PHPCA.mainclass m, out StringAtom src, string ast, string sym)
@@ -169,12 +242,17 @@ public class TyperTests
         Assert.Throws<Zenletia.Kablok.Runtime.exceptions.OutOfTheLanguageException>(() => Evaluator.EvalString("(&id \"a\" \"b\")", env, g).forceAllSolutions());
     }
 
-    [Fact(Skip = "totype stops in importsymboltable: runtime set/object-env clauses, see report")]
+    // processast types the file in the project scope (module and procedure scopes are set to it),
+    // and typer-project-record-local records that scope's bindings in the solved types: $n
+    // integer, $s string, $l what strlen gives by the .sym file.
+    [Fact(Skip = "totype stops in 002's node rules: $block is unbound (a $joker term without totype), $='s totype is 002's RuleClosure3 placeholder, and the runtime's setVariable/<- clauses; see report")]
     public void TranslatorStartTypesAFileAndRecordsItsTypes()
     {
         Zenletia.PHPCA.mainclass m; StringAtom src;
         var tree = LoadFile(out m, out src, JobAst, JobSym);
         Send(m.env, m.globals, "totype", src, tree);
+        foreach (var e in new[] { new[] { "$n", "(:integer)" }, new[] { "$s", "(:string)" }, new[] { "$l", "(:integer)" } })
+            Assert.Equal(e[1], Printer.ToString(Evaluator.EvalString("(recall-type \"~.Libraries.PHPProject.@id_" + e[0] + "\")", m.env, m.globals).getHead()));
         Send(m.env, m.globals, "reset");
     }
 }

@@ -132,17 +132,20 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
                 b.value = consecutive || (b.value is TypeConstructor && ClauseSet.IsClause(value)) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
             }
             else { frame[name] = new Binding(name, value); order.Add(name); }
-            lastDefined = name;
+            // A type constructor registering itself under its type name, while it is being built,
+            // is not a definition of the procedure being defined around it.
+            TypeConstructor tc = value as TypeConstructor;
+            if (tc == null || !ReferenceEquals(tc.type, name)) lastDefined = name;
             return name;
         }
 
-        /// <summary>Changes the nearest existing binding of name.</summary>
+        /// <summary>Changes the nearest existing binding of name; gives the value.</summary>
         public Flowable setVariable(Sexp name, Flowable value)
         {
             Binding b = Find(name);
             if (b == null) throw new UnknownVariableException(name);
             b.value = value;
-            return name;
+            return value;
         }
 
         public void addBinding(Binding b) { defineVariable(b.name, b.value); }

@@ -112,4 +112,13 @@ public class BuiltinsTests
         Assert.IsType<KablokFileException>(e);
         Assert.IsAssignableFrom<UserThrownKablokException>(new UnknownVariableException(SymbolTable.getSymbol("x")));
     }
+
+    [Fact]
+    public void RuntimeErrorsAreThrownAsTheirMessageSoGuardsCatchThem()
+    {
+        var e = Assert.ThrowsAny<UserThrownKablokException>(() => Ev("(segment-ref (segment 1) 5)"));
+        Assert.Equal("\"segment-ref: index 5 out of range\"", Printer.ToString(e.type));
+        e = Assert.ThrowsAny<UserThrownKablokException>(() => Zenletia.Kablok.Runtime.matcher.MUtils.the_sexecuting(SymbolTable.getSymbol("get"), new IntegerAtom(3)));
+        Assert.Equal("\"cannot send get to 3\"", Printer.ToString(e.type));
+    }
 }

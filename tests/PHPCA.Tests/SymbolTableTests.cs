@@ -56,6 +56,8 @@ namespace PHPCA.Tests
             Assert.Equal("countWords", Printer.ToString(value.car).Trim('"'));
             Sexp missing = Send(m, "*st*", "get", new StringAtom("f.nothing"));
             Assert.True(missing == null || missing == Compound.nil || missing == Globals.FALSE);
+            // get-function is get of the "f." key with the name lowercased (PredicateClosure 2).
+            Assert.Equal(Printer.ToString(Send(m, "*st*", "get", new StringAtom("f.countwords"))), Printer.ToString(Send(m, "*st*", "get-function", new StringAtom("countWords"))));
         }
 
         // get-order-migration-file gives the internal names with every file after the files it

@@ -21,7 +21,9 @@ namespace Zenletia.PHPCA.Closures7
     /// SymbolTableLoaderClosure 0/1/6 (get-current-table, add-symbols, add-includes-symbols; the
     /// other ids are their inner lambdas), RelationClosure 0-3, QueryRuleClosure 0 (1-6 are its
     /// inner lambdas), RuleClosure4 0/2/6 (lookup, lookup-in-class, get; 1 and 3-5 are inner) and
-    /// RuleClosure5 3 (make-entry: owner, key, value; 4 is the entry's et-* dispatcher).
+    /// RuleClosure5 3 (make-entry: owner, key, value; 4 is the entry's et-* dispatcher),
+    /// PredicateClosure 2 and 1 (get-function fname, get-class class: the f./c. keys through get;
+    /// Closures7.cs and ProtectedClosureAtom.cs send them with one name).
     /// The names come from each label's own body: SaveAll calls reset with #t, LoadAstSymbols sends
     /// add-symbols with a file, LoadUnloadedIncludeFile's closure 7 calls add-includes-symbols,
     /// ExecuteRuleSequence calls lookup-in-class, clause 0 and RelationClosure 3 call get.
@@ -87,6 +89,8 @@ namespace Zenletia.PHPCA.Closures7
             ((Sexp)env.defineVariable(LookupInClass, new RuleClosure4(2, env, globals))).forceAllSolutions();
             ((Sexp)env.defineVariable(PredefinedSymbols.Get, new RuleClosure4(6, env, globals))).forceAllSolutions();
             ((Sexp)env.defineVariable(PredefinedSymbols.MakeEntry, new RuleClosure5(3, env, globals))).forceAllSolutions();
+            ((Sexp)env.defineVariable(PredefinedSymbols.GetFunction, new PredicateClosure(2, env, globals))).forceAllSolutions();
+            ((Sexp)env.defineVariable(PredefinedSymbols.GetClass, new PredicateClosure(1, env, globals))).forceAllSolutions();
 
             env.lookupVariable(PredefinedSymbols.Reset).apply(Compound.nil, null, globals).forceAllSolutions();
         }

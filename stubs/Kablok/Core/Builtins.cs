@@ -81,7 +81,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
             Kvector v = x as Kvector;
             if (v != null) return Compound.list(v.items);
             Compound c = x.segmentValue();
-            if (c == null) throw new KablokException("not a list: " + Printer.ToString(x));
+            if (c == null) throw new RuntimeException("not a list: " + Printer.ToString(x));
             return c;
         }
 
@@ -108,7 +108,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
         {
             if (s is IntegerAtom) return ((IntegerAtom)s).value;
             if (s is FloatAtom) return (long)((FloatAtom)s).value;
-            throw new KablokException("not an integer: " + Printer.ToString(s));
+            throw new RuntimeException("not an integer: " + Printer.ToString(s));
         }
 
         static string Str(Sexp s)
@@ -269,7 +269,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
             {
                 Sexp seq; long n = I(IndexArgOrder(a, out seq));
                 List<Sexp> l = Items(L(seq));
-                if (n < 0 || n >= l.Count) throw new KablokException("segment-ref: index " + n + " out of range");
+                if (n < 0 || n >= l.Count) throw new RuntimeException("segment-ref: index " + n + " out of range");
                 return l[(int)n];
             });
             Def("segment-reverse", a => Seg(L(Arg(a, 0)).reverse()));
@@ -455,7 +455,7 @@ namespace Zenletia.Kablok.Runtime.evaluator
             rest = new List<Sexp>();
             Khash t = null;
             foreach (Sexp s in Items(a)) { if (t == null && s is Khash) t = (Khash)s; else rest.Add(s); }
-            if (t == null) throw new KablokException("no hash table in " + Printer.ToString(a));
+            if (t == null) throw new RuntimeException("no hash table in " + Printer.ToString(a));
             return t;
         }
 

@@ -25,7 +25,7 @@ namespace Zenletia.Kablok.Runtime.matcher
             if (k != null) return k.env.lookupVariable(m);
             Environment e = o as Environment;
             if (e != null) return e.lookupVariable(m);
-            throw new KablokException("cannot send " + Printer.ToString(m) + " to " + Printer.ToString(o));
+            throw new RuntimeException("cannot send " + Printer.ToString(m) + " to " + Printer.ToString(o));
         }
 
         /// <summary>Sends each message of path in turn, each to the answer of the one before.</summary>

@@ -24,7 +24,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions
 
         public virtual Flowable apply(Compound args, Flowable exp, Globals globals)
         {
-            throw new KablokException("not a procedure: " + Printer.ToString(this));
+            throw new RuntimeException("not a procedure: " + Printer.ToString(this));
         }
 
         /// <summary>Applies this procedure; an argument list with a failed argument gives the empty stream.</summary>

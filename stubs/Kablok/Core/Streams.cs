@@ -58,13 +58,13 @@ namespace Zenletia.Kablok.Runtime.evaluator.streams
             if (f == null) return Compound.nil;
             Compound c = f as Compound;
             if (c != null) return c;
-            if (IsEmpty(f)) throw new KablokException("no value where a list was expected");
+            if (IsEmpty(f)) throw new RuntimeException("no value where a list was expected");
             Sexp h = f.getHead();
             c = h as Compound;
             if (c != null) return c;
             SegmentAtom seg = h as SegmentAtom;
             if (seg != null) return seg.segmentValue();
-            throw new KablokException("not a list: " + Printer.ToString(h));
+            throw new RuntimeException("not a list: " + Printer.ToString(h));
         }
 
         /// <summary>The list a crossCons conses onto: Compound.Failed when the tail is a failure.</summary>

@@ -197,8 +197,12 @@ namespace Zenletia.Kablok.Runtime.exceptions
         public KablokFileException(string message) : base(message) { }
     }
 
+    /// <summary>
+    /// A runtime error of evaluation (a message no method answers, a value of the wrong kind):
+    /// thrown as its message, as UnknownVariableException, so the rules' guards catch it.
+    /// </summary>
     [Serializable]
-    public partial class RuntimeException : KablokException
+    public partial class RuntimeException : UserThrownKablokException
     {
         public RuntimeException(string message) : base(message) { }
     }

@@ -62,7 +62,7 @@ namespace Zenletia.PHPCA {
     public static SymbolAtom InitialCurrent = SymbolTable.getSymbol("ResourceStrings.InitialCurrent"); // placeholder
     public static SymbolAtom InitialMethodName = SymbolTable.getSymbol("ResourceStrings.InitialMethodName"); // placeholder
     public static SymbolAtom KindValue = SymbolTable.getSymbol("ResourceStrings.KindValue"); // placeholder
-    public static SymbolAtom LevelIncrement = SymbolTable.getSymbol("ResourceStrings.LevelIncrement"); // placeholder
+    public static IntegerAtom LevelIncrement = new IntegerAtom(1); // one nesting level: FunctionLevel goes up and down by it (method-declaration SyntaxRuleClosure)
     public static CharacterAtom OpenParen = new CharacterAtom('(');
     public static SymbolAtom Pattern = SymbolTable.getSymbol("ResourceStrings.Pattern"); // placeholder
     public static SymbolAtom PrefixMarker = SymbolTable.getSymbol("ResourceStrings.PrefixMarker"); // placeholder

@@ -83,6 +83,6 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Hmpcbm_Wbst_mtq {
     public static SymbolAtom CurrentClassRefId = SymbolTable.getSymbol("CachedTerms.CurrentClassRefId"); // placeholder
     public static SymbolAtom DeclarationsMapsPathValue = SymbolTable.getSymbol("CachedTerms.DeclarationsMapsPathValue"); // placeholder
     public static SymbolAtom StandardMapsPathValue = SymbolTable.getSymbol("CachedTerms.StandardMapsPathValue"); // placeholder
-    public static SymbolAtom Zero = SymbolTable.getSymbol("CachedTerms.Zero"); // placeholder
+    public static IntegerAtom Zero = new IntegerAtom(0); // FunctionLevel/ClassLevel start: added to and subtracted from (method-declaration SyntaxRuleClosure)
   }
 }

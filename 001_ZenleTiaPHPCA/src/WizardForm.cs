@@ -416,10 +416,10 @@ namespace ZenleTia.PHPCA
 		/// <summary>
 		/// The (entry-point ...) expression for a C# migration without extensibility maps of
 		/// every file under the source folder that the parser left an .ast of (the run reads
-		/// nothing else; as stubs/MigrationHost): (bag "dir\page.php" "\dir\page") reads
+		/// nothing else; the migration host stand-in builds it here too): (bag "dir\page.php" "\dir\page") reads
 		/// &lt;source&gt;dir\page.ast. The source path ends in a separator, the target path not.
 		/// </summary>
-		protected static string GetEntryPoint(string sourceFolder, string targetFolder, string projectName)
+		public static string GetEntryPoint(string sourceFolder, string targetFolder, string projectName)
 		{
 			string sourcePath = sourceFolder;
 			if (!sourcePath.EndsWith("\\") && !sourcePath.EndsWith("/"))

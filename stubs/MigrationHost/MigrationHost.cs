@@ -3,14 +3,14 @@
 // (stubs/Native/RSObjects.c), creates Zenletia.PHPCA.Engine, loads the maps, evaluates the
 // (entry-point ...) expression for a source folder whose .ast/.ast.sym files the host's parser
 // left (examples/site) and prints GetFatalErrorString() on failure. It mirrors what the
-// wizard's MigrationRunner (001_ZenleTiaPHPCA/src/MigrationRunner.cs) and
-// WizardForm.GetEntryPoint do.
+// wizard's MigrationRunner (001_ZenleTiaPHPCA/src/MigrationRunner.cs) does, with the wizard's
+// WizardForm.GetEntryPoint.
 // Run: MONO_IOMAP=all mono bin/MigrationHost.exe <source folder> <target folder> [project name]
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Text;
 using Zenletia.PHPCA;
+using ZenleTia.PHPCA;
 
 namespace MigrationHost
 {
@@ -51,7 +51,7 @@ namespace MigrationHost
 			{
 				engine = new Engine();
 				engine.GetMaps(false);
-				engine.Eval(GetEntryPoint(sourceFolder, targetFolder, projectName));
+				engine.Eval(WizardForm.GetEntryPoint(sourceFolder, targetFolder, projectName));
 				return null;
 			}
 			catch (Exception e)
@@ -59,42 +59,6 @@ namespace MigrationHost
 				string error = (engine == null) ? null : engine.GetFatalErrorString();
 				return (error != null) ? error : e.Message + e.StackTrace;
 			}
-		}
-
-		/// <summary>
-		/// The (entry-point ...) expression for a C# migration without extensibility maps, as
-		/// WizardForm.GetEntryPoint builds it, of every file under the source folder that has an
-		/// .ast: (bag "dir\page.php" "\dir\page") reads &lt;source&gt;dir\page.ast. The source path
-		/// ends in a separator, the target path not.
-		/// </summary>
-		public static string GetEntryPoint(string sourceFolder, string targetFolder, string projectName)
-		{
-			string sourcePath = sourceFolder;
-			if (!sourcePath.EndsWith("\\") && !sourcePath.EndsWith("/"))
-				sourcePath += Path.DirectorySeparatorChar;
-			string targetPath = targetFolder.TrimEnd('\\', '/');
-
-			StringBuilder files = new StringBuilder();
-			string[] names = Directory.GetFiles(sourcePath, "*.ast", SearchOption.AllDirectories);
-			Array.Sort(names, StringComparer.Ordinal);
-			foreach (string name in names)
-			{
-				// A three-letter pattern also matches longer extensions on .NET (".astx").
-				if (!name.EndsWith(".ast", StringComparison.Ordinal))
-					continue;
-				string relative = name.Substring(sourcePath.Length, name.Length - sourcePath.Length - ".ast".Length);
-				string tmpName = "\\" + relative;
-				files.AppendFormat(" (bag {0} {1})", KablokString(relative + ".php"), KablokString(tmpName));
-			}
-
-			return String.Format("(entry-point 'csharp #f {0} {1} {2} {3} '({4}) '())",
-				KablokString(sourcePath), KablokString(targetPath), KablokString(projectName),
-				KablokString("OutDir"), files.ToString().Trim());
-		}
-
-		private static string KablokString(string text)
-		{
-			return "\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace PHPCA.Tests
 		[Fact]
 		public void FileWithoutAstIsReportedAndTheOthersTranslate()
 		{
-			string expression = MigrationHost.Program.GetEntryPoint(site, target, "site");
+			string expression = ZenleTia.PHPCA.WizardForm.GetEntryPoint(site, target, "site");
 			File.Delete(Path.Combine(site, "lib.ast"));
 
 			Assert.Null(RunExpression(expression));
@@ -81,7 +81,7 @@ namespace PHPCA.Tests
 		[Fact]
 		public void ExitFlagCancelsTheMigration()
 		{
-			Assert.Null(RunExpression(MigrationHost.Program.GetEntryPoint(site, target, "site"), true));
+			Assert.Null(RunExpression(ZenleTia.PHPCA.WizardForm.GetEntryPoint(site, target, "site"), true));
 
 			// rs-update-status throws 'cancel-migration before it shows the typing message.
 			Assert.DoesNotContain(".php", Status());

@@ -162,6 +162,13 @@ public class RuntimeCoreTests
         Assert.Same(KStream.theEmptyStream, f.apply(Compound.nil, ClauseSet.CallXOperator, null));
         env.defineVariable(F, N(3));
         Assert.Equal(3, ((IntegerAtom)env.lookupVariable(F)).value);
+        // In a module frame a clause defined after other definitions still joins the clauses
+        // (the rules module defines `->`'s catch-all apart from its specific rules).
+        env.defineVariable(X, new Clause(0, env));
+        env.defineVariable(F, N(0));
+        env.defineVariable(X, new Clause(1, env));
+        Assert.Equal("\"clause0\"", Printer.ToString(env.lookupVariable(X).apply(Compound.list(N(1)), null, null)));
+        Assert.Equal("\"clause1\"", Printer.ToString(env.lookupVariable(X).apply(Compound.list(N(1), N(2)), null, null)));
     }
 
     [Fact]
@@ -208,8 +215,8 @@ public class RuntimeCoreTests
         env.defineVariable(SymbolTable.getSymbol("$joker"), new Joker(env, g));
         Assert.Equal("($string-test)", Printer.ToString(MUtils.the_sexecuting(X, t)));
         Assert.Equal("\"clause0\"", Printer.ToString(MUtils.the_sexecuting(Pair.First, t).apply(Compound.list(N(0)), null, g)));
-        // In an object's environment as in a module's: a definition right after one of the same
-        // name adds a clause; a redefinition after other definitions replaces.
+        // In an object's environment a definition right after one of the same name adds a
+        // clause; a redefinition after other definitions replaces.
         Environment slots = ((KObject)t).env;
         SymbolAtom other = SymbolTable.getSymbol("other-slot");
         slots.defineVariable(other, N(0));

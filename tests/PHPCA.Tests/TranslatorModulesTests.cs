@@ -8,6 +8,7 @@ using Xunit;
 using Zenletia.Kablok.Runtime.evaluator;
 using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.exceptions;
+using Zenletia.Kablok.Runtime.matcher;
 using Zenletia.Kablok.Runtime.parser;
 using Zenletia.Kablok.Runtime.parser.sexpressions;
 using Zenletia.Kablok.Runtime.parser.sexpressions.atoms;
@@ -59,6 +60,17 @@ namespace PHPCA.Tests
 			int before = env.LocalNames().Count();
 			Assert.Equal(1, ((FileBase)Activator.CreateInstance(module)).initialize(env, globals));
 			Assert.True(env.LocalNames().Count() > before);
+		}
+
+		[Fact]
+		public void JokerExpressionAnswersThroughTheExpressionItWraps()
+		{
+			Environment env = Start();
+			Sexp id = env.lookupVariable(SymbolTable.getSymbol("$id")).apply(new Compound(new StringAtom("$a"), Compound.nil), null, null).getHead();
+			Sexp joker = env.lookupVariable(SymbolTable.getSymbol("$joker")).apply(new Compound(id, Compound.nil), null, null).getHead();
+			SymbolAtom calcHandle = SymbolTable.getSymbol("calc-handle");
+			Assert.Equal("(segment \"$a\")", Printer.ToString(MUtils.the_sexecuting(calcHandle, joker).apply(Compound.nil, null, null)));
+			Assert.Throws<OutOfTheLanguageException>(() => MUtils.the_sexecuting(calcHandle, joker).apply(new Compound(id, Compound.nil), null, null));
 		}
 
 		[Fact]

@@ -172,10 +172,10 @@ env.defineVariable(MappingSymbols.SetHandle , new SymbolMethodClosure(0,env,glob
 env.defineVariable(MappingSymbols.AppendNames , new SymbolMethodClosure(1,env,globals));
 env.defineVariable(MappingSymbols.Clone , new SymbolMethodClosure(2,env,globals));
 env.defineVariable(MappingSymbols.SetContextClassification , new SymbolMethodClosure(3,env,globals));
-env.defineVariable(MappingSymbols.GetCompleteName , new SymbolFunctionClosure(0,env,globals));
-env.defineVariable(MappingSymbols.CalcHandle , new SymbolFunctionClosure(1,env,globals));
-env.defineVariable(MappingSymbols.CalcType , new SymbolFunctionClosure(2,env,globals));
-env.defineVariable(MappingSymbols.Trans , new SymbolFunctionClosure(3,env,globals));
+env.defineVariable(MappingSymbols.GetCompleteName , new ExpressionClosure(0,env,globals));
+env.defineVariable(MappingSymbols.CalcHandle , new ExpressionClosure(1,env,globals));
+env.defineVariable(MappingSymbols.CalcType , new ExpressionClosure(2,env,globals));
+env.defineVariable(MappingSymbols.Trans , new ExpressionClosure(3,env,globals));
 }
 /// <summary>
 /// Every cached slot starts as nil; the accessors treat nil as "not yet computed", so these

@@ -119,16 +119,19 @@ namespace Zenletia.Kablok.Runtime.evaluator.environments
         /// procedure, tried newest first (the modules register multi-clause procedures and types so,
         /// e.g. `$call`'s constructors, and the typer's `import-one-symbol` in its `&typer` body); a
         /// compiled closure defined over a type constructor keeps the constructor as the clause of
-        /// last resort (e.g. `$id`: constructor, then a two-argument rule); otherwise a redefinition
-        /// after other definitions replaces ("Whatever runs last wins", Closures6/ModuleConstructor).
-        /// Module and object frames alike.
+        /// last resort (e.g. `$id`: constructor, then a two-argument rule). In a module frame a
+        /// compiled clause over a procedure of compiled clauses adds a clause even after other
+        /// definitions: a module registers a symbol's clauses where its loader puts them
+        /// (`->`: a catch-all at PreludeLoader.cs:39, the specific rules at :89-93). In an object's
+        /// frame a redefinition after other definitions replaces ("Whatever runs last wins",
+        /// Closures6/ModuleConstructor), as does any other value.
         /// </summary>
         public Flowable defineVariable(Sexp name, Flowable value)
         {
             Binding b;
             if (frame.TryGetValue(name, out b))
             {
-                bool consecutive = ReferenceEquals(lastDefined, name) && IsClauseOrType(b.value) && IsClauseOrType(value);
+                bool consecutive = (ReferenceEquals(lastDefined, name) || (!ObjectSlots && ClauseSet.IsClause(b.value) && ClauseSet.IsClause(value))) && IsClauseOrType(b.value) && IsClauseOrType(value);
                 b.value = consecutive || (b.value is TypeConstructor && ClauseSet.IsClause(value)) ? ClauseSet.Add(b.value, (ClosureAtom)value) : value;
             }
             else { frame[name] = new Binding(name, value); order.Add(name); }

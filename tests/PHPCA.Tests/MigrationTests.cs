@@ -1,8 +1,6 @@
 // Tests of the migration job (issue 12): (entry-point ...) run through part 003's Engine by the
-// example host (stubs/MigrationHost) on the example input (examples/site); built with
-// MIGRATION_E2E (tests csproj). Run with MONO_IOMAP=all (the translator builds
+// example host (stubs/MigrationHost) on the example input (examples/site). Run with MONO_IOMAP=all (the translator builds
 // "<target>\maps counter.txt" and the like with backslashes).
-#if MIGRATION_E2E
 using System;
 using System.IO;
 using Xunit;
@@ -126,4 +124,3 @@ namespace PHPCA.Tests
 		private static extern IntPtr StandInGetStatus();
 	}
 }
-#endif

@@ -1,7 +1,4 @@
 // Tests of the 002 start-up modules written in 002_ZenletiaPHPCA/src/Modules (issue 5).
-// Excluded from the build until 002 compiles: the lead defines TRANSLATOR_MODULES and adds the
-// ProjectReference to 002_ZenletiaPHPCA/002_ZenletiaPHPCA.csproj.
-#if TRANSLATOR_MODULES
 using System;
 using System.Linq;
 using Xunit;
@@ -92,4 +89,3 @@ namespace PHPCA.Tests
 		}
 	}
 }
-#endif

@@ -245,7 +245,7 @@ public class TyperTests
     // processast types the file in the project scope (module and procedure scopes are set to it),
     // and typer-project-record-local records that scope's bindings in the solved types: $n
     // integer, $s string, $l what strlen gives by the .sym file.
-    [Fact(Skip = "totype stops in 002's node rules: $block is unbound (a $joker term without totype), $='s totype is 002's RuleClosure3 placeholder, and the runtime's setVariable/<- clauses; see report")]
+    [Fact(Skip = "blocked: totype stops in 002's node types, which are lost code: $block has no type (a $joker term, no totype) and $='s totype clauses (002 RuleClosure3) did not survive")]
     public void TranslatorStartTypesAFileAndRecordsItsTypes()
     {
         Zenletia.PHPCA.mainclass m; StringAtom src;

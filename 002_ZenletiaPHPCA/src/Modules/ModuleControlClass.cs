@@ -10,9 +10,9 @@ using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA
 {
     /// <summary>
-    /// The control classes GlobalVars instantiates with no arguments (>>statistics, >>profiler,
-    /// >>advance-control): applying one to () gives a fresh object of the class. The modules that
-    /// defined their methods left no code for them, so the object holds no methods yet.
+    /// The control classes GlobalVars instantiates with no arguments (>>statistics, >>profiler):
+    /// applying one to () gives a fresh object of the class. No message is sent to these objects,
+    /// and the modules that defined their methods left no code for them, so they hold none.
     /// </summary>
     [Serializable]
     public class ModuleControlClass : TypeConstructor

@@ -51,6 +51,12 @@ namespace PHPCA.Tests
         }
 
         [Fact]
+        public void WriteToLogExtRunsWithItsTextAndLink()
+        {
+            new Engine().Eval("(write-to-log-ext \"text\" \"link\")");
+        }
+
+        [Fact]
         public void LoadOfAnAstFileDefinesWhatItDefines()
         {
             string ast = PathOf("x.ast");

@@ -39,7 +39,7 @@ case 17:
 result=env.lookupVariable(RuleSymbols.GetHash).apply(env.lookupVariable(RuleSymbols.StringAppend).apply(env.lookupVariable(RuleSymbols.Message).crossCons(env.lookupVariable(RuleSymbols.CurrentMigFilename).crossCons(env.lookupVariable(RuleSymbols.CurrentClassNameForLogInstructions).crossCons(env.lookupVariable(RuleSymbols.CurrentSection).crossCons(Compound.nil)))),(Flowable)null,globals).crossCons(env.lookupVariable(RuleSymbols.EwisPrinted).crossCons(Compound.nil)),(Flowable)null,globals).flatmap(new ifinternalfunction(16,15,this,env,globals));
 break;
 case 18: 
-result=env.lookupVariable(RuleSymbols.FormatToWindow).apply(LispConstants.TextMessageFormat.crossCons(env.lookupVariable(RuleSymbols.CurrentClassName).crossCons(env.lookupVariable(RuleSymbols.Num).crossCons(env.lookupVariable(RuleSymbols.Message).crossCons(Compound.nil)))),(Flowable)null,globals);
+result=env.lookupVariable(RuleSymbols.FormatToWindow).apply(LispConstants.TextMessageFormat.crossCons(env.lookupVariable(RuleSymbols.CurrentClassName).crossCons(env.lookupVariable(RuleSymbols.Text).crossCons(env.lookupVariable(RuleSymbols.Link).crossCons(Compound.nil)))),(Flowable)null,globals);
 break;
 case 15: 
 result=Globals.TRUE;

@@ -197,7 +197,9 @@ namespace Zenletia.PHPCA.Closures7
         /// </summary>
         public Flowable ProcessPairQuery( Environment env, Globals globals )
         {
-            env.lookupVariable(PredefinedSymbols.Puthash).apply(env.lookupVariable(PredefinedSymbols.ConstantName).crossCons(
+            env.lookupVariable(PredefinedSymbols.Puthash).apply(env.lookupVariable(PredefinedSymbols.SecureUpcase).apply(env.lookupVariable(PredefinedSymbols.ConstantName).crossCons(
+            Compound.nil),
+            null,globals).crossCons(
             env.lookupVariable(PredefinedSymbols.Gethash).apply(
             WellKnownAtoms.ConstantsName.crossCons(
             env.lookupVariable(PredefinedSymbols.WorkingSet).crossCons(

@@ -61,12 +61,12 @@ namespace Zenletia.PHPCA {
 		}
 		/// <summary>
 		/// Setup before conversion starts. The debug log is opened first, so every later WriteDebug
-		/// call has a target. When TargetLanguage equals Vb7, branch 22 runs. The three managers
+		/// call has a target. When TargetLanguage does not equal Vb7, branch 22 runs. The three managers
 		/// are initialised last, after logging is ready.
 		/// </summary>
 		public Flowable ExpandOneArgument (Environment env, Globals globals) {
 		env.lookupVariable(MigrationSymbols.InitDebug).apply(env.lookupVariable(MigrationSymbols.StringAppend).apply(env.lookupVariable(MigrationSymbols.TargetPath).crossCons(((Sexp)ResourceStrings.KablokFilePath).crossCons(Compound.nil)), null, globals).crossCons(Compound.nil), null, globals).forceAllSolutions();
-		env.lookupVariable(MigrationSymbols.EqualP).apply(env.lookupVariable(MigrationSymbols.TargetLanguage).crossCons(env.lookupVariable(MigrationSymbols.Vb7).crossCons(Compound.nil)), null, globals).flatmap((InternalFunction)(new ifinternalfunction(22, 21, (Zenletia.Kablok.Runtime.utils.Ifable)this, env, globals))).forceAllSolutions();
+		env.lookupVariable(MigrationSymbols.EqualP).apply(env.lookupVariable(MigrationSymbols.TargetLanguage).crossCons(env.lookupVariable(MigrationSymbols.Vb7).crossCons(Compound.nil)), null, globals).flatmap((InternalFunction)(new ifinternalfunction(21, 22, (Zenletia.Kablok.Runtime.utils.Ifable)this, env, globals))).forceAllSolutions();
 		// The compound is built once and then cached in ResourceStrings.
 		env.lookupVariable(MigrationSymbols.WriteDebug).apply((ResourceStrings.CachedRootCompound != null) ? ResourceStrings.CachedRootCompound : (ResourceStrings.CachedRootCompound = new Compound((Sexp)ResourceStrings.LinkerModeMessage, Compound.nil)), null, globals).forceAllSolutions();
 		env.lookupVariable(MigrationSymbols.WriteDebug).apply(env.lookupVariable(MigrationSymbols.MapsLinkerActive).crossCons(Compound.nil), null, globals).forceAllSolutions();

@@ -28,9 +28,9 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__gmpx_dpouspm_tubufn
                 case 1315: rtn = env.lookupVariable(TranslatorSymbols.ForKeyword).apply(env.lookupVariable(TranslatorSymbols.InitExps).crossCons(env.lookupVariable(TranslatorSymbols.Cond).crossCons(env.lookupVariable(TranslatorSymbols.UpdateExps).crossCons(env.lookupVariable(TranslatorSymbols.SeqMarker).apply(env.lookupVariable(TranslatorSymbols.ConditionPoststats).crossAppend(env.lookupVariable(TranslatorSymbols.OneStatement).crossCons(Compound.nil)), null, globals).crossCons(env.lookupVariable(TranslatorSymbols.EmbeddedComments).crossCons(Compound.nil))))), null, globals); break;
                 case 1316: rtn = env.lookupVariable(TranslatorSymbols.ForKeyword).apply(env.lookupVariable(TranslatorSymbols.InitExps).crossCons(env.lookupVariable(TranslatorSymbols.Cond).crossCons(env.lookupVariable(TranslatorSymbols.UpdateExps).crossCons(env.lookupVariable(TranslatorSymbols.OneStatement).crossCons(env.lookupVariable(TranslatorSymbols.EmbeddedComments).crossCons(Compound.nil))))), null, globals); break;
                 case 1313: rtn = Globals.FALSE; break;
-                // Tests whether the condition pre-statement segment is empty. The result picks
+                // Tests whether the condition post-statement segment is empty. The result picks
                 // between labels 1316 and 1315 through the second flatmap in ResolveHeadMatch.
-                case 1314: rtn = env.lookupVariable(TranslatorSymbols.IsEmptySegment).apply(env.lookupVariable(TranslatorSymbols.ConditionPrestats).crossCons(Compound.nil), null, globals); break;
+                case 1314: rtn = env.lookupVariable(TranslatorSymbols.IsEmptySegment).apply(env.lookupVariable(TranslatorSymbols.ConditionPoststats).crossCons(Compound.nil), null, globals); break;
                 case 1311: rtn = Globals.TRUE; break;
                 case 1312: rtn = AppendSegmentStep(env, globals); break;
                 // Used when the condition is not the null-statement token. It forces the

@@ -62,7 +62,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__uzqft_mtq
 			// Appended to an element type name to form an array type name, e.g. "int" + "[]" gives
 			// "int[]".
 			ArraySuffix = new StringAtom("[]");
-			VbStringTypeName = new StringAtom("CString");
+			VbStringTypeName = new StringAtom("CStr");
 			StringTypeName = new StringAtom("string");
 			VbIntTypeName = new StringAtom("CInt");
 			VbCharTypeName = new StringAtom("CChar");

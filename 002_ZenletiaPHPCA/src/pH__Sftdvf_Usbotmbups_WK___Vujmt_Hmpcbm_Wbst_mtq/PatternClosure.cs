@@ -225,7 +225,7 @@ public override Flowable call(int label, Object[] state, Sexp arg) {
      tmp_0 = this.BuildConditionalResult(((Environment)state[0]).adjoin((Frame)arg), (Globals)state[1]);
      if ( tmp_0 == KStream.theEmptyStream ) result = KStream.theEmptyStream;
      else if ( tmp_0.isSingletonStream() ) { if ( tmp_0 != Globals.FALSE ) return arg; result = KStream.theEmptyStream;}
-     else return result.flatmap(new GenericInternalFunction(this,2,tmp_0));
+     else return tmp_0.flatmap(new GenericInternalFunction(this,2,arg));
    }
     break;
    case 4: result = this.MatchRestBinding((Compound)state[0], (Frame)arg, (Environment)state[1], (Globals)state[2]);

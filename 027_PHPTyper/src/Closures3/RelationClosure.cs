@@ -227,7 +227,7 @@ public class EnvironmentMatcher: SchMatcherFunc {
                     return arg;
                 else return KStream.theEmptyStream;
             } else
-                return result.flatmap(new GenericInternalFunction(this,1,tmp));
+                return tmp.flatmap(new GenericInternalFunction(this,1,arg));
         break;
     }
     return result;

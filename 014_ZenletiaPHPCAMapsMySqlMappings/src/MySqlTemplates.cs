@@ -61,7 +61,7 @@ namespace Zenletia.PHPCA.Maps.MySqlMappings
 				"            (let ([p2 (get-support-classname p1)]) " +
 				"              (when (findf (lambda (x) (! (void? x))) p2) " +
 				"                (add-support (representation-map p2) (representation-map p2)))) " +
-				"            r)))))");
+				"            r))))");
 
         /// <summary>
         /// The rewrite is taken only when the call matches makesupports and its id also matches

@@ -363,18 +363,14 @@ namespace RSObjects
     /// </summary>
     public class CRSObjectFactory
     {
-        /// <summary>
-        /// This export takes a managed wrapper object, not its int handle, so the marshaler decides
-        /// what reaches the native side for that argument.
-        /// </summary>
         [System.Runtime.InteropServices.DllImport("RSObjects.dll",
           EntryPoint = "Kab196",
           CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        extern private static int _CreateFunction(int pObject, CRSModule pModule, string name);
+        extern private static int _CreateFunction(int pObject, int pModule, string name);
         [System.Runtime.InteropServices.DllImport("RSObjects.dll",
           EntryPoint = "Kab199",
           CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        extern private static int _CreateTargetProgram(int pObject, CRSProjectInfo pProject, string ModuleFileName);
+        extern private static int _CreateTargetProgram(int pObject, int pProject, string ModuleFileName);
         private int m_pObject;
         public CRSObjectFactory(int i)
         {
@@ -384,16 +380,13 @@ namespace RSObjects
         {
             return m_pObject;
         }
-        /// <summary>
-        /// pModule is passed as the object itself. Its _GetProxy handle is not extracted here.
-        /// </summary>
         public CRSModuleFunction CreateFunction(CRSModule pModule, string name)
         {
-            return new CRSModuleFunction(_CreateFunction(m_pObject, pModule, name));
+            return new CRSModuleFunction(_CreateFunction(m_pObject, pModule._GetProxy(), name));
         }
         public CRSTargetModule CreateTargetProgram(CRSProjectInfo pProject, string ModuleFileName)
         {
-            return new CRSTargetModule(_CreateTargetProgram(m_pObject, pProject, ModuleFileName));
+            return new CRSTargetModule(_CreateTargetProgram(m_pObject, pProject._GetProxy(), ModuleFileName));
         }
     };
 

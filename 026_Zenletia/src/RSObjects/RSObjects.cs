@@ -149,13 +149,13 @@ namespace RSObjects {
 		}
 
 		/// <summary>
-		/// The wrapper object itself is marshalled, not its stored handle.
+		/// The stored handle of the wrapper is passed, not the wrapper object itself.
 		/// </summary>
 		[DllImport("RSObjects.dll", EntryPoint="Kab117", CharSet=CharSet.Unicode)]
-		private static extern void _AddFunCall(int pObject, CRSModuleFunction pFuntion);
+		private static extern void _AddFunCall(int pObject, int pFuntion);
 
 		public void AddFunCall(CRSModuleFunction pFuntion) {
-			_AddFunCall(m_pObject, pFuntion);
+			_AddFunCall(m_pObject, pFuntion._GetProxy());
 		}
 	}
 
@@ -183,21 +183,21 @@ namespace RSObjects {
 		}
 
 		/// <summary>
-		/// AddFuncDef and AddDependency pass the managed wrapper rather than _GetProxy.
+		/// AddFuncDef and AddDependency pass the handle from _GetProxy.
 		/// </summary>
 		[DllImport("RSObjects.dll", EntryPoint="Kab121", CharSet=CharSet.Unicode)]
-		private static extern int _AddFuncDef(int pObject, CRSModuleDef pDef);
+		private static extern int _AddFuncDef(int pObject, int pDef);
 		[DllImport("RSObjects.dll", EntryPoint="Kab123", CharSet=CharSet.Unicode)]
-		private static extern void _AddDependency(int pObject, CRSModule pModule);
+		private static extern void _AddDependency(int pObject, int pModule);
 		[DllImport("RSObjects.dll", EntryPoint="Kab125", CharSet=CharSet.Unicode)]
 		private static extern int _FindFunction(int pObject, string FuncName);
 
 		public int AddFuncDef(CRSModuleDef pDef) {
-			return _AddFuncDef(m_pObject, pDef);
+			return _AddFuncDef(m_pObject, pDef._GetProxy());
 		}
 
 		public void AddDependency(CRSModule pModule) {
-			_AddDependency(m_pObject, pModule);
+			_AddDependency(m_pObject, pModule._GetProxy());
 		}
 
 		/// <summary>
@@ -220,12 +220,12 @@ namespace RSObjects {
 		}
 
 		[DllImport("RSObjects.dll", EntryPoint="Kab128", CharSet=CharSet.Unicode)]
-		private static extern int _AddProgram(int pObject, CIRSModule pModule);
+		private static extern int _AddProgram(int pObject, int pModule);
 		[DllImport("RSObjects.dll", EntryPoint="Kab129", CharSet=CharSet.Unicode)]
 		private static extern void _Delete(int pObject);
 
 		public int AddProgram(CIRSModule pModule) {
-			return _AddProgram(m_pObject, pModule);
+			return _AddProgram(m_pObject, pModule._GetProxy());
 		}
 
 		/// <summary>

@@ -84,7 +84,7 @@ namespace Zenletia.PHPCA
 
         public bool IsPrivate()
         {
-            return m_Type.IsSealed;
+            return !m_Type.IsPublic && !m_Type.IsNestedPublic;
         }
 
         public bool IsFinal()
@@ -256,9 +256,9 @@ namespace Zenletia.PHPCA
         {
             PropertyInfo info;
             if (Exact)
-                info = m_Type.GetProperty(FieldName, BindingFlags.ExactBinding);
+                info = m_Type.GetProperty(FieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.ExactBinding);
             else
-                info = m_Type.GetProperty(FieldName, BindingFlags.Default);
+                info = m_Type.GetProperty(FieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
             if (info != null)
                 return new DotNetProperty(info);
             else
@@ -310,9 +310,9 @@ namespace Zenletia.PHPCA
         {
             FieldInfo info;
             if (Exact)
-                info = m_Type.GetField(FieldName, BindingFlags.ExactBinding);
+                info = m_Type.GetField(FieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.ExactBinding);
             else
-                info = m_Type.GetField(FieldName, BindingFlags.Default);
+                info = m_Type.GetField(FieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
             if (info != null)
                 return new DotNetField(info);
             else

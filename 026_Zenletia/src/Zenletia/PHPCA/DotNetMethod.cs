@@ -98,7 +98,7 @@ namespace Zenletia.PHPCA
 			{
 				// By-ref parameter types end in '&', for example "System.Int32&"; that character
 				// is removed here because by-ref is shown as its own qualifier.
-				string ReturnTypeName = t.FullName;
+				string ReturnTypeName = t.FullName ?? t.ToString();
 				// Check for the type '&' for byref types
 				if (ReturnTypeName.EndsWith("&"))
 					ReturnTypeName = ReturnTypeName.Substring(0, ReturnTypeName.Length-1);
@@ -119,7 +119,7 @@ namespace Zenletia.PHPCA
 			}
 			else if (m_MethodInfo.ReturnType.IsValueType && 
 				!m_MethodInfo.ReturnType.IsPrimitive &&
-				!m_MethodInfo.ReturnType.FullName.Equals("System.Void"))
+				!"System.Void".Equals(m_MethodInfo.ReturnType.FullName))
 			{
 				ReturnTypeSignature = "(%struct-type "+ReturnTypeSignature+")";
 			}					

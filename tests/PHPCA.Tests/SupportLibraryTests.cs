@@ -30,6 +30,18 @@ namespace PHPCA.Tests
             Assert.Equal("(segment)", t.GetMethodsOfSystemInterface("No.Such.Type"));
         }
 
+        [Fact]
+        public void DotNetClasses_report_visibility_exact_members_and_generic_member_types()
+        {
+            SymbolTableDotNet t = SymbolTableDotNet.GetInstance();
+            IClassInfo c = t.GetClass("System.String");
+            Assert.False(c.IsPrivate());
+            Assert.NotNull(c.GetPropertyExact("Length", true));
+            Assert.NotNull(c.GetFieldExact("Empty", false));
+            Assert.Contains("IEnumerator`1[T]", t.GetMethodsOfSystemInterface("System.Collections.Generic.IEnumerable`1"));
+            Assert.Contains("(%id \"T\")", t.GetPropertiesOfSystemInterface("System.Collections.Generic.IEnumerator`1"));
+        }
+
         /// <summary>A Kablok function: string equality that ignores case.</summary>
         class CaseInsensitiveEqual : PrimitiveFunctionAtom
         {

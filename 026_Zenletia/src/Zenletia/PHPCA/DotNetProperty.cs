@@ -119,7 +119,7 @@ namespace Zenletia.PHPCA
 		{
 			if (t != null)
 			{
-				string ReturnTypeName = t.FullName;
+				string ReturnTypeName = t.FullName ?? t.ToString();
 				// Check for the + character
 				ReturnTypeName = ReturnTypeName.Replace("+", ".");
 				return "(%id \""+ReturnTypeName+"\")";
@@ -137,7 +137,7 @@ namespace Zenletia.PHPCA
 			}
 			else if (m_PropertyInfo.PropertyType.IsValueType && 
 				!m_PropertyInfo.PropertyType.IsPrimitive &&
-				!m_PropertyInfo.PropertyType.FullName.Equals("System.Void"))
+				!"System.Void".Equals(m_PropertyInfo.PropertyType.FullName))
 			{
 				ReturnTypeSignature = "(%struct-type "+ReturnTypeSignature+")";
 			}					

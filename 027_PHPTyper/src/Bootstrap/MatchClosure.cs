@@ -352,8 +352,8 @@ namespace PHPTyper.Bootstrap{
 							// A single non-false head test keeps the frame unchanged.
 							if(r!=Globals.FALSE) return arg; else result = KStream.theEmptyStream;
 						} else {
-							GenericInternalFunction infun = new GenericInternalFunction(this, 1, new object[]{ r});
-							return result.flatmap(infun);
+							GenericInternalFunction infun = new GenericInternalFunction(this, 1, new object[]{ arg});
+							return r.flatmap(infun);
 						}
 						break;
 				}

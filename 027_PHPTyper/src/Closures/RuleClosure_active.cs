@@ -99,7 +99,7 @@ b15 = EvaluateCondition(((Environment)state[0]).adjoin((Frame)arg), (Globals)sta
 // through, and FALSE yields an empty stream. A stream of several values is filtered per element
 // through label 14.
 if (b15 == KStream.theEmptyStream) result = KStream.theEmptyStream; else if (b15.isSingletonStream()) { if (b15!=Globals.FALSE) return arg; result = KStream.theEmptyStream; }
-else return ((Flowable)result).flatmap(new GenericInternalFunction(this, 14, new object[]{b15}));break;
+else return ((Flowable)b15).flatmap(new GenericInternalFunction(this, 14, new object[]{arg}));break;
 case 16: result = EvaluateConditionEntry( (Sexp)state[0],(Frame)state[1],(Environment)state[2],(Globals)state[3]); break;
 case 17: result = MatchConditionElements( (Compound)state[0],(Frame)arg, (Environment)state[1], (Globals)state[2]); break;
 case 18: result = MatchConditionRepeat((Compound)((Compound)state[0]).cdr,(Compound)state[1],(Frame)state[2],(Environment)state[3],(Globals)state[4]); break;

@@ -388,9 +388,9 @@ namespace PHPTyper
                     return KStream.theEmptyStream;
             }
             /// <summary>
-            /// Requires DollarChar, ClassChar and DotChar in that order. The next element goes to
-            /// EvaluateSegmentAtom, which accepts only a SegmentAtom. The characters after it
-            /// continue in MatchQueryHeader through label 2.
+            /// Requires DollarChar, ClassChar and DotChar in that order. The characters up to the
+            /// next DotChar go to EvaluateSegmentAtom as a SegmentAtom. The characters from that
+            /// dot continue in MatchQueryHeader through label 2.
             /// </summary>
             public Flowable MatchPatternHeader(Compound exp, Frame cframe, Environment env, global::Zenletia.Kablok.Runtime.evaluator.Globals globals)
             {
@@ -409,9 +409,12 @@ namespace PHPTyper
                 if ((Compound.nil != exp))
                 {
                     Flowable __r;
-                    __r = EvaluateSegmentAtom(exp.car, cframe, env, globals);
+                    Compound rest = exp;
+                    while ((Compound.nil != rest) && !rest.car.equalp(ConstantAtoms.DotChar))
+                        rest = rest.cdr;
+                    __r = EvaluateSegmentAtom(new SegmentAtom(exp, rest), cframe, env, globals);
 
-                    return __r.flatmap((InternalFunction)new GenericInternalFunction((DelayedCallInterface)this, 2, new object[] { exp.cdr, env , globals }));
+                    return __r.flatmap((InternalFunction)new GenericInternalFunction((DelayedCallInterface)this, 2, new object[] { rest, env , globals }));
                 }
                 else
                     return KStream.theEmptyStream;

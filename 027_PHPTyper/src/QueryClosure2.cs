@@ -238,7 +238,7 @@ namespace PHPTyper
 				// For the shape (f name (ClassMarker name1 prev... rest...)), the generated
 				// dimension declarations are spliced between Prev and Rest inside the ClassMarker
 				// form. The outer f and name are kept.
-				return env.lookupVariable(TyperSymbols.FAtom).apply(env.lookupVariable(TyperSymbols.Name).crossCons(env.lookupVariable(TyperSymbols.ClassMarker).apply(env.lookupVariable(TyperSymbols.Name1).crossCons(env.lookupVariable(TyperSymbols.Prev).crossAppend(env.lookupVariable(TyperSymbols.MapSegment).apply(env.lookupVariable(TyperSymbols.GenerateAstDim).crossCons(env.lookupVariable(TyperSymbols.Vars).crossCons(Compound.nil)), null, globals).crossAppend(env.lookupVariable(TyperSymbols.Rest).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals);
+				return env.lookupVariable(TyperSymbols.FAtom).apply(env.lookupVariable(TyperSymbols.Name).crossCons(env.lookupVariable(TyperSymbols.ClassMarker).apply(env.lookupVariable(TyperSymbols.Name1).crossCons(env.lookupVariable(TyperSymbols.Prev).crossAppend(env.lookupVariable(TyperSymbols.SegmentFlatten).apply(env.lookupVariable(TyperSymbols.MapSegment).apply(env.lookupVariable(TyperSymbols.GenerateAstDim).crossCons(env.lookupVariable(TyperSymbols.Vars).crossCons(Compound.nil)), null, globals).crossCons(Compound.nil), null, globals).crossAppend(env.lookupVariable(TyperSymbols.Rest).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals);
 			}
 			else if ((_tmp_result = TryMatchCompound(_r1, cframe, env, globals)) != KStream.theEmptyStream)
 			{

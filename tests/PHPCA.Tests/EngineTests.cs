@@ -6,7 +6,7 @@ using Zenletia.PHPCA;
 namespace PHPCA.Tests
 {
     /// <summary>
-    /// Part 003's Engine (issue 3): Eval of source text in the started translator. Eval gives no
+    /// Part 003's Engine: Eval of source text in the started translator. Eval gives no
     /// value back, so the expressions write what they compute to a file with with-open-file.
     /// </summary>
     public class EngineTests : IDisposable

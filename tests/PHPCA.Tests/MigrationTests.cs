@@ -1,4 +1,4 @@
-// Tests of the migration job (issue 12): (entry-point ...) run through part 003's Engine by the
+// Tests of the migration job: (entry-point ...) run through part 003's Engine by the
 // example host (stubs/MigrationHost) on the example input (examples/site). Run with MONO_IOMAP=all (the translator builds
 // "<target>\maps counter.txt" and the like with backslashes).
 using System;

@@ -1,4 +1,4 @@
-// Tests of the 002 start-up modules written in 002_ZenletiaPHPCA/src/Modules (issue 5).
+// Tests of the 002 start-up modules written in 002_ZenletiaPHPCA/src/Modules.
 using System;
 using System.Linq;
 using Xunit;

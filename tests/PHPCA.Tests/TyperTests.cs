@@ -194,7 +194,7 @@ public class TyperTests
         Assert.Same(local, Evaluator.EvalString("(recall-type \"~.Libraries.PHPProject.@id_PHPProject\")", env, g).getHead());
     }
 
-    // issue 8 job: the translator's start (002 mainclass) loads the typer; translate-files' order:
+    // The typing job: the translator's start (002 mainclass) loads the typer; translate-files' order:
     // init once, then per file *st* reset, add-symbols, ast := (load source), totype, reset.
     static Zenletia.Kablok.Runtime.parser.sexpressions.Sexp LoadFile(out Zenletia.PHPCA.mainclass m, out StringAtom src, string ast, string sym)
     {

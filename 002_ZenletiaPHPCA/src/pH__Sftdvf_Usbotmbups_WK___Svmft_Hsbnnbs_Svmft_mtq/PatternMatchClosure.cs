@@ -459,13 +459,13 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq
             return Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream;
         }
         /// <summary>
-        /// Builds Segment(m36360, ReturnNEmptyStrings(N minus AnyTermCache)...). The subtraction is
+        /// Builds Segment(m36360, ReturnNEmptyStrings(N minus One)...). The subtraction is
         /// done by the MinusSymbol function looked up in env, so its result type depends on that
         /// function. The list returned by ReturnNEmptyStrings is spliced, not nested.
         /// </summary>
         public Zenletia.Kablok.Runtime.evaluator.streams.Flowable ExpandLiteralTemplate(Zenletia.Kablok.Runtime.evaluator.environments.Environment env,Zenletia.Kablok.Runtime.evaluator.Globals globals)
         {
-            return env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.Segment).apply(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.PhpSymbolTable.m36360.crossCons(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.ReturnNEmptyStrings).apply(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.MinusSymbol).apply(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.N).crossCons(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.PhpSymbolTable.AnyTermCache.crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)),null,globals).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil),null,globals).crossAppend(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)),null,globals);
+            return env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.Segment).apply(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.PhpSymbolTable.m36360.crossCons(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.ReturnNEmptyStrings).apply(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.MinusSymbol).apply(env.lookupVariable(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.CommonSymbols.N).crossCons(Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq.PhpSymbolTable.One.crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)),null,globals).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil),null,globals).crossAppend(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)),null,globals);
         }
         /// <summary>
         /// Rule 0: exactly two arguments. The first is bound as Type, whatever it is. The second

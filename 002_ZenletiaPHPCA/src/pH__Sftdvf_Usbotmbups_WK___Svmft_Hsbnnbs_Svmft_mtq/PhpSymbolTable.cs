@@ -13,11 +13,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq
 	{
 		public static IntegerAtom Zero = new IntegerAtom(0);
 
-		/// <summary>
-		/// This atom shares its name with the AnyTerm pattern and cache slots, but it is only the
-		/// integer 1.
-		/// </summary>
-		public static IntegerAtom AnyTermCache = new IntegerAtom(1);
+		public static IntegerAtom One = new IntegerAtom(1);
 
 		/// <summary>
 		/// Upper-case forms such as DEFINE, ECHO and INCLUDE are separate atoms from their
@@ -153,7 +149,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Hsbnnbs_Svmft_mtq
 
 		public static Compound BaseTermCache;
 
-		public static Compound AnyTermPattern;
+		public static Compound OneTermCache;
 
 		public static Compound EmptyTermCache;
 

@@ -144,7 +144,7 @@ return env.lookupVariable(CommonSymbols.IsNumber).apply(env.lookupVariable(Commo
         /// </summary>
         public Flowable BuildPairPattern(Environment env, Globals globals)
         {
-return env.lookupVariable(CommonSymbols.VbRedimForm).apply(env.lookupVariable(CommonSymbols.ArrayRef).crossCons(env.lookupVariable(CommonSymbols.MinusSymbol).apply(env.lookupVariable(CommonSymbols.Number).crossCons(((Sexp)PhpSymbolTable.AnyTermCache).crossCons(Compound.nil)), (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals); }
+return env.lookupVariable(CommonSymbols.VbRedimForm).apply(env.lookupVariable(CommonSymbols.ArrayRef).crossCons(env.lookupVariable(CommonSymbols.MinusSymbol).apply(env.lookupVariable(CommonSymbols.Number).crossCons(((Sexp)PhpSymbolTable.One).crossCons(Compound.nil)), (Flowable)null, globals).crossCons(Compound.nil)), (Flowable)null, globals); }
         	
         /// <summary>
         /// Exactly two arguments are bound, to ArrayRef and Exp, and their shape is never checked.
@@ -172,7 +172,7 @@ else return KStream.theEmptyStream;
         public Flowable BuildTwoTermPattern(Environment env, Globals globals)
         {
 return env.lookupVariable(CommonSymbols.VbRedimForm).apply(env.lookupVariable(CommonSymbols.ArrayRef)
-.crossCons(env.lookupVariable(CommonSymbols.MinusForm).apply(env.lookupVariable(CommonSymbols.Exp).crossCons(((Sexp)PhpSymbolTable.AnyTermCache).crossCons(Compound.nil)), (Flowable)null, globals)
+.crossCons(env.lookupVariable(CommonSymbols.MinusForm).apply(env.lookupVariable(CommonSymbols.Exp).crossCons(((Sexp)PhpSymbolTable.One).crossCons(Compound.nil)), (Flowable)null, globals)
 .crossCons(Compound.nil)), (Flowable)null, globals); }
         	
         /// <summary>

@@ -517,20 +517,20 @@ else		result=result.flatmap(new GenericInternalFunction(this, 7, new object[]{ m
 			// crossAppend, so it must be a list and not a single node.
 			Flowable renderedBlock = env.lookupVariable(CommonSymbols.RenderFunction).apply(env.lookupVariable(CommonSymbols.MethodBlock1).crossAppend(Compound.nil), null, globals);
 			Flowable blankLineNode = env.lookupVariable(CommonSymbols.BlankLineNode);
-			Compound anyTerm;
+			Compound oneTerm;
 			// The BlankLineNode argument is built lazily in the same way as the empty-comment
 			// argument and cached on PhpSymbolTable.
-			if(PhpSymbolTable.AnyTermPattern != null)
-				anyTerm = PhpSymbolTable.AnyTermPattern;
+			if(PhpSymbolTable.OneTermCache != null)
+				oneTerm = PhpSymbolTable.OneTermCache;
 			else
 			{
-				anyTerm=new Compound(PhpSymbolTable.AnyTermCache, Compound.nil);
-				PhpSymbolTable.AnyTermPattern = anyTerm;
+				oneTerm=new Compound(PhpSymbolTable.One, Compound.nil);
+				PhpSymbolTable.OneTermCache = oneTerm;
 			}
 			// crossCons adds one node, and crossAppend splices a segment's elements. Segment
 			// variables (Block*, Class*, MethodBlock*, OtherClass, MethodOthers) must therefore be
 			// appended, not consed, or they would nest as sublists.
-			return blockNode.apply(block0.crossAppend(emptyComment.crossCons(block1.crossAppend(classDeclNode.apply(cMods.crossCons(cName.crossCons(cExtends.crossCons(cImpl.crossCons(classBlockNode.apply(class0.crossAppend(methodDeclNode.apply(mods.crossCons(typeTerm.crossCons(nameSymbol.crossCons(parameters.crossCons(throwsClause.crossCons(caretSymbol.apply(schema.crossCons(methodBlockNode.apply(methodBlock0.crossAppend(renderedBlock.crossAppend(blankLineNode.apply(anyTerm, null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodBlock2).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodOthers).crossAppend(Compound.nil))))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Class1).crossAppend(Compound.nil))), null, globals).crossCons(env.lookupVariable(CommonSymbols.OtherClass).crossAppend(Compound.nil)))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Block2).crossAppend(Compound.nil))))), null, globals);
+			return blockNode.apply(block0.crossAppend(emptyComment.crossCons(block1.crossAppend(classDeclNode.apply(cMods.crossCons(cName.crossCons(cExtends.crossCons(cImpl.crossCons(classBlockNode.apply(class0.crossAppend(methodDeclNode.apply(mods.crossCons(typeTerm.crossCons(nameSymbol.crossCons(parameters.crossCons(throwsClause.crossCons(caretSymbol.apply(schema.crossCons(methodBlockNode.apply(methodBlock0.crossAppend(renderedBlock.crossAppend(blankLineNode.apply(oneTerm, null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodBlock2).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodOthers).crossAppend(Compound.nil))))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Class1).crossAppend(Compound.nil))), null, globals).crossCons(env.lookupVariable(CommonSymbols.OtherClass).crossAppend(Compound.nil)))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Block2).crossAppend(Compound.nil))))), null, globals);
 		}
 		public Flowable QueryFirstGoal(Compound exp, Environment env, Globals globals)
 		{
@@ -715,15 +715,15 @@ else		result=result.flatmap(new GenericInternalFunction(this, 0, new object[]{ m
 			Flowable methodBlock0 = env.lookupVariable(CommonSymbols.MethodBlock0);
 			Flowable renderedBlock = env.lookupVariable(CommonSymbols.RenderFunction).apply(env.lookupVariable(CommonSymbols.MethodBlock1).crossAppend(Compound.nil), null, globals);
 			Flowable blankLineNode = env.lookupVariable(CommonSymbols.BlankLineNode);
-			Compound anyTerm;
-			if(PhpSymbolTable.AnyTermPattern != null)
-				anyTerm = PhpSymbolTable.AnyTermPattern;
+			Compound oneTerm;
+			if(PhpSymbolTable.OneTermCache != null)
+				oneTerm = PhpSymbolTable.OneTermCache;
 			else
 			{
-				anyTerm=new Compound(PhpSymbolTable.AnyTermCache, Compound.nil);
-				PhpSymbolTable.AnyTermPattern = anyTerm;
+				oneTerm=new Compound(PhpSymbolTable.One, Compound.nil);
+				PhpSymbolTable.OneTermCache = oneTerm;
 			}
-			return blockNode.apply(block0.crossAppend(emptyComment.crossCons(block1.crossAppend(methodDeclNode.apply(mods.crossCons(typeTerm.crossCons(nameSymbol.crossCons(parameters.crossCons(throwsClause.crossCons(caretSymbol.apply(schema.crossCons(methodBlockNode.apply(methodBlock0.crossAppend(renderedBlock.crossAppend(blankLineNode.apply(anyTerm, null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodBlock2).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodOthers).crossAppend(Compound.nil))))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Block2).crossAppend(Compound.nil))))), null, globals);
+			return blockNode.apply(block0.crossAppend(emptyComment.crossCons(block1.crossAppend(methodDeclNode.apply(mods.crossCons(typeTerm.crossCons(nameSymbol.crossCons(parameters.crossCons(throwsClause.crossCons(caretSymbol.apply(schema.crossCons(methodBlockNode.apply(methodBlock0.crossAppend(renderedBlock.crossAppend(blankLineNode.apply(oneTerm, null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodBlock2).crossAppend(Compound.nil)))), null, globals).crossCons(Compound.nil)), null, globals).crossCons(env.lookupVariable(CommonSymbols.MethodOthers).crossAppend(Compound.nil))))))), null, globals).crossCons(env.lookupVariable(CommonSymbols.Block2).crossAppend(Compound.nil))))), null, globals);
 		}
 		/// <summary>
 		/// Continuation dispatcher for the flatmap and interleave callbacks created in this class.

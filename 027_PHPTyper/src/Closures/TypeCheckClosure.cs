@@ -45,9 +45,9 @@ namespace PHPTyper.Closures
                 case 608:
                     return ConstantAtoms.EmptyText;
                 case 605:
-                    // Label 605 runs when CheckExpression succeeds, i.e. the converted type is a
+                    // Label 605 runs when CheckExpression fails, i.e. the converted type is not a
                     // class form. It records the type together with its GetInitial value, wrapped
-                    // by RestKeyword, instead of recording the bare type.
+                    // by RestKeyword; label 606 records a class form's bare type.
                     return env.lookupVariable(TyperSymbols.SetExtSymboltableType).apply(env.lookupVariable(TyperSymbols.RestKeyword).apply(env.lookupVariable(TyperSymbols.Convertedtype).crossCons(env.lookupVariable(TyperSymbols.GetInitial).apply(env.lookupVariable(TyperSymbols.Convertedtype).crossCons(Compound.nil), null, globals).crossCons(Compound.nil)), null, globals).crossCons(Compound.nil), null, globals);
                 case 606:
                     return env.lookupVariable(TyperSymbols.SetExtSymboltableType).apply(env.lookupVariable(TyperSymbols.Convertedtype).crossCons(Compound.nil), null, globals);

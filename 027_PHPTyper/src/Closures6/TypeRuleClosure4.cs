@@ -76,8 +76,8 @@ namespace PHPTyper.Closures6
 
         public Flowable MatchAndBindFirst(Sexp exp, Frame cframe, Environment env, Globals globals)
         {
-            // The check returns the frame on success and the empty stream on failure, so a
-            // non-empty result here means the shape matched; z12761 is bound only after that.
+            // A negated pattern: an argument of the checked functor shape is rejected, and any
+            // other argument is bound to z12761.
             if (!ReferenceEquals(CheckFunctorExpression(exp, cframe, env, globals), KStream.theEmptyStream))
                 return KStream.theEmptyStream;
 

@@ -168,7 +168,7 @@ namespace Zenletia.Kablok.Runtime.exceptions
         /// <summary>
         /// A runtime error: thrown as its message, so the rules' guards catch it as they catch a
         /// throw (pre-process-files and translate-files log it as an unknown exception and go on
-        /// with the next file, MatchClosure.2.cs HandleThrow).
+        /// with the next file, PreprocessingMatchClosure.cs HandleThrow).
         /// </summary>
         protected UserThrownKablokException(string message) : base(message)
         {

@@ -105,7 +105,7 @@ namespace Zenletia.PHPCA.Expressions
             }
 
             // The second argument to apply is passed as null here, and also in every type builder
-            // (ProgramBuilder.4.cs).
+            // (ProgramBuilder.TranslateProgram.cs).
             var parameterVector = vector.apply((Compound)parameters, (Flowable)null, globals);
             // The arguments passed to ListStarSymbol are, in order, the name, the return type and
             // the parameter vector; the trailing nil only ends that argument list. Changing the

@@ -4,7 +4,7 @@
  * probes for DllImport("RSObjects.dll") beside the calling assembly.
  *
  * Only the exports that 026's wrappers (026_Zenletia/src/RSObjects: RSObjects.cs,
- * Piramide.cs) and 002's NativeClosureAtom classes (002_ZenletiaPHPCA/src/SpecialForms/data.cs, joinahelper_1.cs)
+ * Piramide.cs) and 002's NativeClosureAtom classes (002_ZenletiaPHPCA/src/SpecialForms/NativeFunctionBindings.cs, NativeHandleBindings.cs)
  * declare and that a job reaches. It parses no PHP and does only the plain work the callers
  * expect:
  *  - one project (handles are plain ints, as the callers keep them) with a name, a target

@@ -5,7 +5,7 @@
  * beside it) for the project's target folder.
  *
  * Only the CVJProject exports that 026's wrapper (026_Zenletia/src/VJSLD/CVJProject.cs) and
- * 002's NativeClosureAtom classes (002_ZenletiaPHPCA/src/SpecialForms/joinahelper_1.cs) declare
+ * 002's NativeClosureAtom classes (002_ZenletiaPHPCA/src/SpecialForms/NativeHandleBindings.cs) declare
  * and that a job reaches. The handle is the one RSObjects' GetSImpObject (Kab164) gives. The
  * reference manager records what is added, each entry once, as tab-separated lines in
  * <target folder>/references.txt:

@@ -9,7 +9,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 namespace Zenletia.PHPCA.SpecialForms
 {
     /// <summary>
-    /// Host calls bound by IoModule that have no native class in data.cs: each passes its
+    /// Host calls bound by IoModule that have no native class in NativeFunctionBindings.cs: each passes its
     /// arguments to the matching method of the RSObjects wrappers in 026 (Piramide.cs). Handles
     /// travel as integers, as with the natives beside them.
     /// </summary>

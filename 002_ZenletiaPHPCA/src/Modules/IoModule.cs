@@ -13,7 +13,7 @@ using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.SpecialForms
 {
     /// <summary>
-    /// Host procedure names: the RSObjects/VJSLD natives of data.cs and joinahelper_1.cs under the
+    /// Host procedure names: the RSObjects/VJSLD natives of NativeFunctionBindings.cs and NativeHandleBindings.cs under the
     /// names their callers look up (wrapper class and method, lower case, joined by '-'), and the
     /// host calls that no native class of this module covers.
     /// </summary>
@@ -96,7 +96,7 @@ namespace Zenletia.PHPCA.SpecialForms
             ((Sexp)CallClosureTypeConstructor.Define(SymbolTable2.z1981, env, globals)).forceAllSolutions();
             ((Sexp)PairConstructor.DefineConstructor(SymbolTable2.m1000, env, globals)).forceAllSolutions();
             ((Sexp)OperatorConstructor.DefineConstructor(SymbolTable2.m1088, env, globals)).forceAllSolutions();
-            // RSObjects natives (data.cs), by export number.
+            // RSObjects natives (NativeFunctionBindings.cs), by export number.
             ((Sexp)env.defineVariable(HostSymbols.ShowEndConvert, new VoidIntStringActionFirst())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.ShowBeginConvert, new VoidIntStringActionSecond())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.GenerateRmiConfigFile, new IntIntStringFunction())).forceAllSolutions();
@@ -118,7 +118,7 @@ namespace Zenletia.PHPCA.SpecialForms
             ((Sexp)env.defineVariable(HostSymbols.FindSourceModule, new IntIntStringFunctionSecond())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.GetSupportClassName, new StringIntFunctionFourth())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.SupportAdd, new VoidIntIntIntAction())).forceAllSolutions();
-            // VJSLD natives and the two RSObjects ones of joinahelper_1.cs.
+            // VJSLD natives and the two RSObjects ones of NativeHandleBindings.cs.
             ((Sexp)env.defineVariable(HostSymbols.ConvertUrl, new NativeHandleAndKeyToString())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.GetWebXmlPath, new NativeHandleToString())).forceAllSolutions();
             ((Sexp)env.defineVariable(HostSymbols.GetAppletsParams, new NativeHandleAndTextToString())).forceAllSolutions();

@@ -207,7 +207,7 @@ namespace Zenletia.Kablok.Runtime.parser.sexpressions.atoms
             if (o != null) set.clauses.AddRange(o.clauses); else set.clauses.Add((ClosureAtom)old);
             // The newest clause is tried first: pre-process-object is defined with its catch-all
             // clause (send pre-process) first and the ($block ...)/(segment ...) walkers after it
-            // (transition1.cs), order-files-included with (file includes) before (file ()). Type
+            // (mainclass.cs), order-files-included with (file includes) before (file ()). Type
             // constructors stay the last resort (`$call` has several, tried newest first too).
             set.clauses.Insert(0, clause);
             if (!(clause is TypeConstructor))

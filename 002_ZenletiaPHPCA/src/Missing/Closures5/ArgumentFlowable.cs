@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.Closures5 {
   /// <summary>
-  /// Closure class that Closures5/index.cs:134, Closures5/index.cs:135, Closures5/index.cs:136 create and no file of the module defines (labels 0, 1, 2, 3).
+  /// Closure class that Closures5/RuntimeInitializer.cs:134, Closures5/RuntimeInitializer.cs:135, Closures5/RuntimeInitializer.cs:136 create and no file of the module defines (labels 0, 1, 2, 3).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
   /// label answers with the policy every generated closure uses when no clause matches.
   /// </summary>

@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.Closures5 {
   /// <summary>
-  /// Definer that Closures5/index.cs:152 calls and no file of the module defines. Like the module's other
+  /// Definer that Closures5/RuntimeInitializer.cs:152 calls and no file of the module defines. Like the module's other
   /// TypeConstructors, each static definer binds the functor it is given to a new instance.
   /// </summary>
   [Serializable]

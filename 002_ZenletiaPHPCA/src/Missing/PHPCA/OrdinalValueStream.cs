@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA {
   /// <summary>
-  /// Closure class that transition1.cs:137, transition1.cs:138, transition1.cs:139 create and no file of the module defines (labels 0, 1, 2, 3).
+  /// Closure class that mainclass.cs:137, mainclass.cs:138, mainclass.cs:139 create and no file of the module defines (labels 0, 1, 2, 3).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
   /// label answers with the policy every generated closure uses when no clause matches.
   /// </summary>

@@ -8,7 +8,7 @@ namespace Zenletia.PHPCA.Prelude {
   /// <summary>
   /// The body the closure classes of this folder share when applied to no arguments. Every ids-
   /// name of Prelude/StandardLibrary.cs is bound to one of them, and its callers call it so:
-  /// get-string-res applies a non-symbol id with no arguments (Closures2/index.cs SegmentClosure
+  /// get-string-res applies a non-symbol id with no arguments (Closures2/MigrationLogClosures.cs SegmentClosure
   /// labels 9/10) and hands the text to beginerrormsg as a ~A template (rs-update-status,
   /// Closures2/RelationClosure.cs BuildClosureQuery). The Prelude binds uigetstring
   /// (MessageSymbols.UiGetString) for this, the host's (UIGetString module id). The resource

@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.SpecialForms {
   /// <summary>
-  /// Closure class that SpecialForms/XMLNode.cs:201, SpecialForms/XMLNode.cs:202, SpecialForms/XMLNode.cs:203 create and no file of the module defines (labels 0, 1, 2, 3).
+  /// Closure class that SpecialForms/LetAndPairingForms.cs:201, SpecialForms/LetAndPairingForms.cs:202, SpecialForms/LetAndPairingForms.cs:203 create and no file of the module defines (labels 0, 1, 2, 3).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
   /// label answers with the policy every generated closure uses when no clause matches.
   /// </summary>

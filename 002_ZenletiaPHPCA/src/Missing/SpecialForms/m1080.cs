@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.SpecialForms {
   /// <summary>
-  /// Closure class that SpecialForms/XMLNode.cs:205 creates and no file of the module defines (labels 0).
+  /// Closure class that SpecialForms/LetAndPairingForms.cs:205 creates and no file of the module defines (labels 0).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
   /// label answers with the policy every generated closure uses when no clause matches.
   /// </summary>

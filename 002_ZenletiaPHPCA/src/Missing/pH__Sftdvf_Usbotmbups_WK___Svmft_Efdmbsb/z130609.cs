@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Svmft_Efdmbsbujpo_Dpogmjdut_mtq {
   /// <summary>
-  /// Class that pH__Sftdvf_Usbotmbups_WK___Svmft_Efdmbsbujpo_Dpogmjdut_mtq/staple_install_compileTime.cs:28 builds and force and no file of the module defines. Like the
+  /// Class that pH__Sftdvf_Usbotmbups_WK___Svmft_Efdmbsbujpo_Dpogmjdut_mtq/DeclarationConflictsFile.cs:28 builds and force and no file of the module defines. Like the
   /// module's other TypeConstructors it is built with the environment; no clause body or
   /// functor survives, so it binds nothing and forcing it yields itself.
   /// </summary>

@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq {
   /// <summary>
-  /// Closure class that pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/__s_c_a_n__f_u_n_c_t_i_o_n___a_c_c_e_p_tor.cs:77, pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/__s_c_a_n__f_u_n_c_t_i_o_n___a_c_c_e_p_tor.cs:79, pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/__s_c_a_n__f_u_n_c_t_i_o_n___a_c_c_e_p_tor.cs:81 create and no file of the module defines (labels 0, 1, 2).
+  /// Closure class that pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/ScanFunctionAcceptor.cs:77, pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/ScanFunctionAcceptor.cs:79, pH__Sftdvf_Usbotmbups_WK___Uzqft_k__ofx_dbmmt_mtq/ScanFunctionAcceptor.cs:81 create and no file of the module defines (labels 0, 1, 2).
   /// Written from its callers, which tell only its labels: no clause body survives, so every
   /// label answers with the policy every generated closure uses when no clause matches.
   /// </summary>

@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjpot_mtq {
   /// <summary>
-  /// Class that pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjpot_mtq/PHP_CFG.cs:115 builds and force and no file of the module defines. Like the
+  /// Class that pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjpot_mtq/BuiltinLoader.cs:115 builds and force and no file of the module defines. Like the
   /// module's other TypeConstructors it is built with the environment; no clause body or
   /// functor survives, so it binds nothing and forcing it yields itself.
   /// </summary>

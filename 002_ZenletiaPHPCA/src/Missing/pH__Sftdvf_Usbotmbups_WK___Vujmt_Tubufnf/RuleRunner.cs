@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq {
   /// <summary>
-  /// The >>statements-control type, that pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq/ea43a81a6324978f2f475f308a8b71f3393247f6.c330a9ec073aa7f08576deb56cd2718e.eafd1c8277363fe43f2d4ddddcf3a38c.code_behind-rt.sexp.cs:237 defines
+  /// The >>statements-control type, that pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq/CodeBehindRuntimeFile.cs:237 defines
   /// and GlobalVars (PrologLibrary) applies to no arguments to make *statements-control*. Its
   /// object keeps a stack of blocks (blocks-stack), one per init-new-block, each a
   /// (%statements-block pre-stats post-stats kill-pre&amp;post-stats? remove? log-instructions

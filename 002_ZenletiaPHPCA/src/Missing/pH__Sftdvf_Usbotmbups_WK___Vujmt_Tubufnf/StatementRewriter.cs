@@ -10,7 +10,7 @@ using Zenletia.Kablok.Runtime.parser.sexpressions.compounds;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq {
   /// <summary>
-  /// Class that pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq/ea43a81a6324978f2f475f308a8b71f3393247f6.c330a9ec073aa7f08576deb56cd2718e.eafd1c8277363fe43f2d4ddddcf3a38c.code_behind-rt.sexp.cs:231 builds and force and no file of the module defines. Like the
+  /// Class that pH__Sftdvf_Usbotmbups_WK___Vujmt_Tubufnfou_Dpouspm_mtq/CodeBehindRuntimeFile.cs:231 builds and force and no file of the module defines. Like the
   /// module's other TypeConstructors it is built with the environment; no clause body or
   /// functor survives, so it binds nothing and forcing it yields itself.
   /// </summary>

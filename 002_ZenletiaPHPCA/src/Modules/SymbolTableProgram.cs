@@ -23,7 +23,7 @@ namespace Zenletia.PHPCA.Closures7
     /// inner lambdas), RuleClosure4 0/2/6 (lookup, lookup-in-class, get; 1 and 3-5 are inner) and
     /// RuleClosure5 3 (make-entry: owner, key, value; 4 is the entry's et-* dispatcher),
     /// PredicateClosure 2 and 1 (get-function fname, get-class class: the f./c. keys through get;
-    /// Closures7.cs and ProtectedClosureAtom.cs send them with one name).
+    /// FindAllClosures.cs and ProtectedClosureAtom.cs send them with one name).
     /// The names come from each label's own body: SaveAll calls reset with #t, LoadAstSymbols sends
     /// add-symbols with a file, LoadUnloadedIncludeFile's closure 7 calls add-includes-symbols,
     /// ExecuteRuleSequence calls lookup-in-class, clause 0 and RelationClosure 3 call get.

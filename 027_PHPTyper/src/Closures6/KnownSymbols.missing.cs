@@ -106,7 +106,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom z12677 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12677");
 		public static SymbolAtom z12681 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("setstrength") /* the template method setting strength (m2650) from one tinteger */;
 		public static SymbolAtom z12685 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12685");
-		public static SymbolAtom z12689 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tinteger") /* type of the value stored into m2650 (strength, from *min_strength*) and added to it by z12695: the integer type Translation registers (Map.cs Symbols.TIntegerType) */;
+		public static SymbolAtom z12689 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tinteger") /* type of the value stored into m2650 (strength, from *min_strength*) and added to it by z12695: the integer type Translation registers (TypeProperties.cs Symbols.TIntegerType) */;
 		public static SymbolAtom z12693 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("incstrength") /* the template method adding its argument to strength (m2650) with + */;
 		public static SymbolAtom z12695 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("+") /* folds an argument into m2650 (strength): (z12695 strength n), as incstrength does; Plus is the readable name of this family */;
 		public static SymbolAtom z12699 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("getcontext") /* the template method giving context (m2652); 002 and 027 send getcontext to types */;
@@ -121,7 +121,7 @@ namespace PHPTyper.Closures6
 		public static SymbolAtom z12747 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("trimr") /* applied to the label (m2614) before "(" strength ") " is appended: the labels end in a space (TypeLabels comment); trimr is defined by Closures5 BuiltinLoader */;
 		public static SymbolAtom z12749 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("number->string") /* applied to m2650 (strength, a tinteger) to put it between m2748 and m2750 in the string-append */;
 		public static SymbolAtom z12751 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol(">") /* m2742 tests (z12751 strength *min_strength*) before it adds the strength to the label; GreaterThan is the readable name of this family */;
-		public static SymbolAtom z12755 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tstring") /* type of the one argument of every type's m2742 (its label text, e.g. TypeLabels.m5166): the string type Translation registers (Map.cs Symbols.TStringType) */;
+		public static SymbolAtom z12755 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("tstring") /* type of the one argument of every type's m2742 (its label text, e.g. TypeLabels.m5166): the string type Translation registers (TypeProperties.cs Symbols.TStringType) */;
 		public static SymbolAtom z12759 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12759");
 		public static SymbolAtom z12761 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("unresolved:KnownSymbols.z12761");
 		public static SymbolAtom z12765 = Zenletia.Kablok.Runtime.parser.SymbolTable.getSymbol("vbtype") /* (guess) the type of all 24 Closures6 type constructors (this.type) and what :array requires of its argument; vbtype is the unused name of that family in KnownSymbols */;

@@ -38,7 +38,7 @@ namespace PHPTyper.pH__Sftdvf_Usbotmbups_Uzqfs_Uzqft_Dpotusbjou_mtq {
 			// starting value bound to z19125.
 			var initial = env.lookupVariable(Symbols.m9126).apply((Compound)Compound.nil, (Flowable)null, globals);
 			env.defineVariable(Symbols.z19125, initial);
-			// The closure classes below are built under the names they have in PHPTyper.cs (the calls named them by generated numbers).
+			// The closure classes below are built under the names they have in TypeDefinitionFormClosures.cs (the calls named them by generated numbers).
 			env.defineVariable(Symbols.z19127, new StateClosure(0, env, globals));
 			env.defineVariable(Symbols.z19133, env.lookupVariable(Symbols.m9134));
 			env.defineVariable(Symbols.z19135, env.lookupVariable(Symbols.m9136));

@@ -11,7 +11,7 @@ namespace PHPTyper
 {
 namespace Closures6
 {
-// TypedStateClosure and StateClosure below repeat Closures6/Closures6__PHPCA_UTILS_.cs (identical): one copy is built.
+// TypedStateClosure and StateClosure below repeat Closures6/TyperTypesConstructor.cs (identical): one copy is built.
 #if TYPER_DUPLICATE_COPY
 /// <summary>
 /// Closure family whose closureid picks one of four entries. Ids 0 and 2 take no arguments and

@@ -11,7 +11,7 @@ using Zenletia.Kablok.Runtime.exceptions;
 using Environment = Zenletia.Kablok.Runtime.evaluator.environments.Environment;
 namespace PHPTyper.Closures6 {
 [Serializable]
-// Built as z13765 by PrimitiveInstaller.cs; TypePredicateClosure is the class of Php_Setup_Unsupported.cs.
+// Built as z13765 by PrimitiveInstaller.cs; TypePredicateClosure is the class of TypePredicateAndPrimitiveCallClosures.cs.
 public class z13765 : ClosureAtom {
 private int closureid = 0;
 public z13765(int cid, Environment env, Globals globals) : base(env) {

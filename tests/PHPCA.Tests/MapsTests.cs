@@ -6,6 +6,7 @@ using System.Resources;
 using Xunit;
 using Zenletia.PHPCA;
 using Zenletia.Kablok.Runtime.evaluator;
+using Zenletia.Kablok.Runtime.evaluator.environments;
 using Zenletia.Kablok.Runtime.evaluator.streams;
 using Zenletia.Kablok.Runtime.parser;
 using Zenletia.Kablok.Runtime.parser.sexpressions;
@@ -55,6 +56,25 @@ namespace PHPCA.Tests
                 Assert.True(GetMap(n) is ClosureAtom, n + " gave " + GetMap(n));
             Assert.Equal("Zenletia.PHPCA.Maps.dummypackage_dummyclass_strstr", GetMap("dummypackage.dummyclass.strstr").GetType().FullName);
             Assert.Same(Compound.nil, GetMap("dummypackage.dummyclass.nosuchfunction"));
+        }
+
+        // get-extensibility-map: a user class member with no map of its own is looked up in the
+        // parent class, the handle that (send (st+get-parent type) get-handle) gives.
+        [Fact]
+        public void ExtensibilityMap_of_an_unmapped_member_is_the_parents_map()
+        {
+            var main = new mainclass();
+            main.mainmethod(new SegmentAtom(Compound.nil, Compound.nil));
+            Environment env = main.env;
+            Func<Sexp, Environment> handleOf = h => env.adjoin(PairFrame.nil.addBinding(new Binding(SymbolTable.getSymbol("get-handle"), new PrimitiveProcedure("get-handle", (a, e, g) => h))));
+            env.setVariable(SymbolTable.getSymbol("st+is-from-user?"), new PrimitiveProcedure("st+is-from-user?", (a, e, g) => Globals.TRUE));
+            env.setVariable(SymbolTable.getSymbol("st+get-complete-name"), new PrimitiveProcedure("st+get-complete-name", (a, e, g) => a.car));
+            env.setVariable(SymbolTable.getSymbol("st+get-parent"), new PrimitiveProcedure("st+get-parent", (a, e, g) => handleOf(Printer.ToString(a.car) == "\"B\"" ? (Sexp)new StringAtom("A") : new IntegerAtom(0))));
+            env.setVariable(SymbolTable.getSymbol("get-map"), new PrimitiveProcedure("get-map", (a, e, g) => Printer.ToString(a.car) == "\"A.foo\"" ? (Sexp)new StringAtom("mapA") : Compound.nil));
+
+            Sexp found = env.lookupVariable(SymbolTable.getSymbol("get-extensibility-map")).apply(Compound.list(new StringAtom("B"), new StringAtom("foo"), new StringAtom("B.foo")), null, main.globals).getHead();
+
+            Assert.Equal("(epair \"mapA\" #t)", Printer.ToString(found));
         }
 
         [Fact]

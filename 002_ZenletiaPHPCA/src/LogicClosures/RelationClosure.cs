@@ -103,7 +103,7 @@ public class RelationClosure: Kablok.Runtime.parser.sexpressions.atoms.ClosureAt
 			// The parent handle is read from the type's parent and replaces the zero set by
 			// RunRuleQuery, which marks no parent.
 			env.setVariable(MappingSymbols.ParentHandle,MUtils.the_sexecuting(MappingSymbols.GetHandle,env.lookupVariable(MappingSymbols.StGetParent).apply(env.lookupVariable(MappingSymbols.TypeHandle).crossCons(Compound.nil),null,globals)).apply(Compound.nil,null,globals)).forceAllSolutions();
-			env.setVariable(MappingSymbols.InterfaceHandles,Globals.FALSE).forceAllSolutions();
+			((Sexp)env.defineVariable(MappingSymbols.InterfaceHandles,Compound.nil)).forceAllSolutions();
 		// The parent is appended after the interface handles, so interfaces are searched before
 		// the parent.
 		return env.lookupVariable(MappingSymbols.GetExtensibilityMapRec).apply(env.lookupVariable(MappingSymbols.Segment).apply(env.lookupVariable(MappingSymbols.InterfaceHandles).crossAppend(env.lookupVariable(MappingSymbols.ParentHandle).crossCons(Compound.nil)),null,globals).crossCons(env.lookupVariable(MappingSymbols.Name).crossCons(env.lookupVariable(MappingSymbols.CompleteName).crossCons(Compound.nil))),null,globals);

@@ -70,6 +70,23 @@ namespace PHPCA.Tests
 			Assert.Throws<OutOfTheLanguageException>(() => MUtils.the_sexecuting(calcHandle, joker).apply(new Compound(id, Compound.nil), null, null));
 		}
 
+		// A compound assignment prints its own operator (tostring), and a comparison converts to C#
+		// (trans csharp) through its own operator's rule: here cast-relational-operator finds no
+		// cast, and type-exp? and force-type leave the operands as they are.
+		[Fact]
+		public void OperatorNodesPrintAndConvertWithTheirOwnOperator()
+		{
+			Environment env = Start();
+			Func<string, string, Sexp> node = (op, n) => env.lookupVariable(SymbolTable.getSymbol(op)).apply(new Compound(new StringAtom(n), Compound.nil), null, null).getHead();
+			Func<string, Sexp> binary = op => env.lookupVariable(SymbolTable.getSymbol(op)).apply(Compound.list(node("$integer", "1"), node("$integer", "2")), null, null).getHead();
+			env.setVariable(SymbolTable.getSymbol("cast-relational-operator"), new PrimitiveProcedure("cast-relational-operator", (a, e, g) => Compound.nil));
+			env.setVariable(SymbolTable.getSymbol("type-exp?"), new PrimitiveProcedure("type-exp?", (a, e, g) => SymbolTable.getSymbol("int")));
+			env.setVariable(SymbolTable.getSymbol("force-type"), new PrimitiveProcedure("force-type", (a, e, g) => a.cdr.car));
+
+			Assert.Contains(" << ", Printer.ToString(MUtils.the_sexecuting(SymbolTable.getSymbol("tostring"), binary("$<<=")).apply(Compound.nil, null, null).getHead()));
+			Assert.Equal("(%== ($integer \"1\") ($integer \"2\"))", Printer.ToString(MUtils.the_sexecuting(SymbolTable.getSymbol("trans"), binary("$==")).apply(new Compound(SymbolTable.getSymbol("csharp"), Compound.nil), null, null).getHead()));
+		}
+
 		[Fact]
 		public void HostCallRejectsWrongArity()
 		{

@@ -210,7 +210,7 @@ public class ObjectTypeConstructor : TypeConstructor
 		// Replaces the nil placed in TypeKeyword by RegisterInitializer with the DollarBoolean
 		// result.
 		env.setVariable(KnownSymbols.TypeKeyword, env.lookupVariable(KnownSymbols.DollarBoolean).apply(Compound.nil, null, globals)).forceAllSolutions();
-		env.defineVariable(KnownSymbols.Trans, new ConversionClosure(1,env, globals));
+		env.defineVariable(KnownSymbols.Trans, new OperandTypeClosure(1,env, globals));
 	}
 	public Flowable RegisterInstanceMethods(Environment env, Globals globals)
 	{
@@ -218,7 +218,7 @@ public class ObjectTypeConstructor : TypeConstructor
 		env.lookupVariable(KnownSymbols.Myself).apply(env.lookupVariable(KnownSymbols.Self).crossCons(Compound.nil), null, globals).forceAllSolutions();
 		env.defineVariable(KnownSymbols.TostringName, new BindingClosure2(3, env, globals)).forceAllSolutions();
 		return
-            env.defineVariable(KnownSymbols.ToType, new ConversionClosure(0, env, globals))
+            env.defineVariable(KnownSymbols.ToType, new OperandTypeClosure(0, env, globals))
 			;
 	}
 	

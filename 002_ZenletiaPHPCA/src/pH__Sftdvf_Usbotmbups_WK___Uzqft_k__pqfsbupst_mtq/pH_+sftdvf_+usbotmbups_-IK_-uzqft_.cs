@@ -21,7 +21,7 @@ DefineMemberRelation(env,globals).forceAllSolutions();
 // The base relation first sets the type to nil; it is then replaced here by the boolean type so
 // later type lookups never return nil.
 env.setVariable(KnownSymbols.TypeKeyword,env.lookupVariable(KnownSymbols.DollarBoolean).apply(Compound.nil,null,globals)).forceAllSolutions();
-env.defineVariable(KnownSymbols.Trans,new TranslationProcedure((int)1,env,globals));
+env.defineVariable(KnownSymbols.Trans,new StrictEqualityClosure((int)1,env,globals));
 }
 public Flowable DefineMemberRelation(Environment env, Globals globals)
     {
@@ -29,7 +29,7 @@ public Flowable DefineMemberRelation(Environment env, Globals globals)
 // procedures are defined.
 env.lookupVariable(KnownSymbols.Myself).apply(env.lookupVariable(KnownSymbols.Self).crossCons(Compound.nil),null,globals).forceAllSolutions();
 env.defineVariable(KnownSymbols.TostringName,new RuleProcedure((int)3,env,globals)).forceAllSolutions();
-return env.defineVariable(KnownSymbols.ToType,new TranslationProcedure((int)0,env,globals));
+return env.defineVariable(KnownSymbols.ToType,new StrictEqualityClosure((int)0,env,globals));
 }
 public Flowable DefineRecursiveRelation(Environment env, Globals globals)
     {

@@ -73,6 +73,7 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjp
         public static CharacterAtom EqualsChar = new CharacterAtom('=');
         public static StringAtom ListName = new StringAtom("list");
         public static StringAtom ShiftRightSeparator = new StringAtom(" >> ");
+        public static StringAtom ShiftLeftSeparator = new StringAtom(" << ");
         public static StringAtom IncrementOperator = new StringAtom("++");
         public static StringAtom HttpGetVarsName = new StringAtom("HTTP_GET_VARS");
         public static StringAtom SpaceSeparator = new StringAtom(" ");

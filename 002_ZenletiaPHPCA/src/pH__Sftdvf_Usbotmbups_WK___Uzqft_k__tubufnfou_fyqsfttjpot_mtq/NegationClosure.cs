@@ -38,9 +38,9 @@ namespace Zenletia.PHPCA.pH__Sftdvf_Usbotmbups_WK___Uzqft_k__tubufnfou_fyqsfttjp
 		}
 		public Flowable BuildCompoundRule(Environment env, Globals globals)
 		{
-			// Renders as left text, the shift-right separator, right text, then a trailing space,
+			// Renders as left text, the shift-left separator, right text, then a trailing space,
 			// joined in that order.
-			return env.lookupVariable(SymbolCatalog.StringAppendSymbol).apply(env.lookupVariable(SymbolCatalog.ToStringStarSymbol).apply(((Compound)(env.lookupVariable(SymbolCatalog.LeftSideSymbol).crossCons(Compound.nil))), null, globals).crossCons(((Sexp)(PhpLiterals.ShiftRightSeparator)).crossCons(env.lookupVariable(SymbolCatalog.ToStringStarSymbol).apply(((Compound)(env.lookupVariable(SymbolCatalog.RightSideSymbol).crossCons(Compound.nil))), null, globals).crossCons(((Sexp)(PhpLiterals.SpaceSeparator)).crossCons(Compound.nil)))), null, globals);
+			return env.lookupVariable(SymbolCatalog.StringAppendSymbol).apply(env.lookupVariable(SymbolCatalog.ToStringStarSymbol).apply(((Compound)(env.lookupVariable(SymbolCatalog.LeftSideSymbol).crossCons(Compound.nil))), null, globals).crossCons(((Sexp)(PhpLiterals.ShiftLeftSeparator)).crossCons(env.lookupVariable(SymbolCatalog.ToStringStarSymbol).apply(((Compound)(env.lookupVariable(SymbolCatalog.RightSideSymbol).crossCons(Compound.nil))), null, globals).crossCons(((Sexp)(PhpLiterals.SpaceSeparator)).crossCons(Compound.nil)))), null, globals);
 		}
 		public Flowable GetResultVariable(Environment env, Globals globals)
 		{

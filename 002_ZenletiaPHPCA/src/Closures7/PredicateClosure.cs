@@ -37,11 +37,11 @@ return frameText;
 return Zenletia.Kablok.Runtime.evaluator.streams.KStream.theEmptyStream;
 }
 /// <summary>
-/// Unlike the other keys, neither class nor variable is lowercased here, so case is kept in this
-/// key.
+/// Class variable key: DollarCPrefix, the lowercased class, a dot and the variable, whose case is
+/// kept.
 /// </summary>
 public Zenletia.Kablok.Runtime.evaluator.streams.Flowable ExpandWithPredicate(Zenletia.Kablok.Runtime.evaluator.environments.Environment env,Zenletia.Kablok.Runtime.evaluator.Globals globals) { 
-return ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Get)).apply( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.StringAppend)).apply( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)WellKnownAtoms.DollarCPrefix).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Class)).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)WellKnownAtoms.DotString).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Var)).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)))),null,globals).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil),null,globals);;
+return ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Get)).apply( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.StringAppend)).apply( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)WellKnownAtoms.DollarCPrefix).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.SecureDowncase)).apply( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Class)).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil),null,globals).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)WellKnownAtoms.DotString).crossCons( ((Zenletia.Kablok.Runtime.parser.sexpressions.Sexp)env.lookupVariable(PredefinedSymbols.Var)).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil)))),null,globals).crossCons(Zenletia.Kablok.Runtime.parser.sexpressions.compounds.Compound.nil),null,globals);;
 }
 /// <summary>
 /// Requires a one-element argument list: a non-nil list whose cdr is nil.

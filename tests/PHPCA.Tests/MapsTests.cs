@@ -69,8 +69,8 @@ namespace PHPCA.Tests
             Func<Sexp, Environment> handleOf = h => env.adjoin(PairFrame.nil.addBinding(new Binding(SymbolTable.getSymbol("get-handle"), new PrimitiveProcedure("get-handle", (a, e, g) => h))));
             env.setVariable(SymbolTable.getSymbol("st+is-from-user?"), new PrimitiveProcedure("st+is-from-user?", (a, e, g) => Globals.TRUE));
             env.setVariable(SymbolTable.getSymbol("st+get-complete-name"), new PrimitiveProcedure("st+get-complete-name", (a, e, g) => a.car));
-            env.setVariable(SymbolTable.getSymbol("st+get-parent"), new PrimitiveProcedure("st+get-parent", (a, e, g) => handleOf(Printer.ToString(a.car) == "\"B\"" ? (Sexp)new StringAtom("A") : new IntegerAtom(0))));
-            env.setVariable(SymbolTable.getSymbol("get-map"), new PrimitiveProcedure("get-map", (a, e, g) => Printer.ToString(a.car) == "\"A.foo\"" ? (Sexp)new StringAtom("mapA") : Compound.nil));
+            env.setVariable(SymbolTable.getSymbol("st+get-parent"), new PrimitiveProcedure("st+get-parent", (a, e, g) => handleOf(((StringAtom)a.car).value == "B" ? (Sexp)new StringAtom("A") : new IntegerAtom(0))));
+            env.setVariable(SymbolTable.getSymbol("get-map"), new PrimitiveProcedure("get-map", (a, e, g) => ((StringAtom)a.car).value == "A.foo" ? (Sexp)new StringAtom("mapA") : Compound.nil));
 
             Sexp found = env.lookupVariable(SymbolTable.getSymbol("get-extensibility-map")).apply(Compound.list(new StringAtom("B"), new StringAtom("foo"), new StringAtom("B.foo")), null, main.globals).getHead();
 
